@@ -1,0 +1,76 @@
+using System.Text.RegularExpressions;
+using Downloader.Core.Interface;
+
+/// <summary>
+/// Parser for Break pages. A page either points to an embedded player or yields one direct link.
+/// </summary>
+public class BreakVideoParser : SiteBase {
+    protected override bool isSingleVideo(SiteBase.PageData page)
+    {
+        return true;
+    }
+
+    protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
+    {
+        page.ei = HttpFetcher.Instance.RequestSource(page.eh, null, null);
+
+        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.ra, CryptoHelper.rb, ref video.ep);
+        if (string.IsNullOrEmpty(video.ep))
+            HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.rc, CryptoHelper.rd, ref video.ep);
+        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.re, CryptoHelper.rf, ref video.eo);
+        // An embed match wins over a direct link. Code 74 together with em hands the page to the
+        // embed target, and no quality is added.
+        Match match = Regex.Match(page.ei, CryptoHelper.rg);
+        if (match.Success)
+        {
+            video.em = CryptoHelper.rh + match.Groups[1].ToString();
+            eg = 74u;
+            return;
+        }
+
+        // Regex.Match never returns null. A failed match gives an empty group, so every part is a
+        // string, empty if it was not found.
+        string input = Regex.Match(page.ei, CryptoHelper.ri).Groups[1].ToString();
+
+        string s = Regex.Match(page.ei, CryptoHelper.rj).Groups[1].ToString();
+
+        string text = Regex.Match(page.ei, CryptoHelper.rk).Groups[1].ToString();
+
+        string text2 = Regex.Match(page.ei, CryptoHelper.rl).Groups[1].ToString();
+
+        string text3 = null;
+        // When both prefix parts are empty, the link is built from the two remaining parts with a
+        // shorter joiner; otherwise all four parts are used.
+        if (string.IsNullOrEmpty(text2) && string.IsNullOrEmpty(input))
+        {
+            text3 = s + CryptoHelper.rm + text;
+        }
+        else
+        {
+            text3 = string.Concat(new[]
+            {
+                text2,
+                input,
+                CryptoHelper.rn,
+                s,
+                CryptoHelper.ro,
+                text
+            });
+        }
+
+        QualityInfo qualityInfo = new QualityInfo(text3);
+        video.AddVideoLinkInfo(qualityInfo);
+    }
+
+    public override SiteKind SiteID
+    {
+        get
+        {
+            return SiteKind.BREAK_COM;
+        }
+    }
+
+    public BreakVideoParser()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Carries no message or inner exception.
+/// </summary>
+public class ProcessingException : Exception
+{
+    public ProcessingException()
+    {
+    }
+}

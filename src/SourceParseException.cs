@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Carries no message or inner exception.
+/// </summary>
+internal class SourceParseException : Exception
+{
+    public SourceParseException()
+    {
+    }
+}

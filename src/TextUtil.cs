@@ -1,0 +1,39 @@
+using System;
+
+public static class TextUtil
+{
+    // Decode %ASDF string which is in utf-8 coding scheme
+    static public string FromFacebookString(string str)
+    {
+        // Unescaped twice because the text is percent-encoded twice, after the slash marker is
+        // replaced.
+        return
+            Uri.UnescapeDataString(
+            Uri.UnescapeDataString(
+                    str.Replace(
+                        PATTERNS.FB_SLASH_STRING,
+                        SPECIAL_SYMBOLS.SLASH)));
+    }
+
+    /// <summary>
+    /// Returns false on null or bad escapes; decodedString is then left as it was.
+    /// </summary>
+    static public bool fromUTF8toString(string str, ref string decodedString)
+    {
+        if (null == str)
+            return false;
+
+        try
+        {
+            decodedString = Uri.UnescapeDataString(str);
+            // Runs after unescaping, so an encoded "%2B" also becomes a space.
+            decodedString = decodedString.Replace('+', ' ');
+        }
+        catch
+        {
+            return false;
+        }
+
+        return true;
+    }
+}
