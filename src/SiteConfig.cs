@@ -24,4 +24,11 @@ public class SiteConfig
 	/// Учетные данные по номеру
 	/// </summary>
 	public Dictionary<uint, AccountCredentials> Entries = new Dictionary<uint, AccountCredentials>();
+
+	/// <summary>
+	/// Другие имена таблицы учетных данных
+	/// </summary>
+	public Dictionary<uint, AccountCredentials> LoginInfoTable { get { return Entries; } }
+	public Dictionary<uint, AccountCredentials> LoginInfo { get { return Entries; } }
+	public Dictionary<uint, AccountCredentials> accountInfo { get { return Entries; } }
 }

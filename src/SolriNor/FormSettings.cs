@@ -67,6 +67,39 @@ namespace SolriNor
 		private List<LanguageOption> m_langInfo;
 
 		/// <summary>
+		/// Конструктор <see cref="FormSettings"/>: языки с флагами, сохраненные настройки, текст на текущем языке
+		/// </summary>
+		/// <param name="lang">Строки текущего языка</param>
+		public FormSettings(SettingsStore lang)
+		{
+			this.m_lang = lang;
+			this.InitializeComponent();
+			this.m_langInfo = new List<LanguageOption>
+			{
+				new LanguageOption("EN", "English", Properties.Resources.EnglishFlag),
+				new LanguageOption("RU", "Русский", Properties.Resources.RussiaFlag),
+				new LanguageOption("DE", "Deutsch", Properties.Resources.GermanyFlag),
+				new LanguageOption("CN", "中文", Properties.Resources.ChinaFlag),
+				new LanguageOption("JP", "日本語", Properties.Resources.JapanFlag),
+				new LanguageOption("IN", "हिन्दी", Properties.Resources.IndiaFlag),
+				new LanguageOption("PO", "Polski", Properties.Resources.PolandFlag)
+			};
+			SettingsData set = new SettingsRepository().GetSettings();
+			foreach (LanguageOption option in this.m_langInfo)
+			{
+				int index = this.langBox.Items.Add(new ComboxExtended.ComboBoxItem { Value = option.m_name, Image = option.m_flag });
+				if (index == 0 || (set != null && option.m_key == set.m_language))
+					this.langBox.SelectedIndex = index;
+			}
+			if (set != null)
+			{
+				this.output_folder_textbox.Text = set.m_outFolder;
+				this.launch_max_speed_checkbox.Checked = set.m_maxSpeed == CryptoHelper.true_val;
+			}
+			this.SetLanguge();
+		}
+
+		/// <summary>
 		/// Уничтожить данные окна
 		/// </summary>
 		/// <param name="disposing">Уничтожить и компоненты?</param>

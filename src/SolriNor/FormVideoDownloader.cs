@@ -79,6 +79,41 @@ namespace SolriNor
         private DateTime m_dateStart;
         private string m_outputFileLabel;
 
+        /// <summary>
+        /// Builds the window from the saved settings: strings in the saved language, the saved
+        /// output folder, the browser hidden and the interface reset.
+        /// </summary>
+        public FormVideoDownloader()
+        {
+            components = new Container();
+            InitializeComponent();
+            toolTip1 = new ToolTip(components);
+            toolTip2 = new ToolTip(components);
+            toolTip3 = new ToolTip(components);
+            toolTip4 = new ToolTip(components);
+            toolTip5 = new ToolTip(components);
+            toolTip6 = new ToolTip(components);
+            toolTip7 = new ToolTip(components);
+            toolTip8 = new ToolTip(components);
+            toolTip9 = new ToolTip(components);
+            toolTip10 = new ToolTip(components);
+            toolTip11 = new ToolTip(components);
+            toolTip12 = new ToolTip(components);
+            coreConfig = new SiteConfig();
+            settingsProvider = new SettingsRepository();
+            SettingsData set = settingsProvider.GetSettings();
+            strings = new SettingsStore(set != null ? set.m_language : null);
+            if (set != null)
+            {
+                txtOutputPath.Text = set.m_outFolder;
+                m_tempFolder = set.m_outFolder;
+            }
+            SetLangugeForMainWindow();
+            ShowingTooltips();
+            HideWebBrowser();
+            ResetInterface();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

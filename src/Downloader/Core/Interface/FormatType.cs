@@ -20,6 +20,15 @@ namespace Downloader.Core.Interface
 		public const int FormatSix = 6;
 
 		/// <summary>
+		/// Container formats of the site links; ToString has no text for them.
+		/// </summary>
+		public const int FLV = 7;
+		public const int MP4 = 8;
+		public const int WEBM = 9;
+		public const int THREEGP = 10;
+		public const int Video = 11;
+
+		/// <summary>
 		/// Видео состояние
 		/// </summary>
 		private int state;

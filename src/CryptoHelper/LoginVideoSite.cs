@@ -1,0 +1,70 @@
+/// <summary>
+/// Strings of LoginVideoSite
+/// </summary>
+public static partial class CryptoHelper
+{
+	public const string rexBlip_LoginFlick = "";
+	public const string blip_LoginUrl = "";
+	public const string rexBlip_HtmlPageLink = "";
+	public const string rexBlip_SSTargetID = "";
+	public const string blip_HostSubForder = "";
+	public const string rexBlip_SSTargetSubFolderID = "";
+	public const string blip_GetPageSubfolderFormat = "";
+	public const string blip_HostDefault = "";
+	public const string blip_GetPageDefaultFormat = "";
+	public const string rexBlip_MatchFeedCont = "";
+	public const string blip_MContentFlash = "";
+	public const string blip_MContentFlashVnd = "";
+	public const string blip_MContentFlv = "";
+	public const string blip_MContentX_Flv = "";
+	public const string rexBlip_MatchIDs = "";
+	public const string blip_LinkHostDefault = "";
+	public const string blip_MSecond = "";
+	public const string blip_LinkHostSubFolder = "";
+	public const string UnnecessaryText = "";
+	public const string rexBlip_MPlayerSettings = "";
+	public const string blip_MPlayerPrefix = "";
+	public const string blip_MPlayerSuffix = "";
+	public const string blip_MFormatBase = "";
+	public const string rexBlip_MPageTitle = "";
+	public const string m_FormatThemoment = "";
+	public const string m_FlashvarsJschtml = "";
+	public const string rexBlip_MThemomentLink = "";
+	public const string m_FormatBlip = "";
+	public const string m_jsconfigformatlink = "";
+	public const string rexBlip_MEncodedLink = "";
+	public const string blip_MAvailableFormat = "";
+	public const string m_FormatBlipAvailable = "";
+	public const string blip_MSecondFormat = "";
+	public const string blip_MSecondFormatSuffix = "";
+	public const string rexBlip_MEncodedLinkAvailable = "";
+	public const string blip_MAlternateFormat = "";
+	public const string m_FormatBlipAlternate = "";
+	public const string blip_MAlternateFormatPart = "";
+	public const string blip_MAlternateFormatSuffix = "";
+	public const string rexBlip_MEncodedLinkAlternate = "";
+	public const string blip_MLQFlv = "";
+	public const string m_FormatBlipLQ = "";
+	public const string blip_MLQFormat = "";
+	public const string blip_MLQFormatSuffix = "";
+	public const string rexBlip_MEncodedLinkLQ = "";
+	public const string blip_MHQFlv = "";
+	public const string m_FormatBlipHQ = "";
+	public const string blip_MHQFormat = "";
+	public const string blip_MHQFormatSuffix = "";
+	public const string rexBlip_MEncodedLinkHQ = "";
+	public const string rexBlip_PutInUsername = "";
+	public const string blip_MPutInUsername = "";
+	public const string blip_MPutInUsernameSuffix = "";
+	public const string rexBlip_PutInPassword = "";
+	public const string blip_MPutInPassword = "";
+	public const string blip_MPutInPasswordSuffix = "";
+	public const string rexBlip_FlicktValue = "";
+	public const string rexBlip_DataUpdate = "";
+	public const string blip_MSendDataEqual = "";
+	public const string blip_MSendDataNextVariable = "";
+	public const string firepaths = "";
+	public const string blip_LCACCEPT = "";
+	public const string blip_PostMethod = "";
+	public const string blip_PURLENCODED = "";
+}

@@ -1,0 +1,9 @@
+namespace Downloader.Core.HtmlParser
+{
+	/// <summary>
+	/// Базовый класс разборщиков страниц
+	/// </summary>
+	public abstract class ParserBase
+	{
+	}
+}
