@@ -603,7 +603,7 @@ public class YouTubeSiteParser : SiteBase
 		static VideoPageRegexes()
 		{
 			KeyInUrl1 = new Regex(@"https?://(?:[^.]+\.)?youtube.com/watch\?feature=player_embedded(?:.+?)v=(.{11})");
-			KeyInUrl2 = new Regex(@"https?://(?:[^.]+\.)?youtube.com/watch\?(?:.+)v=(.{11})");
+			KeyInUrl2 = new Regex(@"https?://(?:[^.]+\.)?youtube.com/watch\?(?:.+)?v=(.{11})");
 			KeyInUrl3 = new Regex(@"https?://(?:[^.]+\.)?youtu.be/(.{11})");
 			KeyInUrl4 = new Regex(@"https?://(?:[^.]+\.)?youtube.com/embed/(.{11})");
 			FmtMap = new Regex(@"""url_encoded_fmt_stream_map""\s*:\s*""([^""]+)");

@@ -12,12 +12,12 @@ public static partial class CryptoHelper
 	public const string PageTitlePattern = "";
 	public const string PageTitleFallbackPattern = "";
 	public const string PageTitleLastPattern = "";
-	public const string StreamKeyItag = "";
-	public const string StreamKeyUrl = "";
-	public const string StreamKeyQuality = "";
-	public const string StreamKeySig = "";
-	public const string StreamKeyFallbackHost = "";
-	public const string StreamKeyType = "";
-	public const string SignatureParameter = "";
+	public const string StreamKeyItag = "itag";
+	public const string StreamKeyUrl = "url";
+	public const string StreamKeyQuality = "quality";
+	public const string StreamKeySig = "sig";
+	public const string StreamKeyFallbackHost = "fallback_host";
+	public const string StreamKeyType = "type";
+	public const string SignatureParameter = "&signature=";
 	public const string SearchResultLimit = "";
 }
