@@ -38,6 +38,8 @@ public class ExtendedComboBox : ComboBox
 	/// </summary>
 	public ExtendedComboBox()
 	{
+		// Mono creates the base list only after CreateControlsInstance has run, so it is wrapped again here.
+		this.items.ItemsBase = base.Items;
 		this.DropDownStyle = ComboBoxStyle.DropDownList;
 		this.DrawMode = DrawMode.OwnerDrawVariable;
 		this.DrawItem += new DrawItemEventHandler(this.LanguageComboBox_DrawItem);

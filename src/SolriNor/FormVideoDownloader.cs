@@ -1128,6 +1128,7 @@ namespace SolriNor
             if (set != null)
             {
                 txtOutputPath.Text = set.m_outFolder;
+                m_tempFolder = set.m_outFolder;
                 strings.Init(set.m_language);
                 SetLangugeForMainWindow();
                 ShowingTooltips();
