@@ -525,7 +525,7 @@ public class YouTubeSiteParser : SiteBase
 		}
 		else if (text.Substring(0, 2) == "RD")
 		{
-			text3 = "https://www.youtube.com/playlist?list=RD" + text.Substring(2) + ".html";
+			text3 = "https://www.youtube.com/playlist?list=RD" + text.Substring(2);
 		}
 		else
 		{
