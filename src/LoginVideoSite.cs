@@ -100,9 +100,9 @@ public class LoginVideoSite : SiteBase
 			contentList.Add(m.Groups[2].ToString());
 		}
 
-		// Removing at i shifts the next entry into slot i, which the loop then skips, so two
-		// adjacent unwanted entries leave the second in place.
-		for (int i = 0; i < contentList.Count; i++)
+		// The loop runs from the end, so removing at i never shifts an entry that is still to be
+		// checked.
+		for (int i = contentList.Count - 1; i >= 0; i--)
 		{
 			//Remove all the listed entries that are not included in allowedContent
 			if (!contentList[i].Contains(CryptoHelper.blip_MContentFlash) &&
