@@ -73,8 +73,13 @@ namespace SolriNor.Tests
 		[Fact]
 		public void MySpaceLogsInToShowAPrivateVideo()
 		{
-			ShowsAndDownloads("http://www.myspace.com/thegardenband/video/backstage-diary/104523790", "Backstage Diary", new[] { "FLV" }, 0,
-				"myspace:104523790", 95000, form => form.coreConfig.Entries[SiteKind.MYSPACE] = new AccountCredentials { UserName = "fan@example.com", Password = "pa$$word" });
+			// The window hands its own account table to the session.
+			try
+			{
+				ShowsAndDownloads("http://www.myspace.com/thegardenband/video/backstage-diary/104523790", "Backstage Diary", new[] { "FLV" }, 0,
+					"myspace:104523790", 95000, form => form.coreConfig.Entries[SiteKind.MYSPACE] = new AccountCredentials { UserName = "fan@example.com", Password = "pa$$word" });
+			}
+			finally { HttpSession.Instance().GlobalInfo.Entries.Remove(SiteKind.MYSPACE); }
 			WithAccount(SiteKind.MYSPACE, "fan@example.com", "pa$$w0rd", () => Parse("http://www.myspace.com/thegardenband/video/backstage-diary/104523790", ErrorCode.LOGIN_FAILED));
 		}
 
