@@ -3,10 +3,10 @@
 /// </summary>
 public static partial class CryptoHelper
 {
-	public const string ua = "";
-	public const string ub = "";
-	public const string uc = "";
-	public const string ud = "";
-	public const string ue = "";
-	public const string uf = "";
+	public const string ua = "<meta property=\"og:title\" content=\"";
+	public const string ub = "\"";
+	public const string uc = "<title>";
+	public const string ud = "</title>";
+	public const string ue = "<meta name=\"description\" content=\"([^\"]*)\"";
+	public const string uf = @"<(?:video|source|embed)\b[^>]*?\bsrc=""(https?://[^""]+)""";
 }
