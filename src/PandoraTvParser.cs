@@ -97,8 +97,8 @@ public class PandoraTvParser : SiteBase
     {
         // The view key is sent as the referer argument and the video hash as the url argument, in
         // the order ParseSingleVideo passes them.
-        StreamReader sr = new StreamReader(WebRequest.Create(CryptoHelper.PANDORA_SECRET_1 + referer + CryptoHelper.PANDORA_SECRET_2 + url + CryptoHelper.PANDORA_SECRET_3).GetResponse().GetResponseStream());
-        return sr.ReadToEnd();
+        using (StreamReader sr = new StreamReader(WebRequest.Create(CryptoHelper.PANDORA_SECRET_1 + referer + CryptoHelper.PANDORA_SECRET_2 + url + CryptoHelper.PANDORA_SECRET_3).GetResponse().GetResponseStream()))
+            return sr.ReadToEnd();
     }
 
     private string GetTitle(string text)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -68,11 +69,16 @@ namespace SolriNor.Tests
 		{
 			ShowsAndDownloads("http://channel.pandora.tv/channel/video.ptv?ch_userid=nature&prgid=48213501", "Sea Turtles at Dawn",
 				new[] { "FLV", "FLV", "FLV" }, 2, "pandora:48213501:960", 330000);
-			// Path form, upload quality not among the checked ones: the default standard.
+			// Path form, upload quality not among the checked ones: the default standard. Its files lie
+			// on the info script's host, so the info requests must have given back their connections.
 			SingleVideoInfo info = Parse("http://channel.pandora.tv/channel/video.ptv?prgid=51177002&ch_userid=skyline");
 			Assert.Equal("Seoul Night Drive", info.Title);
 			Assert.Equal(new[] { "http://www.pandora.tv/flvs/org/skyline/720p/51177002_720.flv", "http://www.pandora.tv/flvs/trans/skyline/360p/51177002_360.flv" },
 				info.VideoLink.Select(q => q.Link));
+			WebRequest request = WebRequest.Create(info.VideoLink[1].Link);
+			request.Timeout = 20000;
+			using (WebResponse response = request.GetResponse())
+				Assert.Equal(120000, response.ContentLength);
 		}
 
 		[Fact]
