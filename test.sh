@@ -11,7 +11,7 @@ display=:$((90 + RANDOM % 100))
 Xvfb $display -screen 0 1280x1024x24 -nolisten tcp >/dev/null 2>&1 &
 xvfb=$!
 for i in $(seq 50); do [ -e /tmp/.X11-unix/X${display#:} ] && break; sleep 0.1; done
-python3 stubs/sites/sites.py > /tmp/solrinor-sites.$$ 2>/tmp/solrinor-sites.log &
+python3 stubs/sites/sites.py > /tmp/solrinor-sites.$$ 2>/tmp/solrinor-sites.$$.log &
 stub=$!
 trap 'kill $xvfb $stub 2>/dev/null; rm -f /tmp/solrinor-sites.$$' EXIT
 for i in $(seq 100); do [ -s /tmp/solrinor-sites.$$ ] && break; sleep 0.1; done

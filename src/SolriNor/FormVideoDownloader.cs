@@ -1308,15 +1308,15 @@ namespace SolriNor
                             cmbQuality.Items.Add(szName);
                         }
 
-                        // Setting the index raises m_extension_ValueChanged. That handler expects
-                        // txtOutputPath to already contain a dot, so the ordering with the path
-                        // assignment below matters.
-                        cmbQuality.SelectedIndex = 0;
-
                         // The output file name is the title with characters Windows does not allow
                         // in file names replaced, plus the first link's extension. For example,
                         // "A/B: C?" becomes "A-B_ C " followed by ".mp4".
                         txtOutputPath.Text = m_tempFolder + "\\" + FileNameFormated(mediaInfo.Title) + "." + mediaInfo.VideoLink[0].Extension.ToString();
+
+                        // Setting the index raises m_extension_ValueChanged, which sets m_index. That
+                        // handler expects txtOutputPath to already contain a dot, so the ordering with
+                        // the path assignment above matters.
+                        cmbQuality.SelectedIndex = 0;
 
                         cmbQuality.Enabled = true;
                     }

@@ -112,7 +112,8 @@ def media_response(req, key, size, content_type):
     return Response(200, media_bytes(key, size), content_type)
 
 
-def png_bytes(seed, width=120, height=90):
+def png_bytes(seed, width=64, height=48):
+    # Small enough for the window's 72x56 thumbnail box: Mono draws nothing for a larger centred image.
     r, g, b = hashlib.sha1(str(seed).encode()).digest()[:3]
     raw = (b"\0" + bytes((r, g, b)) * width) * height
     def chunk(kind, data):

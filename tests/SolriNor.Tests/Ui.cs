@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
+using Downloader.Core.HtmlParser;
+using Downloader.Core.Interface;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,7 +43,7 @@ namespace SolriNor.Tests
 		public static List<string> AnswerBoxes(Action action)
 		{
 			List<string> seen = new List<string>();
-			Timer timer = new Timer { Interval = 200 };
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
 			timer.Tick += delegate
 			{
 				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
@@ -65,6 +70,86 @@ namespace SolriNor.Tests
 				System.Threading.Thread.Sleep(20);
 			}
 			return condition();
+		}
+
+		/// <summary>
+		/// Parses the address as the program does and checks the error code.
+		/// </summary>
+		public static AbstractInfo Parse(string url, uint error = 0)
+		{
+			HtmlParser parser = new HtmlParser(url);
+			parser.Open();
+			Assert.True(WaitFor(() => parser.isCompleted));
+			Assert.Equal(error, parser.Error);
+			return parser.MediaInfo;
+		}
+
+		/// <summary>
+		/// Runs the action with an account in the table and takes it out afterwards.
+		/// </summary>
+		public static void WithAccount(uint site, string login, string password, Action action)
+		{
+			HttpSession.Instance().GlobalInfo.Entries[site] = new AccountCredentials { UserName = login, Password = password };
+			try { action(); }
+			finally { HttpSession.Instance().GlobalInfo.Entries.Remove(site); }
+		}
+
+		/// <summary>
+		/// Shows a main window and opens the address from the clipboard as the user does.
+		/// </summary>
+		public static FormVideoDownloader Open(string url, out List<string> boxes, Action<FormVideoDownloader> setUp = null)
+		{
+			FormVideoDownloader form = new FormVideoDownloader();
+			form.Show();
+			if (setUp != null)
+				setUp(form);
+			Clipboard.SetText(url);
+			boxes = AnswerBoxes(() => Click(form, "m_videoDownload_Click"));
+			return form;
+		}
+
+		/// <summary>
+		/// Saves the chosen quality as the user does and waits until the download has ended.
+		/// </summary>
+		public static List<string> Download(FormVideoDownloader form)
+		{
+			return AnswerBoxes(() =>
+			{
+				Click(form, "m_btnSettings_Click");
+				Assert.True(WaitFor(() => !Field<Thread>(form, "m_dataReceivingThread").IsAlive));
+			});
+		}
+
+		/// <summary>
+		/// The stand-in's media bytes for a key: the key and a newline, repeated up to the size.
+		/// </summary>
+		public static byte[] Media(string key, int size)
+		{
+			byte[] unit = Encoding.UTF8.GetBytes(key + "\n");
+			return Enumerable.Range(0, size).Select(i => unit[i % unit.Length]).ToArray();
+		}
+
+		/// <summary>
+		/// The window shows the title (and duration) and the qualities, and saves quality
+		/// <paramref name="index"/> with the stand-in's bytes for <paramref name="key"/>.
+		/// </summary>
+		public static void ShowsAndDownloads(string url, string title, string[] qualities, int index, string key, int size, string duration = null, Action<FormVideoDownloader> setUp = null)
+		{
+			List<string> boxes;
+			using (FormVideoDownloader form = Open(url, out boxes, setUp))
+			{
+				Assert.Empty(boxes);
+				Assert.Equal(title, Field<Label>(form, "m_labelName").Text);
+				if (duration != null)
+					Assert.Equal(duration, Field<Label>(form, "m_labelTime").Text);
+				Assert.Equal(qualities, form.cmbQuality.Items.Cast<string>().ToArray());
+				form.cmbQuality.SelectedIndex = index;
+				string file = form.txtOutputPath.Text.Replace('\\', '/');
+				File.Delete(file);
+				Assert.Single(Download(form));
+				Assert.Equal(Media(key, size), File.ReadAllBytes(file));
+				File.Delete(file);
+			}
 		}
 	}
 }
