@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build src -nologo -v q
-python3 stubs/sites/sites.py > /tmp/solrinor-sites.$$ 2>/tmp/solrinor-sites.log &
+python3 stubs/sites/sites.py > /tmp/solrinor-sites.$$ 2>/tmp/solrinor-sites.$$.log &
 stub=$!
 trap 'kill $stub 2>/dev/null; rm -f /tmp/solrinor-sites.$$' EXIT
 for i in $(seq 100); do [ -s /tmp/solrinor-sites.$$ ] && break; sleep 0.1; done
