@@ -2,10 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
-using System.Threading;
 using System.Windows.Forms;
-using Downloader.Core.HtmlParser;
 using Downloader.Core.Interface;
 using Xunit;
 
@@ -13,33 +10,14 @@ namespace SolriNor.Tests
 {
 	public class MailRuVkTests
 	{
-		static HtmlParser Parse(string url, uint error = 0)
-		{
-			HtmlParser parser = new HtmlParser(url);
-			parser.Open();
-			Assert.True(Ui.WaitFor(() => parser.isCompleted));
-			Assert.Equal(error, parser.Error);
-			return parser;
-		}
-
 		static SingleVideoInfo Video(string url)
 		{
-			return (SingleVideoInfo)Parse(url).MediaInfo;
+			return (SingleVideoInfo)Ui.Parse(url);
 		}
 
 		static string[] Links(SingleVideoInfo info)
 		{
 			return info.VideoLink.Select(q => q.Link).ToArray();
-		}
-
-		/// <summary>
-		/// Runs the action with an account in the table and takes it out afterwards.
-		/// </summary>
-		static void WithAccount(uint site, string login, string password, Action action)
-		{
-			HttpSession.Instance().GlobalInfo.Entries[site] = new AccountCredentials { UserName = login, Password = password };
-			try { action(); }
-			finally { HttpSession.Instance().GlobalInfo.Entries.Remove(site); }
 		}
 
 		static long Length(string url)
@@ -85,15 +63,10 @@ namespace SolriNor.Tests
 				SingleVideoInfo info = form.mediaInfo;
 				Assert.Equal(new[] { ".240.mp4", ".360.mp4", ".480.mp4" }, Links(info).Select(l => l.Substring(l.IndexOf('.', l.LastIndexOf('/')))));
 				string path = form.txtOutputPath.Text;
-				Ui.AnswerBoxes(() =>
-				{
-					Ui.Click(form, "m_btnSettings_Click");
-					Ui.WaitFor(() => !Ui.Field<Thread>(form, "m_dataReceivingThread").IsAlive);
-				});
+				Ui.Download(form);
 				try
 				{
-					string unit = "vk:1432_160987:240\n";
-					Assert.Equal(Encoding.UTF8.GetBytes(string.Concat(Enumerable.Repeat(unit, 90000 / unit.Length + 1))).Take(90000), File.ReadAllBytes(path));
+					Assert.Equal(Ui.Media("vk:1432_160987:240", 90000), File.ReadAllBytes(path));
 				}
 				finally { File.Delete(path); }
 			}
@@ -102,16 +75,16 @@ namespace SolriNor.Tests
 		[Fact]
 		public void VkWrongPasswordFailsTheLogin()
 		{
-			WithAccount(SiteKind.VKONTAKTE, "vkfan@example.com", "лето2013", () => Parse("http://vkontakte.ru/video1432_160987", ErrorCode.LOGIN_FAILED));
+			Ui.WithAccount(SiteKind.VKONTAKTE, "vkfan@example.com", "лето2013", () => Ui.Parse("http://vkontakte.ru/video1432_160987", ErrorCode.LOGIN_FAILED));
 		}
 
 		[Fact]
 		public void VkPrivateDeniedMobileOnlyAndElsewhereStoredVideosTakeTheirPaths()
 		{
-			WithAccount(SiteKind.VKONTAKTE, "vkfan@example.com", "лето2012", () =>
+			Ui.WithAccount(SiteKind.VKONTAKTE, "vkfan@example.com", "лето2012", () =>
 			{
-				Parse("http://vk.com/video903_12", ErrorCode.AUTH_NEEDED);
-				Parse("http://vk.com/video903_13", ErrorCode.LOGIN_NOT_CORRESPONDED);
+				Ui.Parse("http://vk.com/video903_12", ErrorCode.AUTH_NEEDED);
+				Ui.Parse("http://vk.com/video903_13", ErrorCode.LOGIN_NOT_CORRESPONDED);
 				SingleVideoInfo mobile = Video("http://vk.com/video5811_77");
 				Assert.Equal("http://m.vk.com/video5811_77?hd=1", mobile.RedirectedUrl);
 				Assert.EndsWith(".480.mp4", Assert.Single(Links(mobile)));
@@ -139,9 +112,9 @@ namespace SolriNor.Tests
 			Assert.Equal(new[] { "rtmp://fms.video.mail.ru/vod", "rtmp://fms.video.mail.ru/vod" }, Links(info));
 			Assert.Equal(new[] { "450 mp4:ext/live/902/450.mp4", "900 mp4:ext/live/902/900.mp4" }, info.VideoLink.Select(q => q.dim.bitRate + " " + q.rtmpConnectionInfo.sPlayPath));
 
-			Parse("http://video.mail.ru/mail/petrov/_myvideo/217.html", ErrorCode.AUTH_NEEDED);
-			WithAccount(SiteKind.VIDEOMAIL, "petrov@mail.ru", "snowfall8", () => Parse("http://video.mail.ru/mail/petrov/_myvideo/217.html", ErrorCode.LOGIN_FAILED));
-			WithAccount(SiteKind.VIDEOMAIL, "petrov@mail.ru", "snowfall9", () =>
+			Ui.Parse("http://video.mail.ru/mail/petrov/_myvideo/217.html", ErrorCode.AUTH_NEEDED);
+			Ui.WithAccount(SiteKind.VIDEOMAIL, "petrov@mail.ru", "snowfall8", () => Ui.Parse("http://video.mail.ru/mail/petrov/_myvideo/217.html", ErrorCode.LOGIN_FAILED));
+			Ui.WithAccount(SiteKind.VIDEOMAIL, "petrov@mail.ru", "snowfall9", () =>
 				Assert.Equal(new[] { 200000L }, Links(Video("http://video.mail.ru/mail/petrov/_myvideo/217.html")).Select(Length)));
 		}
 
@@ -174,7 +147,7 @@ namespace SolriNor.Tests
 		public void CaptureServiceEmptyAnswerIsRetriedForTenSecondsThen81()
 		{
 			DateTime start = DateTime.Now;
-			Parse("http://my.mail.ru/mail/ivanov/video/_myvideo/999.html", ErrorCode.CAPTURELIB_EMPTY_LIST);
+			Ui.Parse("http://my.mail.ru/mail/ivanov/video/_myvideo/999.html", ErrorCode.CAPTURELIB_EMPTY_LIST);
 			Assert.InRange((DateTime.Now - start).TotalSeconds, 10, 20);
 		}
 	}

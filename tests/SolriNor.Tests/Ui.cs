@@ -109,6 +109,18 @@ namespace SolriNor.Tests
 		}
 
 		/// <summary>
+		/// The parse ends with the error, and the window answers the address with the invalid-address box only.
+		/// </summary>
+		public static void Refuses(string url, uint error)
+		{
+			Parse(url, error);
+			List<string> boxes;
+			using (Open(url, out boxes)) { }
+			SettingsStore english = new SettingsStore("EN");
+			Assert.Equal(new[] { english.GetValue(CryptoHelper.InvalidUrl) + ": " + url + " " + english.GetValue(CryptoHelper.MessageInvalidUrl) }, boxes);
+		}
+
+		/// <summary>
 		/// Saves the chosen quality as the user does and waits until the download has ended.
 		/// </summary>
 		public static List<string> Download(FormVideoDownloader form)

@@ -1,5 +1,4 @@
 using System.Linq;
-using Downloader.Core.HtmlParser;
 using Downloader.Core.Interface;
 using Xunit;
 
@@ -14,19 +13,9 @@ namespace SolriNor.Tests
 		const string Site = "https://www.youtube.com/";
 		const string Channel = "https://i.ytimg.com/ch/x9KfLq2ZbN7wTcR4mVd8Ha/photo.jpg";
 
-		static HtmlParser Open(string url)
-		{
-			HtmlParser parser = new HtmlParser(url);
-			parser.Open();
-			Assert.True(Ui.WaitFor(() => parser.isCompleted));
-			return parser;
-		}
-
 		static T Parse<T>(string url) where T : AbstractInfo
 		{
-			HtmlParser parser = Open(url);
-			Assert.Equal(0u, parser.Error);
-			return Assert.IsType<T>(parser.MediaInfo);
+			return Assert.IsType<T>(Ui.Parse(url));
 		}
 
 		/// <summary>"title duration" of each video, in order</summary>
@@ -85,20 +74,9 @@ namespace SolriNor.Tests
 		[Fact]
 		public void LoginWithTheRightAccountSucceedsAndWithAWrongOneFails()
 		{
-			var accounts = HttpSession.Instance().GlobalInfo.Entries;
-			try
-			{
-				accounts[1u] = new AccountCredentials { UserName = "tester@example.com", Password = "secret1" };
-				Assert.Equal(2, Parse<MultiVideoInfo>(Site + "playlist?list=PLw7Nc2hT5yJb4Ue").m_videoInfo.Count);
-				accounts[1u].Password = "secret2";
-				HtmlParser parser = Open(Site + "playlist?list=PLw7Nc2hT5yJb4Ue");
-				Assert.Equal(ErrorCode.LOGIN_FAILED, parser.Error);
-				Assert.Null(parser.MediaInfo);
-			}
-			finally
-			{
-				accounts.Remove(1u);
-			}
+			string url = Site + "playlist?list=PLw7Nc2hT5yJb4Ue";
+			Ui.WithAccount(1u, "tester@example.com", "secret1", () => Assert.Equal(2, Parse<MultiVideoInfo>(url).m_videoInfo.Count));
+			Ui.WithAccount(1u, "tester@example.com", "secret2", () => Assert.Null(Ui.Parse(url, ErrorCode.LOGIN_FAILED)));
 		}
 	}
 }
