@@ -1,4 +1,4 @@
-"""blip.tv: show feeds (?skin=rss), play pages, flash feeds, player flashvars, quality
+"""Stand-in (part of stubs/sites) for blip.tv: show feeds (?skin=rss), play pages, flash feeds, player flashvars, quality
 documents (jsconfig), media on j1.blip.tv and the login form.
 
 Videos come from the "blip" section of library.json; "roles" maps each rendition (web,

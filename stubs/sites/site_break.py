@@ -1,4 +1,4 @@
-"""Break: video pages www.break.com/video/SLUG-ID, FLV media on media1/media2.break.com.
+"""Stand-in (part of stubs/sites) for Break: video pages www.break.com/video/SLUG-ID, FLV media on media1/media2.break.com.
 
 Videos come from the "break" section of library.json.  A page names its media file in four
 script variables (media host, content path, file name, hash); a "legacy" video leaves host and

@@ -1,4 +1,4 @@
-"""Dailymotion (the embedded site): video pages www.dailymotion.com/video/ID[_slug], MP4 files
+"""Stand-in (part of stubs/sites) for Dailymotion (the embedded site): video pages www.dailymotion.com/video/ID[_slug], MP4 files
 on vid.dailymotion.com.
 
 Videos come from the "embedded" section of library.json.  An "external" video is a player for

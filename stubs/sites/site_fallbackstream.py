@@ -1,4 +1,4 @@
-"""Kewego (the fallback stream parser's site): pages www.kewego.co.uk/video/ID.html, the stream API
+"""Stand-in (part of stubs/sites) for Kewego (the fallback stream parser's site): pages www.kewego.co.uk/video/ID.html, the stream API
 and media files.
 
 A page names its source and video id in <meta name="kewego:source|kewego:video_id">: videos with

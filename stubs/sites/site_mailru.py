@@ -1,4 +1,4 @@
-"""Mail.Ru video and the capture service.
+"""Stand-in (part of stubs/sites) for Mail.Ru video and the capture service.
 
 my.mail.ru ("mymail" in library.json): /ID.html pages list their media in <source> tags and set a
 video_key cookie; media on video.my.mail.ru/v/ID/Q.mp4?k=KEY&p2p=1.

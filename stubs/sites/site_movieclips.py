@@ -1,4 +1,4 @@
-"""MovieClips: clip pages and the player config XML on config.movieclips.com.
+"""Stand-in (part of stubs/sites) for MovieClips: clip pages and the player config XML on config.movieclips.com.
 
 Clips come from the "movieclips" section of library.json.  The clip page is
 http://movieclips.com/ID-SLUG/; the config at /player/config/ID/ gives the title, page link

@@ -1,4 +1,4 @@
-"""MySpace: video pages, the RSS of a video on mediaservices, the redirect of videos hosted on
+"""Stand-in (part of stubs/sites) for MySpace: video pages, the RSS of a video on mediaservices, the redirect of videos hosted on
 other sites, media on content.myspace.com and the login form on secure.myspace.com.
 
 Videos come from the "myspace" section of library.json.  A "private" video shows the private

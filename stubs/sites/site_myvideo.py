@@ -1,4 +1,4 @@
-"""MyVideo: watch pages www.myvideo.de/watch/ID/..., the player's video XML and media files.
+"""Stand-in (part of stubs/sites) for MyVideo: watch pages www.myvideo.de/watch/ID/..., the player's video XML and media files.
 
 A page of a video with "qualities" carries request_id=sig("myvideo", ID) in its flashvars; the
 XML (/dynamic/get_player_video_xml.php?request_id=R) gives the file head

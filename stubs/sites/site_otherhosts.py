@@ -1,4 +1,4 @@
-"""Other hosts: pages of sites the program has no parser for.
+"""Stand-in (part of stubs/sites) for Other hosts: pages of sites the program has no parser for.
 
 The "otherhosts" section of library.json lists "pages" by address: a blog post with "links"
 (to video pages on supported sites, or none), or a clip page showing its own "video" (from

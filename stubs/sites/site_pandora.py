@@ -1,4 +1,4 @@
-"""PandoraTV: channel pages, the player's info script and media files.
+"""Stand-in (part of stubs/sites) for PandoraTV: channel pages, the player's info script and media files.
 
 Page: http://channel.pandora.tv/channel/video.ptv?ch_userid=USER&prgid=ID.  The player asks
 http://www.pandora.tv/external/getVideoInfo.ptv?ch_userid=USER&prgid=ID&format=js for the title,

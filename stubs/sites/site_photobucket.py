@@ -1,4 +1,4 @@
-"""Photobucket: media pages sN.photobucket.com/user/USER/media/ID.flv.html, FLV files on
+"""Stand-in (part of stubs/sites) for Photobucket: media pages sN.photobucket.com/user/USER/media/ID.flv.html, FLV files on
 vidN.photobucket.com/albums/USER/ID.flv.
 
 Videos come from the "photobucket" section of library.json.  The page hands the file to its

@@ -1,4 +1,4 @@
-"""RedTube: watch pages www.redtube.com/ID, the player API and media on media.redtube.com.
+"""Stand-in (part of stubs/sites) for RedTube: watch pages www.redtube.com/ID, the player API and media on media.redtube.com.
 
 The API (/api/player?id=ID&token=T) wants T = sha256(ID + SUFFIX) in lower-case hex and a
 Referer that is the video's own page; it answers JSON with the stream URL, which needs

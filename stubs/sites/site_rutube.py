@@ -1,4 +1,4 @@
-"""Rutube: video pages, the info document on bl.rutube.ru, thumbnails on pic.rutube.ru.
+"""Stand-in (part of stubs/sites) for Rutube: video pages, the info document on bl.rutube.ru, thumbnails on pic.rutube.ru.
 
 Videos come from the "rutube" section of library.json; the id is the 32-hex vtag.  A page is
 /tracks/TRACK.html?v=VTAG (its canonical address) or /video/VTAG/; it carries the title, image,

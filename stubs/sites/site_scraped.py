@@ -1,4 +1,4 @@
-"""IFILM (the scraped site): video pages www.ifilm.com/video/ID, FLV files on
+"""Stand-in (part of stubs/sites) for IFILM (the scraped site): video pages www.ifilm.com/video/ID, FLV files on
 videos.ifilm.com/flv/ID.
 
 Videos come from the "scraped" section of library.json.  The page shows the runtime as

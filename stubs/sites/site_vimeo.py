@@ -1,4 +1,4 @@
-"""Vimeo: clip pages, play_redirect on player.vimeo.com, media on av.vimeo.com.
+"""Stand-in (part of stubs/sites) for Vimeo: clip pages, play_redirect on player.vimeo.com, media on av.vimeo.com.
 
 Videos come from the "vimeo" section of library.json ("qualities": sd/hd -> size).
 vimeo.com/ID is the clip page (clip id in the moogaloop og:video); vimeo.com/channels/NAME/ID

@@ -1,4 +1,4 @@
-"""VK (vk.com, vkontakte.ru): video pages in code page 1251, the login endpoint, thumbnails
+"""Stand-in (part of stubs/sites) for VK (vk.com, vkontakte.ru): video pages in code page 1251, the login endpoint, thumbnails
 on csN.userapi.com and media on csN.vk.com (or csN.vk.me for videos kept in another storage).
 
 Videos come from the "vk" section of library.json; an id is OWNER_VIDEO as in /video-2204_1105.

@@ -1,4 +1,4 @@
-"""Brightcove: the player links (link.brightcove.com ...?bctid=VIDEO or ?bclid=PLAYLIST), the
+"""Stand-in (part of stubs/sites) for Brightcove: the player links (link.brightcove.com ...?bctid=VIDEO or ?bclid=PLAYLIST), the
 XML media API on api.brightcove.com and media files on media.brightcove.com.
 
 Videos and playlists come from the "brightcove" section of library.json.  find_video_by_id

@@ -1,4 +1,4 @@
-"""YouTube: watch pages, get_video_info, media on googlevideo.com, thumbnails on ytimg.com,
+"""Stand-in (part of stubs/sites) for YouTube: watch pages, get_video_info, media on googlevideo.com, thumbnails on ytimg.com,
 list pages (playlist, user channel, search, show) and the Google login form.
 
 Videos come from the "youtube" section of library.json, plus the videos of its "series"
