@@ -8,7 +8,7 @@ all); each serves its feed with ?skin=rss.  The flash feed of a "private" video 
 without the session cookie of an account of that section.
 """
 import html, json, re
-from sites import Response, library, media_response, not_found, redirect, sig, video
+from sites import Response, forbidden, library, media_response, not_found, redirect, sig, video
 
 HOSTS = ["blip.tv"]
 EXT = {"web": ".flv", "source": ".mov", "portable": ".m4v", "ld_flv": "_ld.flv", "hd_flv": "_hd.flv"}
@@ -86,7 +86,7 @@ def handle(req):
                              f'flashvars="file=http://blip.tv/rss/flash/{v["id"]}&amp;autostart=false"></embed></body></html>')
     if kind == "rss/flash" and v:
         if v.get("private") and not logged_in(req):
-            return Response(403, "This episode is private.", "text/plain; charset=utf-8")
+            return forbidden("This episode is private.")
         return Response(200, f"<rss><channel><item><title>{html.escape(v['title'])}</title><blip:item_id>{v['id']}</blip:item_id>"
                              f"<blip:safename>{safename(v)}</blip:safename></item></channel></rss>", XML)
     if kind == "players/episode" and v:

@@ -6,7 +6,7 @@ path empty and gives the whole address as the file name.  Media need ?ec=sig("br
 A video with "youtube" embeds that YouTube video's player instead of its own.
 """
 import html, re
-from sites import Response, media_response, not_found, sig, video
+from sites import Response, forbidden, media_response, not_found, sig, video
 
 HOSTS = ["break.com"]
 
@@ -44,5 +44,5 @@ def handle(req):
     if not v or "youtube" in v:
         return not_found()
     if req.query.get("ec") != sig("break", v["id"]):
-        return Response(403, "Forbidden", "text/plain; charset=utf-8")
+        return forbidden()
     return media_response(req, f"break:{v['id']}", v["size"], "video/x-flv")

@@ -9,7 +9,7 @@ a YouTube video (its id, or "" when the partner gives none).  A "direct" player 
 """
 import html, json, re
 from urllib.parse import quote
-from sites import Response, media_response, not_found, sig, video
+from sites import Response, forbidden, media_response, not_found, sig, video
 
 HOSTS = ["dailymotion.com"]
 MEDIA = "http://vid.dailymotion.com"
@@ -58,7 +58,7 @@ def handle(req):
         if not q:
             return not_found()
         if token != sig(v["id"], name):
-            return Response(403, "Forbidden", "text/plain; charset=utf-8")
+            return forbidden()
         return media_response(req, f"embedded:{v['id']}:{name}", q["size"], "video/mp4")
     m = re.fullmatch(r"/(?:embed/)?video/([a-z0-9]+)(?:_[\w-]*)?", req.path)
     v = m and video("embedded", m.group(1))

@@ -15,7 +15,7 @@ A private video shows its page only with a login's cookie.
 """
 import hashlib, html, re
 from email.message import Message
-from sites import Request, Response, dispatch, library, media_response, not_found, png_bytes, redirect, sig, video
+from sites import Request, Response, dispatch, forbidden, library, media_response, not_found, png_bytes, redirect, sig, video
 
 HOSTS = ["mail.ru", "capture.videotools.example"]
 CP = "windows-1251"
@@ -110,7 +110,7 @@ def content(req):
     q, h = {"v": "sd", "hv": "hd"}[m[2]], req.query.get("h", "")
     md5 = "".join(format(b, "x") for b in hashlib.md5((h[11:] + sig("vsign", v["id"])).encode()).digest())
     if q not in v or len(h) != 16 or h[:11] != md5[:11] or req.query.get("u") != sig("urlhash", v["id"]):
-        return Response(403, "Forbidden", "text/plain; charset=utf-8")
+        return forbidden()
     return media_response(req, f"videomail:{v['id']}:{q}", v[q], "video/mp4" if q == "hd" else "video/x-flv")
 
 

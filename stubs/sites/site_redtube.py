@@ -5,7 +5,7 @@ Referer that is the video's own page; it answers JSON with the stream URL, which
 ?s=sig(ID).  Videos come from the "redtube" section of library.json.
 """
 import hashlib, html, json, re
-from sites import Response, media_response, not_found, sig, video
+from sites import Response, forbidden, media_response, not_found, sig, video
 
 HOSTS = ["redtube.com"]
 SUFFIX = "rt-player-9f3c"
@@ -50,7 +50,7 @@ def media(req):
     if not v:
         return not_found("No such file")
     if req.query.get("s") != sig("redtube", v["id"]):
-        return Response(403, "Forbidden", "text/plain; charset=utf-8")
+        return forbidden()
     return media_response(req, f"redtube:{v['id']}", v["size"], "video/mp4")
 
 

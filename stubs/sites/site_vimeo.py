@@ -6,7 +6,7 @@ is the channel form (clip id in the player div).  Both carry the signature and t
 play_redirect?clip_id=&sig=&time=&quality= checks before answering 302 with the media link.
 """
 import html, json, re, time
-from sites import Response, media_response, not_found, redirect, sig, video
+from sites import Response, forbidden, media_response, not_found, redirect, sig, video
 
 HOSTS = ["vimeo.com"]
 
@@ -38,7 +38,7 @@ def play_redirect(req):
     if v is None:
         return not_found("No such clip")
     if q.get("sig") != sig("vimeo", vid, q.get("time", "")):
-        return Response(403, "Forbidden: bad signature", "text/plain; charset=utf-8")
+        return forbidden("Forbidden: bad signature")
     if quality not in v["qualities"]:
         return not_found("This quality is not available")
     return redirect(f"http://av.vimeo.com/{vid}/{quality}.mp4?token={sig('vimeo-media', vid, quality)}")
@@ -52,7 +52,7 @@ def handle(req):
         m = re.fullmatch(r"/(\d+)/(\w+)\.mp4", path)
         v = m and video("vimeo", m[1])
         if not v or m[2] not in v["qualities"] or req.query.get("token") != sig("vimeo-media", m[1], m[2]):
-            return Response(403, "Forbidden", "text/plain; charset=utf-8")
+            return forbidden()
         return media_response(req, f"vimeo:{m[1]}:{m[2]}", v["qualities"][m[2]], "video/mp4")
     m = re.fullmatch(r"/(?:channels/[\w-]+/)?(\d+)/?", path)
     if m:

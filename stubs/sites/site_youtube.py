@@ -9,7 +9,7 @@ library's PL lists, UU/LL + channel id (uploads / liked), RD + video id (mix fro
 """
 import html, re, secrets
 from urllib.parse import quote, quote_plus
-from sites import Response, library, media_response, not_found, png_bytes, redirect, sig
+from sites import Response, forbidden, library, media_response, not_found, png_bytes, redirect, sig
 
 HOSTS = ["youtube.com", "youtu.be", "googlevideo.com", "ytimg.com", "accounts.google.com"]
 
@@ -84,7 +84,7 @@ def videoplayback(req):
     if not q:
         return not_found("No such stream")
     if req.query.get("signature") != sig(vid, q["itag"]):
-        return Response(403, "Forbidden: bad signature", "text/plain; charset=utf-8")
+        return forbidden("Forbidden: bad signature")
     return media_response(req, f"youtube:{vid}:{q['itag']}", q["size"], TYPES[q["itag"]])
 
 

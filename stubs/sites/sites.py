@@ -79,6 +79,10 @@ def redirect(location, status=302):
     return Response(status, f'<a href="{html.escape(location)}">moved</a>', headers={"Location": location})
 
 
+def forbidden(text="Forbidden"):
+    return Response(403, text, "text/plain; charset=utf-8")
+
+
 def not_found(text="Not found"):
     return Response(404, f"<html><head><title>Not found</title></head><body><p>{html.escape(text)}</p></body></html>")
 
@@ -245,13 +249,6 @@ def find_site(host):
 
 
 def dispatch(req):
-    if req.host in ("127.0.0.1", "localhost"):
-        if req.path == "/ca.pem":
-            with open(CA_PEM, "rb") as f:
-                return Response(200, f.read(), "application/x-pem-file")
-        names = "".join(f"<li>{m.__name__}: {html.escape(', '.join(h))}</li>" for m, h in SITES)
-        return Response(200, f"<html><body><h1>Site stub</h1><ul>{names}</ul>"
-                             '<p><a href="/ca.pem">CA certificate</a></p></body></html>')
     mod = find_site(req.host)
     if mod is None:
         return Response(404, f"<html><head><title>No such site</title></head><body><h1>No such site</h1>"
