@@ -94,14 +94,17 @@ public abstract class SiteBase
 			info = Prepare(channel, url);
 			ParseUserChannel(page, channel);
 		}
-		else if (isSearchQuery(page) || isSearchQuerySpecConstruction(page))
+		else if (isSearchQuery(page))
 		{
 			MultiVideoInfo search = new MultiVideoInfo();
 			info = Prepare(search, url);
-			if (isSearchQuery(page))
-				ParseSearchQuery(page, search);
-			else
-				ParseSearchQuerySpecConstruction(page, search);
+			ParseSearchQuery(page, search);
+		}
+		else if (isSearchQuerySpecConstruction(page))
+		{
+			MultiVideoInfo search = new MultiVideoInfo();
+			info = Prepare(search, url);
+			ParseSearchQuerySpecConstruction(page, search);
 		}
 		else
 		{
