@@ -20,9 +20,9 @@ public class HashedTokenParser : SiteBase
         httpwebReq.Referer = referer;
         httpwebReq.UserAgent = CryptoHelper.USER_AGENT;
 
-        Stream receiveStream = request.GetResponse().GetResponseStream();
-        StreamReader readStream = new StreamReader(receiveStream);
-        return (readStream.ReadToEnd());
+        using (WebResponse response = request.GetResponse())
+        using (StreamReader readStream = new StreamReader(response.GetResponseStream()))
+            return (readStream.ReadToEnd());
     }
 
     private string GetTitle(string url)

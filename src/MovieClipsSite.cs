@@ -37,11 +37,10 @@ public class MovieClipsSite : SiteBase
 				return;
 			}
 
-			// Indexing a missing key in a Hashtable gives null, so a missing status message makes
-			// ToString throw.
+			// A missing status message or status key reads as an empty string, so it gives 76.
 			if (values == null || values.Count <= 0
-				|| string.IsNullOrEmpty(values[CryptoHelper.movieClips_StatusMessageKey].ToString())
-				|| !values[CryptoHelper.movieClips_StatusKey].ToString().Equals(CryptoHelper.movieClips_StatusValue))
+				|| string.IsNullOrEmpty(Convert.ToString(values[CryptoHelper.movieClips_StatusMessageKey]))
+				|| !Convert.ToString(values[CryptoHelper.movieClips_StatusKey]).Equals(CryptoHelper.movieClips_StatusValue))
 			{
 				LastError = 76;
 				return;

@@ -77,9 +77,10 @@ public class MySpaceSite : SiteBase
 			string redirectLink = Regex.Match(pageData.HtmlText, CryptoHelper.rexMySpace_RedirectLink).Groups[1].ToString();
 			HttpWebRequest request = HttpSession.Instance().CreateRequest(redirectLink);
 			request.AllowAutoRedirect = false;
-			// Only the Location header of this response is read, and the response is never
-			// disposed.
-			string location = HttpSession.Instance().GetResponse(request).Headers[HttpResponseHeader.Location];
+			// Only the Location header of this response is read.
+			string location;
+			using (HttpWebResponse response = HttpSession.Instance().GetResponse(request))
+				location = response.Headers[HttpResponseHeader.Location];
 			// The redirect target is URL-escaped inside the Location value and is unescaped before
 			// it is requested.
 			string target = Uri.UnescapeDataString(Regex.Match(location, CryptoHelper.rexMySpace_RedirectTarget).Groups[1].ToString());

@@ -97,7 +97,8 @@ public class PandoraTvParser : SiteBase
     {
         // The view key is sent as the referer argument and the video hash as the url argument, in
         // the order ParseSingleVideo passes them.
-        using (StreamReader sr = new StreamReader(WebRequest.Create(CryptoHelper.PANDORA_SECRET_1 + referer + CryptoHelper.PANDORA_SECRET_2 + url + CryptoHelper.PANDORA_SECRET_3).GetResponse().GetResponseStream()))
+        using (WebResponse response = WebRequest.Create(CryptoHelper.PANDORA_SECRET_1 + referer + CryptoHelper.PANDORA_SECRET_2 + url + CryptoHelper.PANDORA_SECRET_3).GetResponse())
+        using (StreamReader sr = new StreamReader(response.GetResponseStream()))
             return sr.ReadToEnd();
     }
 

@@ -29,7 +29,12 @@ public class PhotobucketVideoParser : SiteBase {
 
         string input = null;
         HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.apa, CryptoHelper.apb, ref input);
-        // If the link pattern is missing from the page, input stays null and this unescape throws.
+        // A page without the link pattern has no video.
+        if (input == null)
+        {
+            eg = 68u;
+            return;
+        }
         QualityInfo qualityInfo = new QualityInfo(Uri.UnescapeDataString(input));
         qualityInfo.ff = FormatType.FLV;
         video.AddVideoLinkInfo(qualityInfo);

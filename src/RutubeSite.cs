@@ -53,8 +53,13 @@ public class RutubeSite : SiteBase
         else
         {
             // Without the video marker the canonical URL is taken from the page and parsing
-            // restarts; if that URL also lacks the marker, the recursion never ends.
+            // restarts; a canonical URL that is missing or also lacks the marker is a wrong address.
             Match mu = Regex.Match( htmlPage, CryptoHelper.RutubeCanonicalUrlPattern );
+            if( !mu.Groups[ 1 ].ToString().Contains( CryptoHelper.RutubeVideoUrlMarker ) )
+            {
+                ErrorCode = ErrorCode.RUTUBE_WRONG_URL_FORMAT;
+                return;
+            }
             data.sUrlOriginal = mu.Groups[ 1 ].ToString();
             ParseSingleVideo( data, info );
             return;
@@ -77,9 +82,9 @@ public class RutubeSite : SiteBase
             Match m3 = Regex.Match( htmlPage, CryptoHelper.RutubeSizePattern );
             qi2.nBytes = HtmlHelper.TotalBytes( m3.Groups[ 1 ].ToString() );
             // Bitrate in bits per second is bytes divided by duration, times 8; e.g. 3 000 000
-            // bytes over 60 s gives 400 000. A zero duration makes the division yield infinity
-            // before the cast.
-            qi2.dim.bitRate = (int) ( qi2.nBytes / info.fDuration * 8 );
+            // bytes over 60 s gives 400 000. Without a duration the bitrate stays 0.
+            if( info.fDuration > 0 )
+                qi2.dim.bitRate = (int) ( qi2.nBytes / info.fDuration * 8 );
 
             RtmpConnectionInfo rcInfo = new RtmpConnectionInfo()
             {
@@ -103,7 +108,8 @@ public class RutubeSite : SiteBase
 
             Match m = Regex.Match( htmlPage, CryptoHelper.RutubeHttpSizePattern );
             qi2.nBytes = HtmlHelper.TotalBytes( m.Groups[ 1 ].ToString() );
-            qi2.dim.bitRate = (int) ( qi2.nBytes / info.fDuration * 8 );
+            if( info.fDuration > 0 )
+                qi2.dim.bitRate = (int) ( qi2.nBytes / info.fDuration * 8 );
 
             info.AddVideoLinkInfo( qi2 );
         }

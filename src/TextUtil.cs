@@ -25,9 +25,8 @@ public static class TextUtil
 
         try
         {
-            decodedString = Uri.UnescapeDataString(str);
-            // Runs after unescaping, so an encoded "%2B" also becomes a space.
-            decodedString = decodedString.Replace('+', ' ');
+            // '+' stands for a space only before unescaping, so an encoded "%2B" stays a plus.
+            decodedString = Uri.UnescapeDataString(str.Replace('+', ' '));
         }
         catch
         {

@@ -159,9 +159,8 @@ public class VideoHostSite : SiteBase
         byte[] b = Encoding.GetEncoding( 1251 ).GetBytes( post );
         req.ContentLength = b.Length;
 
-        Stream os = req.GetRequestStream();
-        os.Write( b, 0, b.Length );
-        os.Close();
+        using( Stream os = req.GetRequestStream() )
+            os.Write( b, 0, b.Length );
 
         using( HttpWebResponse wr = HttpSession.Instance().GetResponse( req ) )
         using( StreamReader sr = new StreamReader( wr.GetResponseStream() ) )
@@ -241,9 +240,9 @@ public class VideoHostSite : SiteBase
 
         string baseUrl = null;
 
-        // The base address is derived from the thumbnail URL; if no thumbnail was found,
-        // sUrlVideoImage may be null and Regex.Match throws.
-        m = Regex.Match( info.sUrlVideoImage, CryptoHelper.VideoHostBaseUrlPattern );
+        // The base address is derived from the thumbnail URL; without a thumbnail there is none,
+        // and the links are taken from the mobile page.
+        m = Regex.Match( info.sUrlVideoImage ?? string.Empty, CryptoHelper.VideoHostBaseUrlPattern );
 
         if( m.Success )
             baseUrl = m.Groups[ 1 ].ToString().Replace( CryptoHelper.VideoHostBaseUrlFrom1, CryptoHelper.VideoHostBaseUrlTo1 ).Replace( CryptoHelper.VideoHostBaseUrlFrom2, CryptoHelper.VideoHostBaseUrlTo2 );

@@ -19,9 +19,10 @@ public class SingleVideoParser : SiteBase
 
 	protected override void ParseSingleVideo(PageData data, Downloader.Core.Interface.SingleVideoInfo info)
 	{
+		VideoInfoClient cap = null;
 		try
 		{
-			VideoInfoClient cap = new VideoInfoClient();
+			cap = new VideoInfoClient();
 			long start = DateTime.Now.Ticks / 10000L;
 			HttpVideoInfo[] infos = null;
 			while (DateTime.Now.Ticks / 10000L - start < 10000L)
@@ -46,6 +47,12 @@ public class SingleVideoParser : SiteBase
 		catch (Exception e)
 		{
 			this.ErrorCode = 68u;
+		}
+		finally
+		{
+			// The client's channel is released on every path.
+			if (cap != null)
+				cap.Abort();
 		}
 	}
 

@@ -136,8 +136,7 @@ public class YouTubeSiteParser : SiteBase
 		}
 		else
 		{
-			// A null or empty limit means a count of 1, which makes CollectVideos request no pages
-			// at all.
+			// A null or empty limit means a count of 1.
 			num = 1;
 		}
 		CollectVideos(pageInfo, text, ref pageInfo.m_pageTitle, num);
@@ -147,9 +146,9 @@ public class YouTubeSiteParser : SiteBase
 		List<VideoMetadata> list = new List<VideoMetadata>();
 		// Pages are requested 50 entries at a time; paging is the 1-based index of the first
 		// entry, so page i starts at i*50+1 (1, 51, 101, ...). The loop stops before a page whose
-		// start would reach maxCount, so maxCount 100 fetches two pages and maxCount 1 fetches
-		// none.
-		for (int i = 0; i * 50 + 1 < maxCount; i++)
+		// first entry would lie past maxCount, so maxCount 100 fetches two pages and maxCount 1
+		// fetches one.
+		for (int i = 0; i * 50 < maxCount; i++)
 		{
 			int num = i * 50 + 1;
 			string str = url + ((url.Contains('?') ? "&" : "?") + "gl=US&hl=en&persist_gl=1&persist_hl=1" + "&sort=dd&page_size=" + 50 + "&flow=list&paging=" + num);
@@ -358,8 +357,7 @@ public class YouTubeSiteParser : SiteBase
 
 	private static string ExtractFormatMap(string html)
 	{
-		// When the map is absent the empty group gives an empty string, which ParseFormatMap still
-		// turns into one entry.
+		// When the map is absent the empty group gives an empty string.
 		return Uri.UnescapeDataString(VideoPageRegexes.FmtMap.Match(html).Groups[1].ToString());
 	}
 
@@ -443,8 +441,7 @@ public class YouTubeSiteParser : SiteBase
 					entry.Type = parts[1];
 			}
 			// The URL is unescaped once here and the signature is appended; ParseSingleVideo
-			// unescapes it a second time. An entry with no url key reaches UnescapeDataString with
-			// null, which throws.
+			// unescapes it a second time.
 			entry.Url = Uri.UnescapeDataString(entry.Url);
 			entry.Url = entry.Url + CryptoHelper.SignatureParameter + entry.Sig;
 			entries.Add(entry);
@@ -683,6 +680,12 @@ public class YouTubeSiteParser : SiteBase
 		singleVideoInfo.ThumbnailUrl = videoInfo.ThumbnailUrl;
 		singleVideoInfo.Duration = videoInfo.Duration;
 		string text = ExtractFormatMap(videoInfoHtml);
+		// An info response without a format stream map has no video to offer.
+		if (string.IsNullOrEmpty(text))
+		{
+			errorCode = 68u;
+			return;
+		}
 		List<YouTubeEntry> list = new List<YouTubeEntry>();
 		ParseFormatMap(text, list);
 		list.ForEach(delegate(YouTubeEntry entry)
@@ -707,12 +710,11 @@ public class YouTubeSiteParser : SiteBase
 	protected override void ParseSearchQuerySpecConstruction(PageData pageData, MultiVideoInfo pageInfo)
 	{
 		string pageUrl = pageData.PageUrl;
-		string[] array = pageUrl.Split(':');
-		// Remove(0, 8) drops the first eight characters of the part before the first colon, and
-		// that remainder is used as the result limit passed to SearchVideos.
-		string value = array[0].Remove(0, 8);
-		// Only the text between the first and second colon becomes the query; anything after a
-		// second colon is lost. A URL with no colon throws IndexOutOfRangeException here.
+		string[] array = pageUrl.Split(new[] { ':' }, 2);
+		// The part before the first colon names the sort order, not a count, so the result limit is
+		// the one of the plain search.
+		string value = CryptoHelper.SearchResultLimit;
+		// Everything after the first colon becomes the query.
 		string text = Uri.EscapeDataString(array[1]);
 		SearchVideos(pageInfo, text, value);
 	}

@@ -43,8 +43,9 @@ def page(vid, mobile):
     else:
         cs, owner = server(vid)
         thumb = f"http://{cs}.userapi.com/u{owner}/video/l_{vtag(vid)}.jpg".replace("/", "\\/")
+        thumb = "" if v.get("nothumb") else f',"thumb":"{thumb}"'     # a video may have no picture yet
         body = (f'<div id="video_player"></div><script>var vars = {{"uid":"{owner}","vtag":"{vtag(vid)}",'
-                f'"host":"{cs}.vk.com","md_title":"{quote_plus(v["title"])}","thumb":"{thumb}"}};</script>')
+                f'"host":"{cs}.vk.com","md_title":"{quote_plus(v["title"])}"{thumb}}};</script>')
         if mobile:
             storage = v.get("storage", "vk.com")
             body += "".join(f'<video><source src="{media_url(vid, q, storage)}" type="video/mp4"></video>'

@@ -35,10 +35,14 @@ namespace SolriNor.Tests
 		[Fact]
 		public void MySpaceVideoFromAnotherSiteIsParsedThere()
 		{
-			SingleVideoInfo info = (SingleVideoInfo)Ui.Parse("http://www.myspace.com/thegardenband/video/aurora-clip/104523791");
-			Assert.Equal(new[] { "Northern Lights over Tromsø", "http://vimeo.com/48213377" }, new[] { info.Title, info.RedirectedUrl });
-			Assert.Equal(SiteKind.MYSPACE, (int)info.SiteID);
-			Assert.Equal(2, info.VideoLink.Count);
+			// Each parse gives its redirect's connection back, so a third one still gets through.
+			for (int i = 0; i < 3; i++)
+			{
+				SingleVideoInfo info = (SingleVideoInfo)Ui.Parse("http://www.myspace.com/thegardenband/video/aurora-clip/104523791");
+				Assert.Equal(new[] { "Northern Lights over Tromsø", "http://vimeo.com/48213377" }, new[] { info.Title, info.RedirectedUrl });
+				Assert.Equal(SiteKind.MYSPACE, (int)info.SiteID);
+				Assert.Equal(2, info.VideoLink.Count);
+			}
 		}
 
 		[Fact]

@@ -79,7 +79,7 @@ namespace SolriNor.Tests
 		}
 
 		[Fact]
-		public void VkPrivateDeniedMobileOnlyAndElsewhereStoredVideosTakeTheirPaths()
+		public void VkPrivateDeniedMobileOnlyElsewhereStoredAndUnpicturedVideosTakeTheirPaths()
 		{
 			Ui.WithAccount(SiteKind.VKONTAKTE, "vkfan@example.com", "лето2012", () =>
 			{
@@ -89,6 +89,10 @@ namespace SolriNor.Tests
 				Assert.Equal("http://m.vk.com/video5811_77?hd=1", mobile.RedirectedUrl);
 				Assert.EndsWith(".480.mp4", Assert.Single(Links(mobile)));
 				Assert.All(Links(Video("http://vk.com/video-2204_1105")), l => Assert.StartsWith("http://cs504.vk.me/u2204/videos/", l));
+				// Without a picture there is no base address, so the links come from the mobile page.
+				SingleVideoInfo unpictured = Video("http://vk.com/video1432_161002");
+				Assert.Null(unpictured.ImageUrl);
+				Assert.EndsWith(".360.mp4", Assert.Single(Links(unpictured)));
 			});
 		}
 
@@ -130,6 +134,8 @@ namespace SolriNor.Tests
 			Assert.Equal(new object[] { LinkProtocol.RTMP, 420000L, (int)(420000 / 185.0 * 8), "rutube_vod", "mp4:vol1/fcff223160290cceada8be4f32487531.mp4", "http://rutube.ru/tracks/3541287.html?v=fcff223160290cceada8be4f32487531" },
 				new object[] { rtmp.Protocol, rtmp.nBytes, rtmp.dim.bitRate, rtmp.rtmpConnectionInfo.sApp, rtmp.rtmpConnectionInfo.sPlayPath, rtmp.rtmpConnectionInfo.sPageUrl });
 			Assert.Equal(new object[] { LinkProtocol.HTTP, 300000L, (int)(300000 / 185.0 * 8), 300000L }, new object[] { http.Protocol, http.nBytes, http.dim.bitRate, Length(http.Link) });
+			// A page of no video has no canonical address to follow.
+			Ui.Parse("http://rutube.ru/video/00000000000000000000000000000000/", ErrorCode.RUTUBE_WRONG_URL_FORMAT);
 		}
 
 		[Fact]

@@ -147,6 +147,8 @@ namespace SolriNor.Tests
 			AbstractInfo info;
 			Assert.Equal(ErrorCode.VIDEO_FILE_NOT_FOUND, parser.Parse("https://www.youtube.com/about", out info));
 			Assert.Null(info);
+			// A video that is gone has no format stream map in its info.
+			Assert.Equal(ErrorCode.VIDEO_FILE_NOT_FOUND, parser.Parse("https://www.youtube.com/watch?v=NoSuchVideo", out info));
 			Assert.Equal(0u, parser.Parse(Cafe, out info));
 			Assert.Equal(new object[] { SiteKind.YOUTUBE_COM, Cafe, "Café Walk Tour" }, new object[] { (int)info.SiteID, info.OriginalUrl, info.Title });
 		}

@@ -69,6 +69,12 @@ namespace SolriNor.Tests
 			MultiVideoInfo found = Parse<MultiVideoInfo>(Site + "results?search_query=crane");
 			Assert.Equal("crane", found.Title);
 			Assert.Equal(new[] { "How to Fold a Paper Crane 304" }.Concat(Enumerable.Range(0, 10).Select(i => Lesson(1 + 6 * i))), Videos(found));
+			// A sort prefix searches the rest of the address, colons included.
+			AbstractInfo sorted;
+			Assert.Equal(0u, new YouTubeSiteParser().Parse("rating:crane", out sorted));
+			Assert.Equal(Videos(found), Videos((MultiVideoInfo)sorted));
+			Assert.Equal(0u, new YouTubeSiteParser().Parse("relevance:origami: frog", out sorted));
+			Assert.Equal(Enumerable.Range(0, 10).Select(i => Lesson(2 + 6 * i)), Videos((MultiVideoInfo)sorted));
 		}
 
 		[Fact]
