@@ -17,6 +17,7 @@ trap 'kill $xvfb $stub 2>/dev/null; rm -f /tmp/solrinor-sites.$$' EXIT
 for i in $(seq 100); do [ -s /tmp/solrinor-sites.$$ ] && break; sleep 0.1; done
 
 set +e
+rm -f "$out/results.xml"
 DISPLAY=$display http_proxy=$(head -1 /tmp/solrinor-sites.$$) MONO_IOMAP=all \
 	mono "$runner" "$out/SolriNor.Tests.dll" -noshadow -xml "$out/results.xml" "$@"
 python3 - "$out/results.xml" <<'PY'

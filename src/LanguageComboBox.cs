@@ -86,6 +86,7 @@ public class ExtendedComboBox : ComboBox
 		{
 			maxWidth = temp;
 		}
+		graphics.Dispose();
 		this.DropDownWidth = maxWidth + 20;
 	}
 

@@ -19,8 +19,7 @@ public class SettingsRepository
 		SettingsData data = null;
 		string connString = ConfigurationManager.ConnectionStrings[CryptoHelper.SettingsDataSet_get_SQLConnection].ToString();
 		SQLiteConnection conn = new SQLiteConnection(connString);
-		try { conn.Open(); }
-		catch (Exception e) { }
+		conn.Open();
 		SQLiteCommand c = new SQLiteCommand(CryptoHelper.SettingsDataSet_get_SQLGetSettingsEX, conn);
 		SQLiteDataReader r = c.ExecuteReader();
 		// Only the first row is read; with no rows the method returns null.
@@ -42,8 +41,7 @@ public class SettingsRepository
 	{
 		string connString = ConfigurationManager.ConnectionStrings[CryptoHelper.SettingsDataSet_set_SQLConnection].ToString();
 		SQLiteConnection conn = new SQLiteConnection(connString);
-		try { conn.Open(); }
-		catch (Exception e) { }
+		conn.Open();
 		SQLiteCommand c = new SQLiteCommand(CryptoHelper.SettingsDataSet_set_SQL_Get_settings, conn);
 		SQLiteDataReader r = c.ExecuteReader();
 		// When a row already exists, its stored agent value is carried into the full statement so

@@ -37,8 +37,7 @@ public class SettingsStore
 		{
 			string connString = ConfigurationManager.ConnectionStrings[CryptoHelper.SettingsStore_SQLConnection].ToString();
 			SQLiteConnection conn = new SQLiteConnection(connString);
-			try { conn.Open(); }
-			catch (Exception) { }
+			conn.Open();
 			SQLiteCommand c = new SQLiteCommand(CryptoHelper.SettingsStore_SQLGetValues, conn);
 			SQLiteDataReader r = c.ExecuteReader();
 			while (r.Read())

@@ -819,16 +819,24 @@ namespace SolriNor
             {
                 m_index = cmbQuality.SelectedIndex;
                 string strLocation = txtOutputPath.Text;
-                // Everything after the last dot is replaced. For example, "C:\v\clip.mp4" with
-                // extension flv becomes "C:\v\clip.flv".
-                txtOutputPath.Text = strLocation.Substring(0, strLocation.LastIndexOf(@".")) + "." + mediaInfo.VideoLink[m_index].Extension.ToString();
+                // Everything after the last dot is replaced, and a path without a dot gets the
+                // extension added. For example, "C:\v\clip.mp4" with extension flv becomes "C:\v\clip.flv".
+                int dot = strLocation.LastIndexOf(@".");
+                txtOutputPath.Text = strLocation.Substring(0, dot < 0 ? strLocation.Length : dot) + "." + mediaInfo.VideoLink[m_index].Extension.ToString();
 
-                HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(mediaInfo.VideoLink[m_index].Link);
-                webRequest.Credentials = CredentialCache.DefaultCredentials;
-                HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
-                Int64 webLength = webResponse.ContentLength;
-                webResponse.Close();
-                WriteLabelSize_Text(webLength, false);
+                try
+                {
+                    HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(mediaInfo.VideoLink[m_index].Link);
+                    webRequest.Credentials = CredentialCache.DefaultCredentials;
+                    HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
+                    Int64 webLength = webResponse.ContentLength;
+                    webResponse.Close();
+                    WriteLabelSize_Text(webLength, false);
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(ex.Message, strings.GetValue(CryptoHelper.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -969,8 +977,10 @@ namespace SolriNor
         public void UpdateProgress(Int64 CurrLength, Int64 FileLength, double rate)
         {
             // The multiplication is done in Int64 before the division, so large files do not
-            // overflow. For example, 5,000,000 of 20,000,000 bytes gives 25.
-            m_progress.Value = (int)(100 * CurrLength / FileLength);
+            // overflow. For example, 5,000,000 of 20,000,000 bytes gives 25. A server that sends no
+            // length (-1) leaves the bar as it is.
+            if (FileLength > 0)
+                m_progress.Value = (int)(100 * CurrLength / FileLength);
 
             int currPos = (int)(((double)CurrLength / (double)FileLength) * 100);
 
@@ -1003,7 +1013,16 @@ namespace SolriNor
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(mediaInfo.VideoLink[m_index].Link);
             webRequest.Credentials = CredentialCache.DefaultCredentials;
 
-            HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
+            HttpWebResponse webResponse;
+            try
+            {
+                webResponse = (HttpWebResponse)webRequest.GetResponse();
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(strings.GetValue(CryptoHelper.MessageDownloadError), strings.GetValue(CryptoHelper.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             // This is the total used for the percentage. UpdateProgress divides by it, and
             // completion is only detected when the bytes written equal it exactly.
             Int64 webLength = webResponse.ContentLength;
@@ -1039,8 +1058,18 @@ namespace SolriNor
             }
             m_sDestinationFile = txtOutputPath.Text;
             // FileMode.Create truncates any existing file at this path. FileShare.None keeps the
-            // file locked to other processes until it is closed at the end of this method.
-            m_fileDescriptor = new FileStream(m_sDestinationFile, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
+            // file locked to other processes until it is closed at the end of this method. A path
+            // that cannot be written closes the web stream and shows the error.
+            try
+            {
+                m_fileDescriptor = new FileStream(m_sDestinationFile, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
+            }
+            catch (Exception)
+            {
+                m_stream.Close();
+                MessageBox.Show(strings.GetValue(CryptoHelper.MessageDownloadError), strings.GetValue(CryptoHelper.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             int bytesRead = 0;
             byte[] buffer = new byte[2048];
             m_dateStart = System.DateTime.Now;
@@ -1067,14 +1096,19 @@ namespace SolriNor
                     System.Threading.Thread.Sleep(iDelay);
                     System.Windows.Forms.Application.DoEvents();
                 }
+                // A dropped connection can also end the reads early without an error, leaving the
+                // file shorter than the length the server gave.
+                if (!m_interrupt && webLength > m_fileDescriptor.Length)
+                    throw new IOException();
             }
             catch (Exception)
             {
+                MessageBox.Show(strings.GetValue(CryptoHelper.MessageDownloadError), strings.GetValue(CryptoHelper.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             // The file and stream are closed on every exit from the loop: end of data, interrupt,
-            // or a swallowed read or write error. This releases the exclusive lock on the output
-            // file.
+            // or a read or write error, which is shown. This releases the exclusive lock on the
+            // output file.
             m_fileDescriptor.Close();
             m_stream.Close();
         }
@@ -1256,10 +1290,12 @@ namespace SolriNor
                         if (mediaInfo.ImageUrl != null && mediaInfo.ImageUrl != "")
                         {
                             string requestedPath = Path.GetTempFileName();
-                            WebClient webClient = new WebClient();
-                            webClient.DownloadFile(mediaInfo.ImageUrl, requestedPath);
-                            Bitmap bitmap = new Bitmap(requestedPath);
-                            pictureBox4.Image = bitmap;
+                            using (WebClient webClient = new WebClient())
+                                webClient.DownloadFile(mediaInfo.ImageUrl, requestedPath);
+                            // The picture is copied so that the file is free to be deleted.
+                            using (Bitmap bitmap = new Bitmap(requestedPath))
+                                pictureBox4.Image = new Bitmap(bitmap);
+                            File.Delete(requestedPath);
                         }
                         else
                         {

@@ -3,7 +3,8 @@ list pages (playlist, user channel, search, show) and the Google login form.
 
 Videos come from the "youtube" section of library.json, plus the videos of its "series"
 (id = prefix + number, e.g. orgm0000001).  Stream URLs are
-http://r1.googlevideo.com/videoplayback?id=ID&itag=N and need &signature=sig(ID, N).
+http://r1.googlevideo.com/videoplayback?id=ID&itag=N and need &signature=sig(ID, N); a "live"
+video's stream comes without a length, and one with "drop_after" loses its connection early.
 List pages show 50 entries from the 1-based index `paging` (page_size 50).  Playlists: the
 library's PL lists, UU/LL + channel id (uploads / liked), RD + video id (mix from that video).
 """
@@ -85,7 +86,12 @@ def videoplayback(req):
         return not_found("No such stream")
     if req.query.get("signature") != sig(vid, q["itag"]):
         return forbidden("Forbidden: bad signature")
-    return media_response(req, f"youtube:{vid}:{q['itag']}", q["size"], TYPES[q["itag"]])
+    resp = media_response(req, f"youtube:{vid}:{q['itag']}", q["size"], TYPES[q["itag"]])
+    if v.get("live"):                   # a live stream's length is not known in advance
+        resp.length = False
+    if "drop_after" in v:               # the connection drops after that many bytes
+        resp.body = resp.body[:v["drop_after"]]
+    return resp
 
 
 def handle(req):

@@ -64,7 +64,9 @@ class Request:
 
 class Response:
     """A response: body may be bytes or str (encoded with `encoding`); headers a dict or
-    a list of (name, value) pairs (use the list form for several Set-Cookie lines)."""
+    a list of (name, value) pairs (use the list form for several Set-Cookie lines).  `length` is
+    the Content-Length sent, the body's own unless a module changes it: False sends none, so the
+    body ends when the connection closes; a larger number makes a connection that drops early."""
     def __init__(self, status=200, body=b"", content_type="text/html; charset=utf-8",
                  headers=None, encoding="utf-8"):
         if isinstance(body, str):
@@ -73,6 +75,7 @@ class Response:
             body = body.encode(encoding)
         self.status, self.body, self.content_type = status, body, content_type
         self.headers = list(headers.items()) if isinstance(headers, dict) else list(headers or [])
+        self.length = len(body)
 
 
 def redirect(location, status=302):
@@ -291,7 +294,11 @@ class Handler(BaseHTTPRequestHandler):
         resp = dispatch(req)
         self.send_response(resp.status)
         self.send_header("Content-Type", resp.content_type)
-        self.send_header("Content-Length", str(len(resp.body)))
+        if resp.length is not False:
+            self.send_header("Content-Length", str(resp.length))
+        if resp.length != len(resp.body):
+            self.send_header("Connection", "close")
+            self.close_connection = True
         for k, v in resp.headers:
             self.send_header(k, v)
         self.end_headers()

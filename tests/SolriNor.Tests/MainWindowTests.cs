@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Downloader.Core.Interface;
@@ -47,11 +49,15 @@ namespace SolriNor.Tests
 					Assert.Equal(new[] { "MP4 720p HD", "MP4 360p", "WebM 360p" }, form.cmbQuality.Items.Cast<string>());
 					Assert.Equal(folder + "\\Café Walk Tour.mp4", form.txtOutputPath.Text);
 
+					// A name typed without an extension gets the chosen quality's.
+					form.txtOutputPath.Text = folder + "\\walk";
+					form.cmbQuality.SelectedIndex = 1;
+					Assert.Equal(folder + "\\walk.mp4", form.txtOutputPath.Text);
 					form.cmbQuality.SelectedIndex = 2;
-					Assert.Equal(folder + "\\Café Walk Tour.webm", form.txtOutputPath.Text);
+					Assert.Equal(folder + "\\walk.webm", form.txtOutputPath.Text);
 					Assert.Equal("0.15MB", Ui.Field<Label>(form, "m_labelSize").Text);
 					Assert.Equal(new[] { "Information: " + form.strings.GetValue(CryptoHelper.MessageDownloadCompleted) }, Ui.Download(form));
-					Assert.Equal(Ui.Media("youtube:k3Xq9Lm2PzA:43", 160000), File.ReadAllBytes(Path.Combine(folder, "Café Walk Tour.webm")));
+					Assert.Equal(Ui.Media("youtube:k3Xq9Lm2PzA:43", 160000), File.ReadAllBytes(Path.Combine(folder, "walk.webm")));
 				}
 			});
 		}
@@ -105,6 +111,51 @@ namespace SolriNor.Tests
 					Assert.Empty(form.cmbQuality.Items);
 					Assert.Equal(folder, form.txtOutputPath.Text);
 					Assert.False(Ui.Field<Button>(form, "m_btnSettings").Enabled);
+				}
+			});
+		}
+
+		[Fact]
+		public void StreamWithoutALengthIsSavedToItsEnd()
+		{
+			WithSettings(CryptoHelper.true_val, folder =>
+			{
+				List<string> boxes;
+				using (FormVideoDownloader form = Ui.Open("https://www.youtube.com/watch?v=Hb7Lw2sQx9e", out boxes))
+				{
+					Ui.Download(form);
+					Assert.Equal(Ui.Media("youtube:Hb7Lw2sQx9e:18", 90000), File.ReadAllBytes(Path.Combine(folder, "Harbour Webcam.mp4")));
+				}
+			});
+		}
+
+		[Fact]
+		public void DroppedConnectionUnwritablePathAndNetworkDownShowTheDownloadError()
+		{
+			WithSettings(CryptoHelper.true_val, folder =>
+			{
+				List<string> boxes;
+				using (FormVideoDownloader form = Ui.Open("https://www.youtube.com/watch?v=Fj3Nd8wKq1t", out boxes))
+				{
+					string[] error = { "Error: " + form.strings.GetValue(CryptoHelper.MessageDownloadError) };
+					Assert.Equal(error, Ui.Download(form));
+					Assert.Equal(70000, new FileInfo(Path.Combine(folder, "Ferry Crossing.mp4")).Length);
+
+					Clipboard.SetText(Cafe);
+					Ui.AnswerBoxes(() => Ui.Click(form, "m_videoDownload_Click"));
+					form.txtOutputPath.Text = folder + "/missing\\Café Walk Tour.mp4";
+					Assert.Equal(error, Ui.Download(form));
+
+					// The network goes down between choosing the video and saving it.
+					form.txtOutputPath.Text = folder + "\\Café Walk Tour.mp4";
+					TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+					closed.Start();
+					closed.Stop();
+					IWebProxy proxy = WebRequest.DefaultWebProxy;
+					WebRequest.DefaultWebProxy = new WebProxy("http://localhost:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+					try { Assert.Equal(error, Ui.Download(form)); }
+					finally { WebRequest.DefaultWebProxy = proxy; }
+					Assert.False(File.Exists(Path.Combine(folder, "Café Walk Tour.mp4")));
 				}
 			});
 		}

@@ -42,7 +42,8 @@ namespace SolriNor.Tests
 			// A mix (RD + video id) starts with its video.
 			MultiVideoInfo mix = Parse<MultiVideoInfo>(Site + "playlist?list=RDp0Hy7VbC4sD");
 			Assert.Equal("Mix - How to Fold a Paper Crane", mix.Title);
-			Assert.Equal(new[] { "How to Fold a Paper Crane 304", "Café Walk Tour 185", "Mountain Sunrise Timelapse 62", "Cats & Dogs: Best Friends 47" }, Videos(mix));
+			Assert.Equal(new[] { "How to Fold a Paper Crane 304", "Café Walk Tour 185", "Mountain Sunrise Timelapse 62", "Cats & Dogs: Best Friends 47",
+				"Harbour Webcam 30", "Ferry Crossing 96" }, Videos(mix));
 		}
 
 		[Fact]
