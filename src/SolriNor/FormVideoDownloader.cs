@@ -978,13 +978,15 @@ namespace SolriNor
         {
             // The multiplication is done in Int64 before the division, so large files do not
             // overflow. For example, 5,000,000 of 20,000,000 bytes gives 25. A server that sends no
-            // length (-1) leaves the bar as it is.
+            // length (-1) leaves the bar and the percentage as they are.
             if (FileLength > 0)
+            {
                 m_progress.Value = (int)(100 * CurrLength / FileLength);
 
-            int currPos = (int)(((double)CurrLength / (double)FileLength) * 100);
+                int currPos = (int)(((double)CurrLength / (double)FileLength) * 100);
 
-            WriteLabelETA_Text(currPos.ToString() + "%");
+                WriteLabelETA_Text(currPos.ToString() + "%");
+            }
             m_labelRate.Text = rate.ToString();
             m_labelVRate.Text = "KB/s";
 
