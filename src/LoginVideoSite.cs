@@ -274,9 +274,8 @@ public class LoginVideoSite : SiteBase
 		loginRequest.ContentType = CryptoHelper.blip_PURLENCODED;
 		loginRequest.ContentLength = postBytes.Length;
 
-		System.IO.Stream requestStream = loginRequest.GetRequestStream();
-		requestStream.Write(postBytes, 0, postBytes.Length);
-		requestStream.Close();
+		using (System.IO.Stream requestStream = loginRequest.GetRequestStream())
+			requestStream.Write(postBytes, 0, postBytes.Length);
 
 
 		string sessionkey = null;

@@ -153,9 +153,8 @@ public class MySpaceSite : SiteBase
 		loginRequest.ContentType = CryptoHelper.mySpace_ContentType;
 		loginRequest.ContentLength = postBytes.Length;
 
-		Stream requestStream = loginRequest.GetRequestStream();
-		requestStream.Write(postBytes, 0, postBytes.Length);
-		requestStream.Close();
+		using (Stream requestStream = loginRequest.GetRequestStream())
+			requestStream.Write(postBytes, 0, postBytes.Length);
 
 		string sessionkey = null;
 
