@@ -12,31 +12,31 @@ public class BreakVideoParser : SiteBase {
 
     protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
     {
-        page.ei = HttpFetcher.Instance.RequestSource(page.eh, null, null);
+        page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.ra, CryptoHelper.rb, ref video.ep);
-        if (string.IsNullOrEmpty(video.ep))
-            HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.rc, CryptoHelper.rd, ref video.ep);
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.re, CryptoHelper.rf, ref video.eo);
-        // An embed match wins over a direct link. Code 74 together with em hands the page to the
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ra, CryptoHelper.rb, ref video.m_title);
+        if (string.IsNullOrEmpty(video.m_title))
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.rc, CryptoHelper.rd, ref video.m_title);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.re, CryptoHelper.rf, ref video.VideoDescription);
+        // An embed match wins over a direct link. Code 74 together with RedirectedUrl hands the page to the
         // embed target, and no quality is added.
-        Match match = Regex.Match(page.ei, CryptoHelper.rg);
+        Match match = Regex.Match(page.PageHtml, CryptoHelper.rg);
         if (match.Success)
         {
-            video.em = CryptoHelper.rh + match.Groups[1].ToString();
-            eg = 74u;
+            video.RedirectedUrl = CryptoHelper.rh + match.Groups[1].ToString();
+            m_error = ErrorCode.VIDEO_FROM_OTHER_SITE;
             return;
         }
 
         // Regex.Match never returns null. A failed match gives an empty group, so every part is a
         // string, empty if it was not found.
-        string input = Regex.Match(page.ei, CryptoHelper.ri).Groups[1].ToString();
+        string input = Regex.Match(page.PageHtml, CryptoHelper.ri).Groups[1].ToString();
 
-        string s = Regex.Match(page.ei, CryptoHelper.rj).Groups[1].ToString();
+        string s = Regex.Match(page.PageHtml, CryptoHelper.rj).Groups[1].ToString();
 
-        string text = Regex.Match(page.ei, CryptoHelper.rk).Groups[1].ToString();
+        string text = Regex.Match(page.PageHtml, CryptoHelper.rk).Groups[1].ToString();
 
-        string text2 = Regex.Match(page.ei, CryptoHelper.rl).Groups[1].ToString();
+        string text2 = Regex.Match(page.PageHtml, CryptoHelper.rl).Groups[1].ToString();
 
         string text3 = null;
         // When both prefix parts are empty, the link is built from the two remaining parts with a

@@ -28,54 +28,54 @@ public class EmbeddedVideoParser : SiteBase {
         // The page URL itself is checked for an embed id, so no page fetch is needed when one is
         // found.
         bool hasEmbed = false;
-        HtmlHelper.isExpressionExist(page.eh, CryptoHelper.tg, ref hasEmbed);
+        HtmlHelper.isExpressionExist(page.PageUrl, CryptoHelper.tg, ref hasEmbed);
         if (hasEmbed)
         {
             string embedId = null;
-            HtmlHelper.GetHtmlElement(page.eh, CryptoHelper.th, CryptoHelper.ti, ref embedId);
+            HtmlHelper.GetHtmlElement(page.PageUrl, CryptoHelper.th, CryptoHelper.ti, ref embedId);
             if (!string.IsNullOrEmpty(embedId))
             {
-                video.em = CryptoHelper.tj + embedId;
-                eg = 74u;
+                video.RedirectedUrl = CryptoHelper.tj + embedId;
+                m_error = ErrorCode.VIDEO_FROM_OTHER_SITE;
                 return;
             }
         }
 
-        page.ei = HttpFetcher.Instance.RequestSource(page.eh, null, null);
+        page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
         // A marker in the fetched page means the video is hosted elsewhere. Code 74 means an embed
         // was found; 76 means the marker was there but no embed URL could be read.
-        if (page.ei.Contains(CryptoHelper.tl))
+        if (page.PageHtml.Contains(CryptoHelper.tl))
         {
             string embedUrl = null;
-            if (HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.tm, CryptoHelper.tn, ref embedUrl) &&
+            if (HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.tm, CryptoHelper.tn, ref embedUrl) &&
                 !string.IsNullOrEmpty(embedUrl))
             {
-                video.em = string.Format(CryptoHelper.tk, embedUrl);
-                eg = 74u;
+                video.RedirectedUrl = string.Format(CryptoHelper.tk, embedUrl);
+                m_error = ErrorCode.VIDEO_FROM_OTHER_SITE;
                 return;
             }
 
-            eg = 76u;
+            m_error = ErrorCode.UNKNOWN_ERROR;
             return;
         }
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.sg, CryptoHelper.sh, ref video.ep);
-        if (video.ep == null)
-            HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.si, CryptoHelper.sj, ref video.ep);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sg, CryptoHelper.sh, ref video.m_title);
+        if (video.m_title == null)
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.si, CryptoHelper.sj, ref video.m_title);
         string s = null;
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.sk, CryptoHelper.sl, ref s);
-        video.ex = HtmlHelper.TotalSeconds(s);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sk, CryptoHelper.sl, ref s);
+        video.fDuration = HtmlHelper.TotalSeconds(s);
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.sm, CryptoHelper.sn, ref video.eo);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sm, CryptoHelper.sn, ref video.VideoDescription);
         string key = null;
         string source = null;
         // The direct-source branch returns without reaching the hash/file branch below, so the two
         // never mix.
-        if (HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.so, CryptoHelper.sp, ref source))
+        if (HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.so, CryptoHelper.sp, ref source))
         {
             TextUtil.fromUTF8toString(source, ref source);
-            HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.to, CryptoHelper.tp, ref key);
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.to, CryptoHelper.tp, ref key);
             // A direct link is added only when both the source and the key are non-empty.
             if (!string.IsNullOrEmpty(source) && !string.IsNullOrEmpty(key))
             {
@@ -84,14 +84,14 @@ public class EmbeddedVideoParser : SiteBase {
             }
 
             bool hasAlternative = false;
-            HtmlHelper.isExpressionExist(page.ei, CryptoHelper.tr, ref hasAlternative);
+            HtmlHelper.isExpressionExist(page.PageHtml, CryptoHelper.tr, ref hasAlternative);
             if (hasAlternative)
             {
                 string altHash = null;
                 string altFile = null;
                 // This reuses source. The direct value is already consumed, so overwriting it with
                 // the alternative block is harmless.
-                HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.ts, CryptoHelper.tt, ref source);
+                HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ts, CryptoHelper.tt, ref source);
                 TextUtil.fromUTF8toString(source, ref source);
                 HtmlHelper.GetHtmlElement(source, CryptoHelper.tu, CryptoHelper.tv, ref altHash);
                 HtmlHelper.GetHtmlElement(source, CryptoHelper.tw, CryptoHelper.tx, ref altFile);
@@ -105,7 +105,7 @@ public class EmbeddedVideoParser : SiteBase {
             return;
         }
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.sq, CryptoHelper.sr, ref source);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sq, CryptoHelper.sr, ref source);
         TextUtil.fromUTF8toString(source, ref source);
         string hash = null;
         HtmlHelper.GetHtmlElement(source, CryptoHelper.ss, CryptoHelper.st, ref hash);
@@ -115,7 +115,7 @@ public class EmbeddedVideoParser : SiteBase {
         {
             // Only the file's last segment is kept, which yields the name at the end of the path.
             QualityInfo qualityInfo = new QualityInfo(CryptoHelper.sw + hash + CryptoHelper.sx + ext(file));
-            qualityInfo.ff = FormatType.MP4;
+            qualityInfo.Format = FormatType.MP4;
             video.AddVideoLinkInfo(qualityInfo);
         }
 
@@ -139,7 +139,7 @@ public class EmbeddedVideoParser : SiteBase {
         }
 
         QualityInfo qualityInfo2 = new QualityInfo(CryptoHelper.te + hash + CryptoHelper.tf + ext(file));
-        qualityInfo2.ff = FormatType.MP4;
+        qualityInfo2.Format = FormatType.MP4;
         video.AddVideoLinkInfo(qualityInfo2);
     }
 

@@ -14,20 +14,20 @@ public class FallbackVideoParser : SiteBase {
 
     protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
     {
-        page.ei = HttpFetcher.Instance.RequestSource(page.eh, null, null);
+        page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.ua, CryptoHelper.ub, ref video.ep);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ua, CryptoHelper.ub, ref video.m_title);
         // The alternate title pattern runs only when the first pattern set nothing.
-        if (video.ep == null)
-            HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.uc, CryptoHelper.ud, ref video.ep);
-        Match match = Regex.Match(page.ei, CryptoHelper.ue);
+        if (video.m_title == null)
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.uc, CryptoHelper.ud, ref video.m_title);
+        Match match = Regex.Match(page.PageHtml, CryptoHelper.ue);
         if (match.Success)
         {
-            video.eo = Uri.UnescapeDataString(match.Groups[1].ToString());
+            video.VideoDescription = Uri.UnescapeDataString(match.Groups[1].ToString());
         }
 
         string input2 = null;
-        Match match2 = Regex.Match(page.ei, CryptoHelper.uf);
+        Match match2 = Regex.Match(page.PageHtml, CryptoHelper.uf);
         if (match2.Success)
         {
             input2 = match2.Groups[1].ToString();
@@ -42,7 +42,7 @@ public class FallbackVideoParser : SiteBase {
             return;
         }
 
-        eg = 68u;
+        m_error = ErrorCode.VIDEO_FILE_NOT_FOUND;
     }
 
     public override SiteKind SiteID

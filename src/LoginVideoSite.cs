@@ -47,7 +47,7 @@ public class LoginVideoSite : SiteBase
 		try {
 			// A missing entry for key 38 throws KeyNotFoundException, which the catch turns into a
 			// false return; LoginInfoExists checks the same key.
-			var loginInfo = HttpSession.Instance().GlobalInfo.LoginInfoTable[38u];
+			var loginInfo = HttpSession.Instance().GlobalInfo.LoginInfoTable[SiteKind.BLIP];
 			string flick = Blip_GetLoginFlick(sourceLogin);
 			Blip_UpdateLoginString(ref flick, loginInfo.UserName, loginInfo.Password);
 			Blip_UpdateLoginCache(flick);
@@ -63,7 +63,7 @@ public class LoginVideoSite : SiteBase
 	/// <returns></returns>
 	public override bool LoginInfoExists()
 	{
-		return HttpSession.Instance().GlobalInfo.LoginInfoTable.ContainsKey(38u);
+		return HttpSession.Instance().GlobalInfo.LoginInfoTable.ContainsKey(SiteKind.BLIP);
 	}
 
 
@@ -143,7 +143,7 @@ public class LoginVideoSite : SiteBase
 		// If neither link host matched, Link is still unset here.
 		videoInfo.Link = videoInfo.Link.Replace(CryptoHelper.UnnecessaryText, "");
 
-		LastError = 74;
+		LastError = ErrorCode.VIDEO_FROM_OTHER_SITE;
 	}
 
 
@@ -163,7 +163,7 @@ public class LoginVideoSite : SiteBase
 		// Only this request is guarded; failures in the later requests are not caught in this
 		// method.
 		try { response = HttpFetcher.Instance.RequestSource(CryptoHelper.blip_MFormatBase + player, null, null); }
-		catch { return 70; }
+		catch { return ErrorCode.AUTH_NEEDED; }
 
 		// The title match replaces the whole response, and that value is then used as a URL part
 		// in every quality request below.

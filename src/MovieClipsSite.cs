@@ -33,7 +33,7 @@ public class MovieClipsSite : SiteBase
 			values = new Hashtable();
 			if (!HtmlHelper.parseXmlValues(xmlUrl, fields, ref values))
 			{
-				LastError = 76;
+				LastError = ErrorCode.UNKNOWN_ERROR;
 				return;
 			}
 
@@ -42,11 +42,11 @@ public class MovieClipsSite : SiteBase
 				|| string.IsNullOrEmpty(Convert.ToString(values[CryptoHelper.movieClips_StatusMessageKey]))
 				|| !Convert.ToString(values[CryptoHelper.movieClips_StatusKey]).Equals(CryptoHelper.movieClips_StatusValue))
 			{
-				LastError = 76;
+				LastError = ErrorCode.UNKNOWN_ERROR;
 				return;
 			}
 
-			LastError = 72;
+			LastError = ErrorCode.ERROR_COUNTRY_BLOCK;
 			return;
 		}
 

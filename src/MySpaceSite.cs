@@ -43,7 +43,7 @@ public class MySpaceSite : SiteBase
 		{
 			// A missing entry for key 41 throws inside the try, so Login returns false;
 			// LoginInfoExists checks the same key.
-			var loginInfo = HttpSession.Instance().GlobalInfo.LoginInfoTable[41u];
+			var loginInfo = HttpSession.Instance().GlobalInfo.LoginInfoTable[SiteKind.MYSPACE];
 			string form = MySpace_GetLoginForm(sourceLogin);
 			MySpace_UpdateLoginString(ref form, loginInfo.UserName, loginInfo.Password);
 			MySpace_UpdateLoginCache(form);
@@ -55,7 +55,7 @@ public class MySpaceSite : SiteBase
 
 	public override bool LoginInfoExists()
 	{
-		return HttpSession.Instance().GlobalInfo.LoginInfoTable.ContainsKey(41u);
+		return HttpSession.Instance().GlobalInfo.LoginInfoTable.ContainsKey(SiteKind.MYSPACE);
 	}
 
 	protected override void ParseSingleVideo(PageData pageData, SingleVideoInfo videoInfo)
@@ -64,7 +64,7 @@ public class MySpaceSite : SiteBase
 		// Pages carrying the private marker stop here with error 70 before any ID is looked for.
 		if (pageData.HtmlText.Contains(CryptoHelper.mySpace_PrivateMarker))
 		{
-			LastError = 70;
+			LastError = ErrorCode.AUTH_NEEDED;
 			return;
 		}
 
@@ -86,7 +86,7 @@ public class MySpaceSite : SiteBase
 			string target = Uri.UnescapeDataString(Regex.Match(location, CryptoHelper.rexMySpace_RedirectTarget).Groups[1].ToString());
 			match = Regex.Match(HttpFetcher.Instance.RequestSource(target, null, null), CryptoHelper.rexMySpace_MediaLink);
 			videoInfo.Link = match.Groups[1].ToString();
-			LastError = 74;
+			LastError = ErrorCode.VIDEO_FROM_OTHER_SITE;
 			return;
 		}
 

@@ -13,30 +13,30 @@ public class PhotobucketVideoParser : SiteBase {
 
     protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
     {
-        page.ei = HttpFetcher.Instance.RequestSource(page.eh, null, null);
+        page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.apc, CryptoHelper.apd, ref video.ep);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apc, CryptoHelper.apd, ref video.m_title);
         // A second pattern is tried only when the first found nothing at all; an empty string does
         // not trigger it.
-        if (video.ep == null)
-            HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.ape, CryptoHelper.apf, ref video.ep);
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.apg, CryptoHelper.aph, ref video.eo);
-        if (video.eo != null)
+        if (video.m_title == null)
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ape, CryptoHelper.apf, ref video.m_title);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apg, CryptoHelper.aph, ref video.VideoDescription);
+        if (video.VideoDescription != null)
         {
             // The page holds the description URL-escaped, so it is unescaped before it is stored.
-            video.eo = Uri.UnescapeDataString(video.eo);
+            video.VideoDescription = Uri.UnescapeDataString(video.VideoDescription);
         }
 
         string input = null;
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.apa, CryptoHelper.apb, ref input);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apa, CryptoHelper.apb, ref input);
         // A page without the link pattern has no video.
         if (input == null)
         {
-            eg = 68u;
+            m_error = ErrorCode.VIDEO_FILE_NOT_FOUND;
             return;
         }
         QualityInfo qualityInfo = new QualityInfo(Uri.UnescapeDataString(input));
-        qualityInfo.ff = FormatType.FLV;
+        qualityInfo.Format = FormatType.FLV;
         video.AddVideoLinkInfo(qualityInfo);
     }
 

@@ -14,12 +14,12 @@ public class ScrapedVideoParser : SiteBase {
 
     protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
     {
-        page.ei = HttpFetcher.Instance.RequestSource(page.eh, null, null);
+        page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.aek, CryptoHelper.ael, ref video.ep);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aek, CryptoHelper.ael, ref video.m_title);
 
         string duration = null;
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.aem, CryptoHelper.aen, ref duration);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aem, CryptoHelper.aen, ref duration);
         // This narrows the fragment from the step above. If that step found nothing, duration
         // stays null here.
         HtmlHelper.GetHtmlElement(duration, CryptoHelper.aeo, (string) null, ref duration);
@@ -27,20 +27,20 @@ public class ScrapedVideoParser : SiteBase {
         // leaves the previous value in place.
         if (HtmlHelper.parseSec(ref duration))
         {
-            video.ex = Convert.ToInt32(duration);
+            video.fDuration = Convert.ToInt32(duration);
         }
 
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.aep, CryptoHelper.aeq, ref video.eo);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aep, CryptoHelper.aeq, ref video.VideoDescription);
 
         string videoId = null;
         string host = null;
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.aer, CryptoHelper.aes, ref videoId);
-        HtmlHelper.GetHtmlElement(page.ei, CryptoHelper.aet, CryptoHelper.aeu, ref host);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aer, CryptoHelper.aes, ref videoId);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aet, CryptoHelper.aeu, ref host);
 
         // The download address is joined from two separate page values. If either is missing the
         // link is still built, just from a partial string.
         QualityInfo qualityInfo = new QualityInfo(host + CryptoHelper.aev + videoId);
-        qualityInfo.ff = FormatType.FLV;
+        qualityInfo.Format = FormatType.FLV;
         video.AddVideoLinkInfo(qualityInfo);
     }
 

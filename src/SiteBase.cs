@@ -14,14 +14,12 @@ public abstract class SiteBase
 		public string PageHtml;
 
 		// Other names of the address.
-		public string eh { get { return PageUrl; } set { PageUrl = value; } }
 		public string url { get { return PageUrl; } set { PageUrl = value; } }
 		public string Url { get { return PageUrl; } set { PageUrl = value; } }
 		public string URL { get { return PageUrl; } set { PageUrl = value; } }
 		public string sUrlOriginal { get { return PageUrl; } set { PageUrl = value; } }
 
 		// Other names of the text.
-		public string ei { get { return PageHtml; } set { PageHtml = value; } }
 		public string page { get { return PageHtml; } set { PageHtml = value; } }
 		public string HtmlText { get { return PageHtml; } set { PageHtml = value; } }
 		public string Html { get { return PageHtml; } set { PageHtml = value; } }
@@ -38,7 +36,6 @@ public abstract class SiteBase
 	protected ErrorCode ErrorCode { get { return m_error; } set { m_error = value.m_error; } }
 	protected uint LastError { get { return m_error; } set { m_error = value; } }
 	protected uint errorCode { get { return m_error; } set { m_error = value; } }
-	protected uint eg { get { return m_error; } set { m_error = value; } }
 
 	/// <summary>
 	/// WARNNING: the video is on another site (code 74); ERROR: a parse error

@@ -42,11 +42,11 @@ public class SingleVideoParser : SiteBase
 			if (infos.Length != 0)
 				this.ErrorCode = ParseSourseReply(data, info, infos);
 			else
-				this.ErrorCode = 81u;
+				this.ErrorCode = ErrorCode.CAPTURELIB_EMPTY_LIST;
 		}
 		catch (Exception e)
 		{
-			this.ErrorCode = 68u;
+			this.ErrorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 		}
 		finally
 		{

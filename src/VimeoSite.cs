@@ -39,7 +39,7 @@ public class VimeoSite : SiteBase
 		{
 			// A failed standard link sets LastError to 68, but the HD request below still runs.
 			if (response.StatusCode != HttpStatusCode.Found || response.Headers[HttpResponseHeader.Location] == null)
-				LastError = 68;
+				LastError = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			else
 			{
 				QualityInfo quality = new QualityInfo(response.Headers[HttpResponseHeader.Location]);

@@ -32,7 +32,7 @@ public class XmlPlaylistSite : SiteBase
 		string duration = GetNodeText(node, s_durationPath);
 
 		if (string.IsNullOrEmpty(mediaUrl))
-			throw new SiteErrorException(66);
+			throw new SiteErrorException(ErrorCode.PARSING_ERROR);
 
 		if (!absoluteUrl)
 			mediaUrl = s_mediaBaseUrl + CryptoHelper.xmlPlaylist_PathSeparator + mediaUrl.TrimStart('\\', '/');
@@ -78,13 +78,13 @@ public class XmlPlaylistSite : SiteBase
 			Match match = Regex.Match(pageData.Url, s_playlistPattern);
 			// The pattern must have exactly one capture group; its value is the playlist ID.
 			if (!match.Success || match.Groups.Count != 2)
-				throw new SiteErrorException(67);
+				throw new SiteErrorException(ErrorCode.INPUT_URL_ERROR);
 
 			string playlistId = match.Groups[1].Value;
 			string requestUrl = string.Format(CryptoHelper.xmlPlaylist_PlaylistUrlFormat, s_apiBaseUrl, playlistId);
 			string responseXml = HttpFetcher.Instance.RequestSource(requestUrl, null, null);
 			if (responseXml == null)
-				throw new SiteErrorException(66);
+				throw new SiteErrorException(ErrorCode.PARSING_ERROR);
 
 			XmlDocument document = new XmlDocument();
 			// Setting XmlResolver to null stops the document from loading external resources such
@@ -118,7 +118,7 @@ public class XmlPlaylistSite : SiteBase
 		}
 		catch
 		{
-			LastError = 66;
+			LastError = ErrorCode.PARSING_ERROR;
 		}
 	}
 
@@ -128,13 +128,13 @@ public class XmlPlaylistSite : SiteBase
 		{
 			Match match = Regex.Match(pageData.Url, s_videoPattern);
 			if (!match.Success || match.Groups.Count != 2)
-				throw new SiteErrorException(67);
+				throw new SiteErrorException(ErrorCode.INPUT_URL_ERROR);
 
 			string videoId = match.Groups[1].Value;
 			string requestUrl = string.Format(CryptoHelper.xmlPlaylist_VideoUrlFormat, s_apiBaseUrl, videoId);
 			string responseXml = HttpFetcher.Instance.RequestSource(requestUrl, null, null);
 			if (responseXml == null)
-				throw new SiteErrorException(66);
+				throw new SiteErrorException(ErrorCode.PARSING_ERROR);
 
 			XmlDocument document = new XmlDocument();
 			document.XmlResolver = null;
@@ -142,7 +142,7 @@ public class XmlPlaylistSite : SiteBase
 
 			XmlNode videoNode = document.DocumentElement.SelectSingleNode(s_videoNodePath);
 			if (videoNode == null)
-				throw new SiteErrorException(66);
+				throw new SiteErrorException(ErrorCode.PARSING_ERROR);
 
 			FillVideoInfo(pageData.Url, videoNode, videoInfo, false);
 		}
@@ -152,7 +152,7 @@ public class XmlPlaylistSite : SiteBase
 		}
 		catch
 		{
-			LastError = 66;
+			LastError = ErrorCode.PARSING_ERROR;
 		}
 	}
 

@@ -126,7 +126,7 @@ public class YouTubeSiteParser : SiteBase
 				{
 					// A zero or negative limit sets errorCode 67 but the search still runs with
 					// the default 1000.
-					errorCode = 67u;
+					errorCode = ErrorCode.INPUT_URL_ERROR;
 				}
 				else if (num2 < 1000)
 				{
@@ -542,7 +542,7 @@ public class YouTubeSiteParser : SiteBase
 		// With no response body the failure is reported as the generic error 68.
 		if (exception.Response == null)
 		{
-			errorCode = 68u;
+			errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			return;
 		}
 		using (WebResponse webResponse = exception.Response)
@@ -551,16 +551,16 @@ public class YouTubeSiteParser : SiteBase
 			{
 				StreamReader streamReader = new StreamReader(stream);
 				string text = streamReader.ReadToEnd();
-				bool flag = HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(1u);
+				bool flag = HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(SiteKind.YOUTUBE_COM);
 				if (text.Contains("Your IP is temporarily banned"))
 				{
 					// A temporary IP ban maps to 71 when stored login data exists for key 1 and to
 					// 70 otherwise.
-					errorCode = (flag ? 71u : 70u);
+					errorCode = (flag ? ErrorCode.LOGIN_NOT_CORRESPONDED : ErrorCode.AUTH_NEEDED);
 				}
 				else
 				{
-					errorCode = 68u;
+					errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 				}
 			}
 		}
@@ -643,7 +643,7 @@ public class YouTubeSiteParser : SiteBase
 		string str = ExtractVideoKey(pageData.PageUrl);
 		if (string.IsNullOrEmpty(str))
 		{
-			errorCode = 68u;
+			errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			return;
 		}
 		string videoInfoHtml;
@@ -655,7 +655,7 @@ public class YouTubeSiteParser : SiteBase
 			// parsed.
 			if (videoInfoHtml.Contains("errorcode=150"))
 			{
-				errorCode = 70u;
+				errorCode = ErrorCode.AUTH_NEEDED;
 				return;
 			}
 		}
@@ -666,7 +666,7 @@ public class YouTubeSiteParser : SiteBase
 		}
 		if (string.IsNullOrEmpty(videoInfoHtml))
 		{
-			errorCode = 68u;
+			errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			return;
 		}
 		singleVideoInfo.PageData = pageData.PageHtml;
@@ -683,7 +683,7 @@ public class YouTubeSiteParser : SiteBase
 		// An info response without a format stream map has no video to offer.
 		if (string.IsNullOrEmpty(text))
 		{
-			errorCode = 68u;
+			errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			return;
 		}
 		List<YouTubeEntry> list = new List<YouTubeEntry>();
@@ -732,7 +732,7 @@ public class YouTubeSiteParser : SiteBase
 	}
 	public override bool LoginInfoExists()
 	{
-		return HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(1u);
+		return HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(SiteKind.YOUTUBE_COM);
 	}
 
 
@@ -740,7 +740,7 @@ public class YouTubeSiteParser : SiteBase
 	{
 		// The indexer throws KeyNotFoundException when no login data is stored under key 1;
 		// LoginInfoExists checks this.
-		AccountCredentials loginInfo = HttpSession.Instance().GlobalInfo.LoginInfo[1u];
+		AccountCredentials loginInfo = HttpSession.Instance().GlobalInfo.LoginInfo[SiteKind.YOUTUBE_COM];
 		YouTubeAuthenticator authenticator = new YouTubeAuthenticator();
 		bool result = authenticator.Login(loginInfo, HttpFetcher.Instance);
 		return result;

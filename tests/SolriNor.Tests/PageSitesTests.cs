@@ -18,7 +18,7 @@ namespace SolriNor.Tests
 				new[] { "FLV" }, 0, "break:2316547", 210000, "");
 			// Without media host and path the file name is the whole address.
 			SingleVideoInfo legacy = (SingleVideoInfo)Ui.Parse("https://www.break.com/video/dog-rides-a-wave-2298810");
-			Assert.Equal(new[] { "Dog Rides a Wave", "A surfing terrier off the coast." }, new[] { legacy.Title, legacy.eo });
+			Assert.Equal(new[] { "Dog Rides a Wave", "A surfing terrier off the coast." }, new[] { legacy.Title, legacy.VideoDescription });
 			Assert.StartsWith("http://media2.break.com/legacy/2298810.flv?ec=", legacy.VideoLink.Single().Link);
 		}
 
@@ -37,7 +37,7 @@ namespace SolriNor.Tests
 		{
 			Ui.ShowsAndDownloads("http://s12.photobucket.com/user/marta_k/media/lake_jump.flv.html", "Jumping into the Lake",
 				new[] { "FLV" }, 0, "photobucket:lake_jump", 130000, "");
-			Assert.Equal("Summer 2009, cold water!", ((SingleVideoInfo)Ui.Parse("http://s12.photobucket.com/user/marta_k/media/lake_jump.flv.html")).eo);
+			Assert.Equal("Summer 2009, cold water!", ((SingleVideoInfo)Ui.Parse("http://s12.photobucket.com/user/marta_k/media/lake_jump.flv.html")).VideoDescription);
 		}
 
 		[Fact]

@@ -13,7 +13,7 @@ namespace Downloader.Core.Interface
 		/// <summary>
 		/// Описание
 		/// </summary>
-		public string eo;
+		public string VideoDescription;
 
 		/// <summary>
 		/// Картинка видео
@@ -38,24 +38,20 @@ namespace Downloader.Core.Interface
 		}
 
 		// Other names of the title.
-		public ref string ep { get { return ref m_title; } }
 		public ref string sVideoTitle { get { return ref m_title; } }
 		public string title { get { return m_title; } set { m_title = value; } }
 		public string VideoTitle { get { return m_title; } set { m_title = value; } }
 		public string TargetFileName { get { return m_title; } set { m_title = value; } }
 
 		// Other names of the link to the page on another site.
-		public string em { get { return RedirectedUrl; } set { RedirectedUrl = value; } }
 		public string Link { get { return RedirectedUrl; } set { RedirectedUrl = value; } }
 		public string sUrlVideoHTML { get { return RedirectedUrl; } set { RedirectedUrl = value; } }
 
-		// Other names of the thumbnail, the duration, the description and the site.
+		// Other names of the thumbnail, the duration and the site.
 		public string sUrlVideoImage { get { return ImageUrl; } set { ImageUrl = value; } }
 		public string ThumbnailUrl { get { return ImageUrl; } set { ImageUrl = value; } }
 		public long m_duration { get { return Duration; } set { Duration = value; } }
 		public double fDuration { get { return Duration; } set { Duration = (long)value; } }
-		public double ex { get { return Duration; } set { Duration = (long)value; } }
-		public string VideoDescription { get { return eo; } set { eo = value; } }
 		public SiteKind Site { get { return SiteID; } set { SiteID = value; } }
 		public SiteKind WebSiteID { get { return SiteID; } set { SiteID = value; } }
 	}
