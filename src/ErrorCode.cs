@@ -7,10 +7,10 @@ public class ErrorCode
     /// <summary>
     /// Lets a plain uint code be used where an ErrorCode is expected.
     /// </summary>
-    public static implicit operator ErrorCode(uint opacity)
+    public static implicit operator ErrorCode(uint code)
     {
         ErrorCode err = new ErrorCode();
-        err.m_error = opacity;
+        err.m_error = code;
         return err;
     }
 

@@ -12,12 +12,12 @@ namespace Downloader.Core.Interface
 		/// The constants are the values that ToString maps to a text description; any other value
 		/// has none.
 		/// </summary>
-		public const int FormatFour = 4;
-		public const int FormatOne = 1;
-		public const int FormatThree = 3;
-		public const int FormatTwo = 2;
-		public const int FormatFive = 5;
-		public const int FormatSix = 6;
+		public const int MP4HDFormat = 4;
+		public const int MP4NormalFormat = 1;
+		public const int WEBMHDFormatWithoutAudio = 3;
+		public const int WEBMHDFormat = 2;
+		public const int WEBMNormalFormat = 5;
+		public const int OGGNormalFormat = 6;
 
 		/// <summary>
 		/// Container formats of the site links; ToString has no text for them.
@@ -36,26 +36,26 @@ namespace Downloader.Core.Interface
 		/// <summary>
 		/// Оператор неявного приведения типа FormatType (Видеостостояние) к typeof(int).
 		/// </summary>
-		/// <param name="g">Видеостостояние</param>
+		/// <param name="format">Видеостостояние</param>
 		/// <returns>Переменная типа typeof(int)</returns>
-		public static implicit operator int(FormatType g)
+		public static implicit operator int(FormatType format)
 		{
 			// A null FormatType throws here, since there is no null check.
-			return g.state;
+			return format.state;
 		}
 
 		/// <summary>
 		/// Оператор неявного приведения типа typeof(int) к FormatType (Видеостостояние).
 		/// </summary>
-		/// <param name="g">Переменная типа typeof(int)</param>
+		/// <param name="value">Переменная типа typeof(int)</param>
 		/// <returns>Видеостостояние</returns>
-		public static implicit operator FormatType(int g)
+		public static implicit operator FormatType(int value)
 		{
 			// Each conversion from int builds a new instance, so two FormatType objects holding
 			// the same value are still different references.
-			FormatType state = new FormatType();
-			state.state = g;
-			return state;
+			FormatType format = new FormatType();
+			format.state = value;
+			return format;
 		}
 
 		/// <summary>
@@ -66,27 +66,27 @@ namespace Downloader.Core.Interface
 		{
 			switch (this.state)
 			{
-				case 1:
+				case MP4NormalFormat:
 					{
 						return CryptoHelper.FormatType_MP4NormalFormat;
 					}
-				case 2:
+				case WEBMHDFormat:
 					{
 						return CryptoHelper.FormatType_WEBMHDFormat;
 					}
-				case 3:
+				case WEBMHDFormatWithoutAudio:
 					{
 						return CryptoHelper.FormatType_WEBMHDFormatWithoutAudio;
 					}
-				case 4:
+				case MP4HDFormat:
 					{
 						return CryptoHelper.FormatType_MP4HDFormat;
 					}
-				case 5:
+				case WEBMNormalFormat:
 					{
 						return CryptoHelper.FormatType_WEBMNormalFormat;
 					}
-				case 6:
+				case OGGNormalFormat:
 					{
 						return CryptoHelper.FormatType_OGGNormalFormat;
 					}

@@ -1,7 +1,7 @@
 /// <summary>
 /// Коды ошибок
 /// </summary>
-public class ErrorCode2
+public class DownloadErrorCode
 {
 	/// <summary>
 	/// Невозможно создать папку
@@ -44,15 +44,15 @@ public class ErrorCode2
 	public uint m_error;
 
 	/// <summary>
-	/// Оператор неявного приведения типа typeof(uint) к ErrorCode2 (Ошибка).
+	/// Оператор неявного приведения типа typeof(uint) к DownloadErrorCode (Ошибка).
 	/// </summary>
-	/// <param name="g">Переменная типа typeof(uint)</param>
+	/// <param name="code">Переменная типа typeof(uint)</param>
 	/// <returns>Ошибка</returns>
-	public static implicit operator ErrorCode2(uint g)
+	public static implicit operator DownloadErrorCode(uint code)
 	{
 		// Any uint is accepted, including values that match none of the constants above.
-		ErrorCode2 m_error = new ErrorCode2();
-		m_error.m_error = g;
-		return m_error;
+		DownloadErrorCode err = new DownloadErrorCode();
+		err.m_error = code;
+		return err;
 	}
 }
