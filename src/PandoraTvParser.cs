@@ -63,55 +63,55 @@ public class PandoraTvParser : SiteBase
     }
 
     //select quality btn
-    private List<QualityEntry> SoupHeliodoreDigArmand(string text)
+    private List<QualityEntry> GetQualityEntries(string dataSource)
     {
-        string sourceCode = Regex.Match(text, CryptoHelper.PANDORA_QUALITY_BTN_DATA_SELECT, RegexOptions.Singleline).Groups[1].ToString();
-        string[] sourceCodedata = sourceCode.Split(new char[] { '{', '}' })[1].Split(new char[] { ',' });
+        string qualityBlock = Regex.Match(dataSource, CryptoHelper.PANDORA_QUALITY_BTN_DATA_SELECT, RegexOptions.Singleline).Groups[1].ToString();
+        string[] qualityPairs = qualityBlock.Split(new char[] { '{', '}' })[1].Split(new char[] { ',' });
 
-        List<QualityEntry> tasteList = new List<QualityEntry>();
-        foreach (string fruit in sourceCodedata)
+        List<QualityEntry> qualityEntries = new List<QualityEntry>();
+        foreach (string pair in qualityPairs)
         {
             // Field 1 inside quotes is the key and field 3 is the quality, as in "key":"quality".
-            string quality = fruit.Split(new char[] { '"' })[3];
-            string key = fruit.Split(new char[] { '"' })[1];
-            tasteList.Add(new QualityEntry(quality, key));
+            string quality = pair.Split(new char[] { '"' })[3];
+            string key = pair.Split(new char[] { '"' })[1];
+            qualityEntries.Add(new QualityEntry(quality, key));
         }
-        return tasteList;
+        return qualityEntries;
     }
 
-    private List<string> Digtothebone(string text)
+    private List<string> GetQualityUrls(string dataSource)
     {
-        List<QualityEntry> soupHeliodore = SoupHeliodoreDigArmand(text);
+        List<QualityEntry> qualityEntries = GetQualityEntries(dataSource);
         System.Collections.Generic.List<string> qualityUrls = new List<string>();
-        soupHeliodore.ForEach(delegate(QualityEntry quality)
+        qualityEntries.ForEach(delegate(QualityEntry quality)
         {
             // Each call parses the base URL again, so every quality starts from the original URL
             // rather than from one already rewritten.
-            string qualityUrl = FillQualityData(text, quality);
+            string qualityUrl = FillQualityData(dataSource, quality);
             qualityUrls.Add(qualityUrl);
         });
         return qualityUrls;
     }
 
-    private string UsedHandling(string url, string referer)
+    private string RequestVideoInfo(string videoHash, string viewKey)
     {
-        // The view key is sent as the referer argument and the video hash as the url argument, in
-        // the order ParseSingleVideo passes them.
-        using (WebResponse response = WebRequest.Create(CryptoHelper.PANDORA_SECRET_1 + referer + CryptoHelper.PANDORA_SECRET_2 + url + CryptoHelper.PANDORA_SECRET_3).GetResponse())
+        // ParseSingleVideo passes the video hash first, but the view key goes first in the request
+        // URL.
+        using (WebResponse response = WebRequest.Create(CryptoHelper.PANDORA_SECRET_1 + viewKey + CryptoHelper.PANDORA_SECRET_2 + videoHash + CryptoHelper.PANDORA_SECRET_3).GetResponse())
         using (StreamReader sr = new StreamReader(response.GetResponseStream()))
             return sr.ReadToEnd();
     }
 
-    private string GetTitle(string text)
+    private string GetTitle(string dataSource)
     {
-        string titleFind = Regex.Match(text, CryptoHelper.PANDORA_TITLE_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
+        string titleFind = Regex.Match(dataSource, CryptoHelper.PANDORA_TITLE_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
         // The title is the text between the first pair of quotes in the matched block.
         return titleFind.Split(new char[] { '"' })[1];
     }
 
-    private string Wrapperoftheurl(string text)
+    private string GetBaseVideoUrl(string dataSource)
     {
-        var videoUrlFind = Regex.Match(text, CryptoHelper.PANDORA_DATAURL_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
+        var videoUrlFind = Regex.Match(dataSource, CryptoHelper.PANDORA_DATAURL_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
         // The host suffix is appended before the host replacement runs, so the replacement can act
         // on the added part as well.
         return (videoUrlFind.Split(new char[] { '"' })[1] + CryptoHelper.PANDORA_REPLACE_HTTPHOST).Replace(CryptoHelper.PANDORA_HOST_FIND, CryptoHelper.PANDORA_HOST_REPLACE);
@@ -124,7 +124,7 @@ public class PandoraTvParser : SiteBase
 
     private string FillQualityData(string data, QualityEntry quality)
     {
-        string video = Wrapperoftheurl(data);
+        string video = GetBaseVideoUrl(data);
         ReplaceQualityStandard(ref video, quality);
         string qualityUrl = video + quality.Url + CryptoHelper.PANDORA_REPLACE_EXCEPT_QUALITY_KEYWORD;
         return qualityUrl;
@@ -133,15 +133,15 @@ public class PandoraTvParser : SiteBase
 
     protected override void ParseSingleVideo(PageData data, SingleVideoInfo single)
     {
-        string pageHead = "";
-        string mark = "";
+        string videoHash = "";
+        string viewKey = "";
         // Both parts stay empty if the URL lacks their keywords, and when a keyword appears more
         // than once the last match is kept.
-        SplitUrlKeys(data.url, ref pageHead, ref mark);
-        string dataSource = UsedHandling(pageHead, mark);
+        SplitUrlKeys(data.url, ref videoHash, ref viewKey);
+        string dataSource = RequestVideoInfo(videoHash, viewKey);
         single.title = GetTitle(dataSource);
 
-        List<string> qualitys = Digtothebone(dataSource);
+        List<string> qualitys = GetQualityUrls(dataSource);
         qualitys.ForEach(delegate(string qualityItem)
         {
             QualityInfo quality = new QualityInfo(qualityItem);
@@ -149,18 +149,18 @@ public class PandoraTvParser : SiteBase
         });
     }
 
-    private void SplitUrlKeys(string url, ref string pageHead, ref string mark)
+    private void SplitUrlKeys(string url, ref string videoHash, ref string viewKey)
     {
         string[] tempUrlString = url.Split(new char[] { '?', '&' });
         foreach (string urlItem in tempUrlString)
         {
             if (urlItem.Contains(CryptoHelper.PANDORA_FIND_VIDEOHASH))
             {
-                pageHead = urlItem;
+                videoHash = urlItem;
             }
             if (urlItem.Contains(CryptoHelper.PANDORA_FIND_VIEWKEY))
             {
-                mark = urlItem;
+                viewKey = urlItem;
             }
         }
     }
