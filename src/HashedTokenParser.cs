@@ -43,8 +43,8 @@ public class HashedTokenParser : SiteBase
         string url_ID = Regex.Match(data.url, CryptoHelper.REDTUBE_ID_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
         // The token is the hash of the id plus a fixed suffix, so the id has to be read before the
         // JSON URL can be built.
-        string loactionUrl = url_ID + CryptoHelper.REDTUBE_REPLACE_APIID;
-        string secureCode = GetSecurityCode(loactionUrl);
+        string tokenSource = url_ID + CryptoHelper.REDTUBE_REPLACE_APIID;
+        string secureCode = GetSecurityCode(tokenSource);
         string jsonUrl = CryptoHelper.REDTUBE_JSON_API_URL + url_ID + CryptoHelper.REDTUBE_REPLACE_API_JSON + secureCode;
         // The referer and user agent are set by hand because HttpFetcher is not used for this
         // request.
