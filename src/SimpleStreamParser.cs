@@ -13,12 +13,12 @@ public class SimpleStreamParser : SiteBase
         data.page = HttpFetcher.Instance.RequestSource(data.url, null, null);
         single.title = Regex.Match(data.page, CryptoHelper.MYVIDEO_TITLE_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
 
-        string requstUrl = Regex.Match(data.page, CryptoHelper.MYVIDEO_REQUEST_HTTP_ID_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
+        string requestId = Regex.Match(data.page, CryptoHelper.MYVIDEO_REQUEST_HTTP_ID_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
         // Without a request id no quality list can be fetched, so the only option left is an
         // embedded link from LinkFinder.
-        if (!String.IsNullOrEmpty(requstUrl))
+        if (!String.IsNullOrEmpty(requestId))
         {
-            data.page = HttpFetcher.Instance.RequestSource(CryptoHelper.MYVIDEO_FIND_LOCATION_URL + requstUrl, null, null);
+            data.page = HttpFetcher.Instance.RequestSource(CryptoHelper.MYVIDEO_FIND_LOCATION_URL + requestId, null, null);
 
             string fileHeadUrl = Regex.Match(data.page, CryptoHelper.MYVIDEO_FILEHEAD_FIND_REGEX, RegexOptions.Singleline).Groups[1].ToString();
             foreach (Match qualityMatch in Regex.Matches(data.page, CryptoHelper.MYVIDEO_QUALITY_FIND_REGEX, RegexOptions.Singleline))
@@ -31,11 +31,11 @@ public class SimpleStreamParser : SiteBase
         }
         else
         {
-            LinkFinder ht = new LinkFinder();
-            ht.Taste(data.url);
-            if (ht.link.Count != 0)
+            LinkFinder linkFinder = new LinkFinder();
+            linkFinder.Taste(data.url);
+            if (linkFinder.link.Count != 0)
             {
-                single.Link = ht.link[0];
+                single.Link = linkFinder.link[0];
                 // A link with no stream data is only a partial result, so it is reported as a
                 // warning.
                 status = STATUS.WARNNING;
