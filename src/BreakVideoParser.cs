@@ -30,35 +30,35 @@ public class BreakVideoParser : SiteBase {
 
         // Regex.Match never returns null. A failed match gives an empty group, so every part is a
         // string, empty if it was not found.
-        string input = Regex.Match(page.PageHtml, CryptoHelper.ri).Groups[1].ToString();
+        string contentPath = Regex.Match(page.PageHtml, CryptoHelper.ri).Groups[1].ToString();
 
-        string s = Regex.Match(page.PageHtml, CryptoHelper.rj).Groups[1].ToString();
+        string fileName = Regex.Match(page.PageHtml, CryptoHelper.rj).Groups[1].ToString();
 
-        string text = Regex.Match(page.PageHtml, CryptoHelper.rk).Groups[1].ToString();
+        string fileHash = Regex.Match(page.PageHtml, CryptoHelper.rk).Groups[1].ToString();
 
-        string text2 = Regex.Match(page.PageHtml, CryptoHelper.rl).Groups[1].ToString();
+        string mediaHost = Regex.Match(page.PageHtml, CryptoHelper.rl).Groups[1].ToString();
 
-        string text3 = null;
+        string videoUrl = null;
         // When both prefix parts are empty, the link is built from the two remaining parts with a
         // shorter joiner; otherwise all four parts are used.
-        if (string.IsNullOrEmpty(text2) && string.IsNullOrEmpty(input))
+        if (string.IsNullOrEmpty(mediaHost) && string.IsNullOrEmpty(contentPath))
         {
-            text3 = s + CryptoHelper.rm + text;
+            videoUrl = fileName + CryptoHelper.rm + fileHash;
         }
         else
         {
-            text3 = string.Concat(new[]
+            videoUrl = string.Concat(new[]
             {
-                text2,
-                input,
+                mediaHost,
+                contentPath,
                 CryptoHelper.rn,
-                s,
+                fileName,
                 CryptoHelper.ro,
-                text
+                fileHash
             });
         }
 
-        QualityInfo qualityInfo = new QualityInfo(text3);
+        QualityInfo qualityInfo = new QualityInfo(videoUrl);
         video.AddVideoLinkInfo(qualityInfo);
     }
 
