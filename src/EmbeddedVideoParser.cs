@@ -11,11 +11,10 @@ public class EmbeddedVideoParser : SiteBase {
     /// Returns the last non-empty segment after splitting on the separator. An input made only of
     /// separators leaves an empty list, and Last throws.
     /// </summary>
-    private string ext(string input)
+    private string LastPathSegment(string input)
     {
-        string[] array = new[] {CryptoHelper.sf};
-        string result = input.Split(array, StringSplitOptions.RemoveEmptyEntries).ToList().Last();
-        return result;
+        string[] separators = new[] {CryptoHelper.sf};
+        return input.Split(separators, StringSplitOptions.RemoveEmptyEntries).ToList().Last();
     }
 
     protected override bool isSingleVideo(SiteBase.PageData page)
@@ -63,9 +62,9 @@ public class EmbeddedVideoParser : SiteBase {
         HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sg, CryptoHelper.sh, ref video.m_title);
         if (video.m_title == null)
             HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.si, CryptoHelper.sj, ref video.m_title);
-        string s = null;
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sk, CryptoHelper.sl, ref s);
-        video.fDuration = HtmlHelper.TotalSeconds(s);
+        string duration = null;
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sk, CryptoHelper.sl, ref duration);
+        video.fDuration = HtmlHelper.TotalSeconds(duration);
 
         HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.sm, CryptoHelper.sn, ref video.VideoDescription);
         string key = null;
@@ -114,21 +113,21 @@ public class EmbeddedVideoParser : SiteBase {
         if (!string.IsNullOrEmpty(hash) && !string.IsNullOrEmpty(file))
         {
             // Only the file's last segment is kept, which yields the name at the end of the path.
-            QualityInfo qualityInfo = new QualityInfo(CryptoHelper.sw + hash + CryptoHelper.sx + ext(file));
+            QualityInfo qualityInfo = new QualityInfo(CryptoHelper.sw + hash + CryptoHelper.sx + LastPathSegment(file));
             qualityInfo.Format = FormatType.MP4;
             video.AddVideoLinkInfo(qualityInfo);
         }
 
-        bool flag = false;
-        HtmlHelper.isExpressionExist(source, CryptoHelper.sy, ref flag);
-        if (!flag)
+        bool hasSecondQuality = false;
+        HtmlHelper.isExpressionExist(source, CryptoHelper.sy, ref hasSecondQuality);
+        if (!hasSecondQuality)
         {
             return;
         }
 
         // Narrows source to the second block, so the hash and file read below belong to the second
         // quality and not the first.
-        HtmlHelper.GetHtmlElement(source, CryptoHelper.sz, (string) null, ref source);
+        HtmlHelper.GetHtmlElement(source, CryptoHelper.sz, null, ref source);
         HtmlHelper.GetHtmlElement(source, CryptoHelper.ta, CryptoHelper.tb, ref hash);
         HtmlHelper.GetHtmlElement(source, CryptoHelper.tc, CryptoHelper.td, ref file);
         // The second quality is skipped unless both parts were found. The first quality, if added,
@@ -138,9 +137,9 @@ public class EmbeddedVideoParser : SiteBase {
             return;
         }
 
-        QualityInfo qualityInfo2 = new QualityInfo(CryptoHelper.te + hash + CryptoHelper.tf + ext(file));
-        qualityInfo2.Format = FormatType.MP4;
-        video.AddVideoLinkInfo(qualityInfo2);
+        QualityInfo secondQualityInfo = new QualityInfo(CryptoHelper.te + hash + CryptoHelper.tf + LastPathSegment(file));
+        secondQualityInfo.Format = FormatType.MP4;
+        video.AddVideoLinkInfo(secondQualityInfo);
     }
 
     public override SiteKind SiteID
