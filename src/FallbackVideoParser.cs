@@ -20,24 +20,24 @@ public class FallbackVideoParser : SiteBase {
         // The alternate title pattern runs only when the first pattern set nothing.
         if (video.m_title == null)
             HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.uc, CryptoHelper.ud, ref video.m_title);
-        Match match = Regex.Match(page.PageHtml, CryptoHelper.ue);
-        if (match.Success)
+        Match descriptionMatch = Regex.Match(page.PageHtml, CryptoHelper.ue);
+        if (descriptionMatch.Success)
         {
-            video.VideoDescription = Uri.UnescapeDataString(match.Groups[1].ToString());
+            video.VideoDescription = Uri.UnescapeDataString(descriptionMatch.Groups[1].ToString());
         }
 
-        string input2 = null;
-        Match match2 = Regex.Match(page.PageHtml, CryptoHelper.uf);
-        if (match2.Success)
+        string mediaUrl = null;
+        Match mediaMatch = Regex.Match(page.PageHtml, CryptoHelper.uf);
+        if (mediaMatch.Success)
         {
-            input2 = match2.Groups[1].ToString();
+            mediaUrl = mediaMatch.Groups[1].ToString();
         }
 
         // A match that captures an empty string counts as not found, so the code falls through to
         // failure code 68 and no link is added.
-        if (!string.IsNullOrEmpty(input2))
+        if (!string.IsNullOrEmpty(mediaUrl))
         {
-            QualityInfo qualityInfo = new QualityInfo(input2);
+            QualityInfo qualityInfo = new QualityInfo(mediaUrl);
             video.AddVideoLinkInfo(qualityInfo);
             return;
         }
