@@ -7,8 +7,7 @@ using Downloader.Core.Interface;
 public class PhotobucketVideoParser : SiteBase {
     protected override bool isSingleVideo(SiteBase.PageData page)
     {
-        bool result = true;
-        return result;
+        return true;
     }
 
     protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
@@ -27,15 +26,15 @@ public class PhotobucketVideoParser : SiteBase {
             video.VideoDescription = Uri.UnescapeDataString(video.VideoDescription);
         }
 
-        string input = null;
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apa, CryptoHelper.apb, ref input);
+        string videoUrl = null;
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apa, CryptoHelper.apb, ref videoUrl);
         // A page without the link pattern has no video.
-        if (input == null)
+        if (videoUrl == null)
         {
             m_error = ErrorCode.VIDEO_FILE_NOT_FOUND;
             return;
         }
-        QualityInfo qualityInfo = new QualityInfo(Uri.UnescapeDataString(input));
+        QualityInfo qualityInfo = new QualityInfo(Uri.UnescapeDataString(videoUrl));
         qualityInfo.Format = FormatType.FLV;
         video.AddVideoLinkInfo(qualityInfo);
     }
