@@ -8,8 +8,7 @@ using Downloader.Core.Interface;
 public class ScrapedVideoParser : SiteBase {
     protected override bool isSingleVideo(SiteBase.PageData page)
     {
-        bool result = true;
-        return result;
+        return true;
     }
 
     protected override void ParseSingleVideo(SiteBase.PageData page, SingleVideoInfo video)
@@ -22,7 +21,7 @@ public class ScrapedVideoParser : SiteBase {
         HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aem, CryptoHelper.aen, ref duration);
         // This narrows the fragment from the step above. If that step found nothing, duration
         // stays null here.
-        HtmlHelper.GetHtmlElement(duration, CryptoHelper.aeo, (string) null, ref duration);
+        HtmlHelper.GetHtmlElement(duration, CryptoHelper.aeo, null, ref duration);
         // The duration is set only when parseSec succeeds, so a page without a readable duration
         // leaves the previous value in place.
         if (HtmlHelper.parseSec(ref duration))
