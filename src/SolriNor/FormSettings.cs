@@ -84,17 +84,17 @@ namespace SolriNor
 				new LanguageOption("IN", "हिन्दी", Properties.Resources.IndiaFlag),
 				new LanguageOption("PO", "Polski", Properties.Resources.PolandFlag)
 			};
-			SettingsData set = new SettingsRepository().GetSettings();
+			SettingsData settings = new SettingsRepository().GetSettings();
 			foreach (LanguageOption option in this.m_langInfo)
 			{
 				int index = this.langBox.Items.Add(new ComboxExtended.ComboBoxItem { Value = option.m_name, Image = option.m_flag });
-				if (index == 0 || (set != null && option.m_key == set.m_language))
+				if (index == 0 || (settings != null && option.m_key == settings.m_language))
 					this.langBox.SelectedIndex = index;
 			}
-			if (set != null)
+			if (settings != null)
 			{
-				this.output_folder_textbox.Text = set.m_outFolder;
-				this.launch_max_speed_checkbox.Checked = set.m_maxSpeed == CryptoHelper.true_val;
+				this.output_folder_textbox.Text = settings.m_outFolder;
+				this.launch_max_speed_checkbox.Checked = settings.m_maxSpeed == CryptoHelper.true_val;
 			}
 			this.SetLanguge();
 		}
@@ -212,8 +212,7 @@ namespace SolriNor
 		{
 			// Only direct children of the form are visited; SetLangugeFor searches with
 			// searchAllChildren false, so nested controls keep their text.
-			var components = this.Controls;
-			foreach (Control el in components)
+			foreach (Control el in this.Controls)
 				this.SetLangugeFor(el.Name);
 			// The header is read under its own key, not under the form's Name like the controls.
 			this.Text = m_lang.GetValue(CryptoHelper.settings_header);
@@ -250,14 +249,14 @@ namespace SolriNor
 		/// <param name="e">ссобытия клика</param>
 		private void m_saveButton_Click(object sender, EventArgs e)
 		{
-			SettingsRepository set = new SettingsRepository();
+			SettingsRepository repository = new SettingsRepository();
 			// SelectedIndex is used as an index into m_langInfo, so the combo box items must be
 			// added in the same order as m_langInfo, and nothing must be unselected, or -1 throws
 			// here.
-			SettingsData dat = new SettingsData(m_langInfo[langBox.SelectedIndex].m_key, output_folder_textbox.Text, launch_max_speed_checkbox.Checked ? CryptoHelper.true_val : CryptoHelper.false_val);
+			SettingsData settings = new SettingsData(m_langInfo[langBox.SelectedIndex].m_key, output_folder_textbox.Text, launch_max_speed_checkbox.Checked ? CryptoHelper.true_val : CryptoHelper.false_val);
 			// Settings are written before the window closes, so a failed write leaves the dialog
 			// open with the error.
-			set.SetSettings(dat);
+			repository.SetSettings(settings);
 			this.Close();
 		}
 
