@@ -82,9 +82,9 @@ public class ExtendedComboBox : ComboBox
 
 		// This takes the widest item text in pixels; the dropdown is widened by 20 more, e.g. a
 		// 130 px widest name gives a 150 px dropdown.
-		foreach (int temp in this.Items.ItemsBase.Cast<object>().Select(x => (int)graphics.MeasureString(x.ToString(), this.Font).Width).Where(x => x > maxWidth))
+		foreach (int width in this.Items.ItemsBase.Cast<object>().Select(x => (int)graphics.MeasureString(x.ToString(), this.Font).Width).Where(x => x > maxWidth))
 		{
-			maxWidth = temp;
+			maxWidth = width;
 		}
 		graphics.Dispose();
 		this.DropDownWidth = maxWidth + 20;
@@ -147,18 +147,18 @@ public class ComboBoxItemCollection<TComboBoxItem> : CollectionBase
 	/// <summary>
 	/// Получает или задает элемент коллекции по указанному индексу
 	/// </summary>
-	/// <param name="i">Индекс</param>
+	/// <param name="index">Индекс</param>
 	/// <returns>Элемент коллекции</returns>
-	public ComboxExtended.ComboBoxItem this[int i]
+	public ComboxExtended.ComboBoxItem this[int index]
 	{
 		get
 		{
 			// Items must be ComboBoxItem instances, or this cast throws.
-			return (ComboxExtended.ComboBoxItem)ItemsBase[i];
+			return (ComboxExtended.ComboBoxItem)ItemsBase[index];
 		}
 		set
 		{
-			ItemsBase[i] = value;
+			ItemsBase[index] = value;
 		}
 	}
 
@@ -169,11 +169,11 @@ public class ComboBoxItemCollection<TComboBoxItem> : CollectionBase
 	/// <returns>Индекс элемента в комбобоксе</returns>
 	public int Add(ComboxExtended.ComboBoxItem item)
 	{
-		int val = ItemsBase.Add(item);
+		int index = ItemsBase.Add(item);
 		// UpdateItems must have a subscriber, because it is invoked without a null check; the
 		// combo box attaches one when it builds the collection.
 		UpdateItems(this, null);
-		return val;
+		return index;
 	}
 
 	/// <summary>
