@@ -20,14 +20,14 @@ public class SettingsRepository
 		string connString = ConfigurationManager.ConnectionStrings[CryptoHelper.SettingsDataSet_get_SQLConnection].ToString();
 		SQLiteConnection conn = new SQLiteConnection(connString);
 		conn.Open();
-		SQLiteCommand c = new SQLiteCommand(CryptoHelper.SettingsDataSet_get_SQLGetSettingsEX, conn);
-		SQLiteDataReader r = c.ExecuteReader();
+		SQLiteCommand command = new SQLiteCommand(CryptoHelper.SettingsDataSet_get_SQLGetSettingsEX, conn);
+		SQLiteDataReader reader = command.ExecuteReader();
 		// Only the first row is read; with no rows the method returns null.
-		if (r.Read())
+		if (reader.Read())
 			data = new SettingsData(
-				r[CryptoHelper.lang_val].ToString(),
-				r[CryptoHelper.out_folder_val].ToString(),
-				r[CryptoHelper.launch_max_speed_checkbox_checked_val].ToString()
+				reader[CryptoHelper.lang_val].ToString(),
+				reader[CryptoHelper.out_folder_val].ToString(),
+				reader[CryptoHelper.launch_max_speed_checkbox_checked_val].ToString()
 			);
 		conn.Close();
 		return data;
@@ -42,25 +42,26 @@ public class SettingsRepository
 		string connString = ConfigurationManager.ConnectionStrings[CryptoHelper.SettingsDataSet_set_SQLConnection].ToString();
 		SQLiteConnection conn = new SQLiteConnection(connString);
 		conn.Open();
-		SQLiteCommand c = new SQLiteCommand(CryptoHelper.SettingsDataSet_set_SQL_Get_settings, conn);
-		SQLiteDataReader r = c.ExecuteReader();
+		SQLiteCommand command = new SQLiteCommand(CryptoHelper.SettingsDataSet_set_SQL_Get_settings, conn);
+		SQLiteDataReader reader = command.ExecuteReader();
+		string sql;
 		// When a row already exists, its stored agent value is carried into the full statement so
 		// saving does not lose it; with no row the short statement is used without that value.
-		if (r.Read())
-			connString = string.Format(CryptoHelper.SettingsDataSet_set_SQL_Set_Settings_full,
+		if (reader.Read())
+			sql = string.Format(CryptoHelper.SettingsDataSet_set_SQL_Set_Settings_full,
 				EscapeSqlValue(data.m_language),
 				EscapeSqlValue(data.m_outFolder),
 				EscapeSqlValue(data.m_maxSpeed),
-				EscapeSqlValue(r[CryptoHelper.default_agent_val])
+				EscapeSqlValue(reader[CryptoHelper.default_agent_val])
 				);
 		else
-			connString = string.Format(CryptoHelper.SettingsDataSet_set_SQL_Set_Settings_short,
+			sql = string.Format(CryptoHelper.SettingsDataSet_set_SQL_Set_Settings_short,
 				EscapeSqlValue(data.m_language),
 				EscapeSqlValue(data.m_outFolder),
 				EscapeSqlValue(data.m_maxSpeed)
 				);
-		c = new SQLiteCommand(connString, conn);
-		c.ExecuteNonQuery();
+		command = new SQLiteCommand(sql, conn);
+		command.ExecuteNonQuery();
 		conn.Close();
 	}
 
