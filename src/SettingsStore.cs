@@ -38,10 +38,10 @@ public class SettingsStore
 			string connString = ConfigurationManager.ConnectionStrings[CryptoHelper.SettingsStore_SQLConnection].ToString();
 			SQLiteConnection conn = new SQLiteConnection(connString);
 			conn.Open();
-			SQLiteCommand c = new SQLiteCommand(CryptoHelper.SettingsStore_SQLGetValues, conn);
-			SQLiteDataReader r = c.ExecuteReader();
-			while (r.Read())
-				m_values.Add(r[CryptoHelper.SettingsStore_key_val].ToString(), new StringBuilder(r[language].ToString()));
+			SQLiteCommand command = new SQLiteCommand(CryptoHelper.SettingsStore_SQLGetValues, conn);
+			SQLiteDataReader reader = command.ExecuteReader();
+			while (reader.Read())
+				m_values.Add(reader[CryptoHelper.SettingsStore_key_val].ToString(), new StringBuilder(reader[language].ToString()));
 			conn.Close();
 		}
 	}
