@@ -6,18 +6,18 @@ using System.Net.Sockets;
 /// </summary>
 public static class ErrorCodeMapper
 {
-	public static uint FromSocketException(SocketException e)
+	public static uint FromSocketException(SocketException exception)
 	{
-		if (e.SocketErrorCode == SocketError.HostNotFound || e.SocketErrorCode == SocketError.NoData)
+		if (exception.SocketErrorCode == SocketError.HostNotFound || exception.SocketErrorCode == SocketError.NoData)
 			return ErrorCode.INPUT_URL_ERROR;
 		return ErrorCode.UNKNOWN_ERROR;
 	}
 
-	public static uint FromWebException(WebException e)
+	public static uint FromWebException(WebException exception)
 	{
-		if (e.Status == WebExceptionStatus.NameResolutionFailure)
+		if (exception.Status == WebExceptionStatus.NameResolutionFailure)
 			return ErrorCode.INPUT_URL_ERROR;
-		HttpWebResponse response = e.Response as HttpWebResponse;
+		HttpWebResponse response = exception.Response as HttpWebResponse;
 		if (response == null)
 			return ErrorCode.UNKNOWN_ERROR;
 		if (response.StatusCode == HttpStatusCode.NotFound || response.StatusCode == HttpStatusCode.Gone)
