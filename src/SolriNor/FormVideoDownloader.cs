@@ -639,9 +639,9 @@ namespace SolriNor
         /// Maps a link's format code to its display name. Codes 17 and 36 share one name, and an
         /// unknown code returns an empty string, which the caller treats as "use the extension".
         /// </summary>
-        private string EnumString(int val)
+        private string EnumString(int formatCode)
         {
-            switch (val)
+            switch (formatCode)
             {
                 case 8:
                     return CryptoHelper.FormatName8;
@@ -766,9 +766,9 @@ namespace SolriNor
         /// Converts bytes to megabytes rounded to two places. For example, 5,242,880 bytes shows as
         /// "5MB" and 1,572,864 shows as "1.5MB".
         /// </summary>
-        private void WriteLabelSize_Text(Int64 Text, bool bBold)
+        private void WriteLabelSize_Text(Int64 byteCount, bool bBold)
         {
-            double size = Text / (double)(1024 * 1024);
+            double size = byteCount / (double)(1024 * 1024);
             size = Math.Round(size, 2);
             m_labelSize.Text = size.ToString() + "MB";
             m_labelSize.Font = new Font(this.Font, bBold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular);
@@ -1291,13 +1291,13 @@ namespace SolriNor
                         pictureBox4.Visible = true;
                         if (mediaInfo.ImageUrl != null && mediaInfo.ImageUrl != "")
                         {
-                            string requestedPath = Path.GetTempFileName();
+                            string thumbnailFile = Path.GetTempFileName();
                             using (WebClient webClient = new WebClient())
-                                webClient.DownloadFile(mediaInfo.ImageUrl, requestedPath);
+                                webClient.DownloadFile(mediaInfo.ImageUrl, thumbnailFile);
                             // The picture is copied so that the file is free to be deleted.
-                            using (Bitmap bitmap = new Bitmap(requestedPath))
+                            using (Bitmap bitmap = new Bitmap(thumbnailFile))
                                 pictureBox4.Image = new Bitmap(bitmap);
-                            File.Delete(requestedPath);
+                            File.Delete(thumbnailFile);
                         }
                         else
                         {
