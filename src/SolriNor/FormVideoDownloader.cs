@@ -723,7 +723,7 @@ namespace SolriNor
             m_progress.Visible = false;
             pictureBox2.Visible = false;
             m_imgfileExist.Visible = false;
-            WriteLabelName_Text("", false);
+            WriteLabelTime_Text("", false);
             WriteLabelSize_Text("", false);
             WriteLabel_Text(m_outputFileLabel, false);
             WriteLabelETA_Text("");
@@ -756,7 +756,7 @@ namespace SolriNor
             m_labelName.Font = new Font(this.Font, bBold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular);
         }
 
-        private void WriteLabelName_Text(string Text, bool bBold)
+        private void WriteLabelTime_Text(string Text, bool bBold)
         {
             m_labelTime.Text = Text;
             m_labelTime.Font = new Font(this.Font, bBold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular);
@@ -1282,7 +1282,7 @@ namespace SolriNor
                         pictureBox4.Visible = false;
                         WriteLabel_Text(m_outputFileLabel, false);
                         WriteLabelSize_Text("", false);
-                        WriteLabelName_Text("", false);
+                        WriteLabelTime_Text("", false);
                     }
                     else
                     {
@@ -1313,7 +1313,7 @@ namespace SolriNor
                             // ticks, so it is scaled by 10,000,000. For example, 125 seconds
                             // becomes 1,250,000,000 ticks and shows as 00:02:05.
                             TimeSpan ts = new TimeSpan(mediaInfo.Duration * 10000000);
-                            WriteLabelName_Text(ts.ToString(), false);
+                            WriteLabelTime_Text(ts.ToString(), false);
                         }
 
                         // This size is shown for the first link, which matches the SelectedIndex =
@@ -1367,7 +1367,7 @@ namespace SolriNor
                     pictureBox4.Visible = false;
                     WriteLabel_Text(m_outputFileLabel, false);
                     WriteLabelSize_Text("", false);
-                    WriteLabelName_Text("", false);
+                    WriteLabelTime_Text("", false);
                 }
             }
             catch (System.Exception ex)
