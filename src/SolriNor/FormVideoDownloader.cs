@@ -73,7 +73,7 @@ namespace SolriNor
         private FileStream m_fileDescriptor;
         private Stream m_stream;
         private string m_sDestinationFile = null;
-        private string m_tempFolder = null;
+        private string m_outputFolder = null;
         public SettingsStore strings;
         public SettingsRepository settingsProvider;
         private DateTime m_dateStart;
@@ -106,7 +106,7 @@ namespace SolriNor
             if (set != null)
             {
                 txtOutputPath.Text = set.m_outFolder;
-                m_tempFolder = set.m_outFolder;
+                m_outputFolder = set.m_outFolder;
             }
             SetLangugeForMainWindow();
             ShowingTooltips();
@@ -874,7 +874,7 @@ namespace SolriNor
             {
                 txtOutputPath.Text = folderBrowserDialog1.SelectedPath;
 
-                m_tempFolder = folderBrowserDialog1.SelectedPath;
+                m_outputFolder = folderBrowserDialog1.SelectedPath;
 
                 if (mediaInfo != null)
                     txtOutputPath.Text = txtOutputPath.Text + "\\" + FileNameFormated(mediaInfo.Title) + "." + mediaInfo.VideoLink[0].Extension.ToString();
@@ -900,7 +900,7 @@ namespace SolriNor
             if (cmbQuality.Items.Count == 0)
             {
                 MessageBox.Show(strings.GetValue(CryptoHelper.MessageNoVideoSelected), strings.GetValue(CryptoHelper.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                txtOutputPath.Text = m_tempFolder;
+                txtOutputPath.Text = m_outputFolder;
                 return;
             }
 
@@ -957,7 +957,7 @@ namespace SolriNor
             cmbQuality.Enabled = false;
             mediaInfo = null;
             m_btnSettings.Enabled = false;
-            txtOutputPath.Text = m_tempFolder;
+            txtOutputPath.Text = m_outputFolder;
             while (m_dataReceivingThread.IsAlive)
             {
                 System.Threading.Thread.Sleep(1);
@@ -999,7 +999,7 @@ namespace SolriNor
                 m_labelRate.Text = "";
                 m_labelVRate.Text = "";
                 MessageBox.Show(strings.GetValue(CryptoHelper.MessageDownloadCompleted), strings.GetValue(CryptoHelper.Information), MessageBoxButtons.OK, MessageBoxIcon.Information);
-                txtOutputPath.Text = m_tempFolder;
+                txtOutputPath.Text = m_outputFolder;
                 ResetInterface();
                 pictureBox2.Visible = true;
             }
@@ -1164,7 +1164,7 @@ namespace SolriNor
             if (set != null)
             {
                 txtOutputPath.Text = set.m_outFolder;
-                m_tempFolder = set.m_outFolder;
+                m_outputFolder = set.m_outFolder;
                 strings.Init(set.m_language);
                 SetLangugeForMainWindow();
                 ShowingTooltips();
@@ -1278,7 +1278,7 @@ namespace SolriNor
                     if (htmlParser.MediaInfo.Title == null)
                     {
                         MessageBox.Show(pageUrl + " " + strings.GetValue(CryptoHelper.MessageNotVideoUrl), strings.GetValue(CryptoHelper.InvalidUrl), MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        txtOutputPath.Text = m_tempFolder;
+                        txtOutputPath.Text = m_outputFolder;
                         pictureBox4.Visible = false;
                         WriteLabel_Text(m_outputFileLabel, false);
                         WriteLabelSize_Text("", false);
@@ -1349,7 +1349,7 @@ namespace SolriNor
                         // The output file name is the title with characters Windows does not allow
                         // in file names replaced, plus the first link's extension. For example,
                         // "A/B: C?" becomes "A-B_ C " followed by ".mp4".
-                        txtOutputPath.Text = m_tempFolder + "\\" + FileNameFormated(mediaInfo.Title) + "." + mediaInfo.VideoLink[0].Extension.ToString();
+                        txtOutputPath.Text = m_outputFolder + "\\" + FileNameFormated(mediaInfo.Title) + "." + mediaInfo.VideoLink[0].Extension.ToString();
 
                         // Setting the index raises m_extension_ValueChanged, which sets m_index. That
                         // handler expects txtOutputPath to already contain a dot, so the ordering with
@@ -1363,7 +1363,7 @@ namespace SolriNor
                 else
                 {
                     MessageBox.Show(pageUrl + " " + strings.GetValue(CryptoHelper.MessageInvalidUrl), strings.GetValue(CryptoHelper.InvalidUrl), MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    txtOutputPath.Text = m_tempFolder;
+                    txtOutputPath.Text = m_outputFolder;
                     pictureBox4.Visible = false;
                     WriteLabel_Text(m_outputFileLabel, false);
                     WriteLabelSize_Text("", false);

@@ -35,7 +35,7 @@ namespace SolriNor.Tests
 
 					Assert.Equal(new SettingsStore("DE").GetValue("label4"), Ui.Field<Label>(main, "label4").Text);
 					Assert.Equal(folder, main.txtOutputPath.Text);
-					Assert.Equal(folder, Ui.Field<string>(main, "m_tempFolder"));
+					Assert.Equal(folder, Ui.Field<string>(main, "m_outputFolder"));
 				}
 				SettingsData read = repository.GetSettings();
 				Assert.Equal(new[] { "DE", folder, CryptoHelper.true_val }, new[] { read.m_language, read.m_outFolder, read.m_maxSpeed });
