@@ -857,7 +857,7 @@ namespace SolriNor
 
         private void comboBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13 && !string.IsNullOrEmpty(comboBox1.Text))
+            if (e.KeyChar == (char)Keys.Enter && !string.IsNullOrEmpty(comboBox1.Text))
             {
                 browser.Navigate(comboBox1.Text);
                 label2.Focus();
@@ -1312,7 +1312,7 @@ namespace SolriNor
                             // Duration is in whole seconds and TimeSpan counts 100-nanosecond
                             // ticks, so it is scaled by 10,000,000. For example, 125 seconds
                             // becomes 1,250,000,000 ticks and shows as 00:02:05.
-                            TimeSpan ts = new TimeSpan(mediaInfo.Duration * 10000000);
+                            TimeSpan ts = new TimeSpan(mediaInfo.Duration * TimeSpan.TicksPerSecond);
                             WriteLabelTime_Text(ts.ToString(), false);
                         }
 
