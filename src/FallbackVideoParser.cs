@@ -16,18 +16,18 @@ public class FallbackVideoParser : SiteBase {
     {
         page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ua, CryptoHelper.ub, ref video.m_title);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.FallbackVideoOgTitleStart, CryptoHelper.FallbackVideoOgTitleEnd, ref video.m_title);
         // The alternate title pattern runs only when the first pattern set nothing.
         if (video.m_title == null)
-            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.uc, CryptoHelper.ud, ref video.m_title);
-        Match descriptionMatch = Regex.Match(page.PageHtml, CryptoHelper.ue);
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.FallbackVideoTitleStart, CryptoHelper.FallbackVideoTitleEnd, ref video.m_title);
+        Match descriptionMatch = Regex.Match(page.PageHtml, CryptoHelper.FallbackVideoDescriptionPattern);
         if (descriptionMatch.Success)
         {
             video.VideoDescription = Uri.UnescapeDataString(descriptionMatch.Groups[1].ToString());
         }
 
         string mediaUrl = null;
-        Match mediaMatch = Regex.Match(page.PageHtml, CryptoHelper.uf);
+        Match mediaMatch = Regex.Match(page.PageHtml, CryptoHelper.FallbackVideoMediaLinkPattern);
         if (mediaMatch.Success)
         {
             mediaUrl = mediaMatch.Groups[1].ToString();

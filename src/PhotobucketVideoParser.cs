@@ -14,12 +14,12 @@ public class PhotobucketVideoParser : SiteBase {
     {
         page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apc, CryptoHelper.apd, ref video.m_title);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.PhotobucketTitleStart, CryptoHelper.PhotobucketTitleEnd, ref video.m_title);
         // A second pattern is tried only when the first found nothing at all; an empty string does
         // not trigger it.
         if (video.m_title == null)
-            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ape, CryptoHelper.apf, ref video.m_title);
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apg, CryptoHelper.aph, ref video.VideoDescription);
+            HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.PhotobucketOgTitleStart, CryptoHelper.PhotobucketOgTitleEnd, ref video.m_title);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.PhotobucketDescriptionStart, CryptoHelper.PhotobucketDescriptionEnd, ref video.VideoDescription);
         if (video.VideoDescription != null)
         {
             // The page holds the description URL-escaped, so it is unescaped before it is stored.
@@ -27,7 +27,7 @@ public class PhotobucketVideoParser : SiteBase {
         }
 
         string videoUrl = null;
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.apa, CryptoHelper.apb, ref videoUrl);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.PhotobucketLinkStart, CryptoHelper.PhotobucketLinkEnd, ref videoUrl);
         // A page without the link pattern has no video.
         if (videoUrl == null)
         {

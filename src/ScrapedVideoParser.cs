@@ -15,13 +15,13 @@ public class ScrapedVideoParser : SiteBase {
     {
         page.PageHtml = HttpFetcher.Instance.RequestSource(page.PageUrl, null, null);
 
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aek, CryptoHelper.ael, ref video.m_title);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ScrapedTitleStart, CryptoHelper.ScrapedTitleEnd, ref video.m_title);
 
         string duration = null;
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aem, CryptoHelper.aen, ref duration);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ScrapedDurationStart, CryptoHelper.ScrapedDurationEnd, ref duration);
         // This narrows the fragment from the step above. If that step found nothing, duration
         // stays null here.
-        HtmlHelper.GetHtmlElement(duration, CryptoHelper.aeo, null, ref duration);
+        HtmlHelper.GetHtmlElement(duration, CryptoHelper.ScrapedRuntimeStart, null, ref duration);
         // The duration is set only when parseSec succeeds, so a page without a readable duration
         // leaves the previous value in place.
         if (HtmlHelper.parseSec(ref duration))
@@ -29,16 +29,16 @@ public class ScrapedVideoParser : SiteBase {
             video.fDuration = Convert.ToInt32(duration);
         }
 
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aep, CryptoHelper.aeq, ref video.VideoDescription);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ScrapedDescriptionStart, CryptoHelper.ScrapedDescriptionEnd, ref video.VideoDescription);
 
         string videoId = null;
         string host = null;
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aer, CryptoHelper.aes, ref videoId);
-        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.aet, CryptoHelper.aeu, ref host);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ScrapedVideoIdStart, CryptoHelper.ScrapedVideoIdEnd, ref videoId);
+        HtmlHelper.GetHtmlElement(page.PageHtml, CryptoHelper.ScrapedMediaHostStart, CryptoHelper.ScrapedMediaHostEnd, ref host);
 
         // The download address is joined from two separate page values. If either is missing the
         // link is still built, just from a partial string.
-        QualityInfo qualityInfo = new QualityInfo(host + CryptoHelper.aev + videoId);
+        QualityInfo qualityInfo = new QualityInfo(host + CryptoHelper.ScrapedFlvPath + videoId);
         qualityInfo.Format = FormatType.FLV;
         video.AddVideoLinkInfo(qualityInfo);
     }

@@ -3,10 +3,10 @@
 /// </summary>
 public static partial class CryptoHelper
 {
-	public const string ua = "<meta property=\"og:title\" content=\"";
-	public const string ub = "\"";
-	public const string uc = "<title>";
-	public const string ud = "</title>";
-	public const string ue = "<meta name=\"description\" content=\"([^\"]*)\"";
-	public const string uf = @"<(?:video|source|embed)\b[^>]*?\bsrc=""(https?://[^""]+)""";
+	public const string FallbackVideoOgTitleStart = "<meta property=\"og:title\" content=\"";
+	public const string FallbackVideoOgTitleEnd = "\"";
+	public const string FallbackVideoTitleStart = "<title>";
+	public const string FallbackVideoTitleEnd = "</title>";
+	public const string FallbackVideoDescriptionPattern = "<meta name=\"description\" content=\"([^\"]*)\"";
+	public const string FallbackVideoMediaLinkPattern = @"<(?:video|source|embed)\b[^>]*?\bsrc=""(https?://[^""]+)""";
 }

@@ -3,12 +3,12 @@
 /// </summary>
 public static partial class CryptoHelper
 {
-	public const string apc = "<meta name=\"title\" content=\"";
-	public const string apd = "\"";
-	public const string ape = "<meta property=\"og:title\" content=\"";
-	public const string apf = "\"";
-	public const string apg = "\"description\":\"";
-	public const string aph = "\"";
-	public const string apa = "<link rel=\"video_src\" href=\"http://static.photobucket.com/player.swf?file=";
-	public const string apb = "\"";
+	public const string PhotobucketTitleStart = "<meta name=\"title\" content=\"";
+	public const string PhotobucketTitleEnd = "\"";
+	public const string PhotobucketOgTitleStart = "<meta property=\"og:title\" content=\"";
+	public const string PhotobucketOgTitleEnd = "\"";
+	public const string PhotobucketDescriptionStart = "\"description\":\"";
+	public const string PhotobucketDescriptionEnd = "\"";
+	public const string PhotobucketLinkStart = "<link rel=\"video_src\" href=\"http://static.photobucket.com/player.swf?file=";
+	public const string PhotobucketLinkEnd = "\"";
 }

@@ -3,16 +3,16 @@
 /// </summary>
 public static partial class CryptoHelper
 {
-	public const string aek = "<h1 class=\"videoTitle\">";
-	public const string ael = "</h1>";
-	public const string aem = "<li class=\"duration\">";
-	public const string aen = "</li>";
-	public const string aeo = "Runtime: ";
-	public const string aep = "<meta name=\"description\" content=\"";
-	public const string aeq = "\"";
-	public const string aer = "videoId: \"";
-	public const string aes = "\"";
-	public const string aet = "mediaHost: \"";
-	public const string aeu = "\"";
-	public const string aev = "/flv/";
+	public const string ScrapedTitleStart = "<h1 class=\"videoTitle\">";
+	public const string ScrapedTitleEnd = "</h1>";
+	public const string ScrapedDurationStart = "<li class=\"duration\">";
+	public const string ScrapedDurationEnd = "</li>";
+	public const string ScrapedRuntimeStart = "Runtime: ";
+	public const string ScrapedDescriptionStart = "<meta name=\"description\" content=\"";
+	public const string ScrapedDescriptionEnd = "\"";
+	public const string ScrapedVideoIdStart = "videoId: \"";
+	public const string ScrapedVideoIdEnd = "\"";
+	public const string ScrapedMediaHostStart = "mediaHost: \"";
+	public const string ScrapedMediaHostEnd = "\"";
+	public const string ScrapedFlvPath = "/flv/";
 }
