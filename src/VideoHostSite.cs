@@ -13,23 +13,21 @@ using Downloader.Core.Interface;
 /// </summary>
 public class VideoHostSite : SiteBase
 {
-    private string prepareLinkVerityProceed( string baseUrl, string vtag, string suffix )
+    private string prepareQualityLink( string baseUrl, string vtag, string suffix )
     {
-        string line = string.Format( CryptoHelper.VideoHostQualityLinkFormat, baseUrl, vtag, suffix );
-
-        return line;
+        return string.Format( CryptoHelper.VideoHostQualityLinkFormat, baseUrl, vtag, suffix );
     }
 
     /// <summary>
     /// Returns true only when the request succeeds and the response content type contains the video
     /// type; any exception, including a network failure or a missing content type, yields false.
     /// </summary>
-    private static bool checkProceed( string s )
+    private static bool checkProceed( string url )
     {
         bool ok = true;
         try
         {
-            HttpWebRequest req = HttpSession.Instance().CreateRequest( s );
+            HttpWebRequest req = HttpSession.Instance().CreateRequest( url );
             using( HttpWebResponse response = HttpSession.Instance().GetResponse( req ) )
             {
                 if( !response.ContentType.Contains( CryptoHelper.VideoHostVideoContentType ) )
@@ -50,20 +48,20 @@ public class VideoHostSite : SiteBase
     /// </summary>
     private List<string> guessByLinkPattern( string html )
     {
-        List<string> arr = new List<string>();
+        List<string> links = new List<string>();
 
-        string str = CryptoHelper.VideoHostMobileLinkPattern;
-        MatchCollection ms = Regex.Matches( html, str );
+        string pattern = CryptoHelper.VideoHostMobileLinkPattern;
+        MatchCollection ms = Regex.Matches( html, pattern );
 
         for( int i = 0; i < ms.Count; ++i )
         {
             Match m = ms[ i ];
             string url = m.Groups[ 1 ].Value;
             if( checkProceed( url ) )
-                arr.Add( url );
+                links.Add( url );
         }
 
-        return arr;
+        return links;
     }
 
     /// <summary>
@@ -72,9 +70,9 @@ public class VideoHostSite : SiteBase
     /// </summary>
     private string getHtmlMobilePage( string url )
     {
-        string url2 = url.Replace( CryptoHelper.VideoHostDesktopHostPart, CryptoHelper.VideoHostMobileHostPart );
+        string mobileUrl = url.Replace( CryptoHelper.VideoHostDesktopHostPart, CryptoHelper.VideoHostMobileHostPart );
 
-        HttpWebRequest req = HttpSession.Instance().CreateRequest( url2 );
+        HttpWebRequest req = HttpSession.Instance().CreateRequest( mobileUrl );
         req.UserAgent = CryptoHelper.VideoHostMobileUserAgent;
         req.Accept = CryptoHelper.VideoHostMobileAccept;
 
@@ -83,10 +81,10 @@ public class VideoHostSite : SiteBase
             return sr.ReadToEnd();
     }
 
-    private string getHtmlPageOriginal( string s )
+    private string getHtmlPageOriginal( string url )
     {
         string htmlPage = string.Empty;
-        HttpWebRequest req = HttpSession.Instance().CreateRequest( s );
+        HttpWebRequest req = HttpSession.Instance().CreateRequest( url );
         
         req.UserAgent = CryptoHelper.VideoHostUserAgent;
         req.Accept = CryptoHelper.VideoHostAccept;
@@ -112,9 +110,9 @@ public class VideoHostSite : SiteBase
             CryptoHelper.VideoHostQualitySuffix5
         };
 
-        Func<string, string> f = x => prepareLinkVerityProceed( baseUrl, vtag, x );
+        Func<string, string> buildLink = x => prepareQualityLink( baseUrl, vtag, x );
 
-        return arrSuffix.Select( f ).Where( checkProceed );
+        return arrSuffix.Select( buildLink ).Where( checkProceed );
     }
 
     protected override bool isSingleVideo( PageData data )
@@ -140,27 +138,27 @@ public class VideoHostSite : SiteBase
 
         string post = null;
 
-        Encoding utf1251 = Encoding.GetEncoding( 1251 );
+        Encoding cp1251 = Encoding.GetEncoding( 1251 );
         var ai = HttpSession.Instance().GlobalInfo.accountInfo[ SiteID ];
         string Pass = ai.sPassword;
         // The password is re-encoded from UTF-8 to code page 1251 before escaping, so characters
         // absent from 1251 are replaced and the server receives a different password.
-        byte[] u8 = Encoding.Convert( Encoding.UTF8, utf1251, Encoding.UTF8.GetBytes( Pass ) );
+        byte[] passwordBytes = Encoding.Convert( Encoding.UTF8, cp1251, Encoding.UTF8.GetBytes( Pass ) );
 
         // The login page host decides which of two post formats is used; both carry the same
         // escaped login and password bytes.
         if( new Uri( sLoginPageUrl ).Host.Contains( CryptoHelper.VideoHostLoginHostMarker ) )
-            post = string.Format( CryptoHelper.VideoHostLoginPostFormat, Uri.EscapeDataString( ai.sLogin ), HtmlHelper.EscapeByteArray( u8 ) );
+            post = string.Format( CryptoHelper.VideoHostLoginPostFormat, Uri.EscapeDataString( ai.sLogin ), HtmlHelper.EscapeByteArray( passwordBytes ) );
         else
-            post = string.Format( CryptoHelper.VideoHostLoginPostFormatAlt, Uri.EscapeDataString( ai.sLogin ), HtmlHelper.EscapeByteArray( u8 ) );
+            post = string.Format( CryptoHelper.VideoHostLoginPostFormatAlt, Uri.EscapeDataString( ai.sLogin ), HtmlHelper.EscapeByteArray( passwordBytes ) );
 
         // ContentLength must equal the byte count of the encoded body, so it is taken from the
         // encoded array, not from the string length.
-        byte[] b = Encoding.GetEncoding( 1251 ).GetBytes( post );
-        req.ContentLength = b.Length;
+        byte[] postBytes = Encoding.GetEncoding( 1251 ).GetBytes( post );
+        req.ContentLength = postBytes.Length;
 
         using( Stream os = req.GetRequestStream() )
-            os.Write( b, 0, b.Length );
+            os.Write( postBytes, 0, postBytes.Length );
 
         using( HttpWebResponse wr = HttpSession.Instance().GetResponse( req ) )
         using( StreamReader sr = new StreamReader( wr.GetResponseStream() ) )
@@ -175,8 +173,7 @@ public class VideoHostSite : SiteBase
 
     public override bool LoginInfoExists()
     {
-        bool result = HttpSession.Instance().GlobalInfo.accountInfo.ContainsKey( SiteID );
-        return result;
+        return HttpSession.Instance().GlobalInfo.accountInfo.ContainsKey( SiteID );
     }
 
     protected override void ParseSingleVideo( PageData data, SingleVideoInfo info )
@@ -268,15 +265,15 @@ public class VideoHostSite : SiteBase
 
         // Probe the quality links first; only if none answers is the mobile page fetched and
         // scanned.
-        List<string> items = prepareLinks( baseUrl, vtag ).ToList();
-        if( !items.Any() )
+        List<string> links = prepareLinks( baseUrl, vtag ).ToList();
+        if( !links.Any() )
         {
-            string originalHtmlPage = getHtmlMobilePage( externalResource );
-            items = guessByLinkPattern( originalHtmlPage );
+            string mobileHtmlPage = getHtmlMobilePage( externalResource );
+            links = guessByLinkPattern( mobileHtmlPage );
         }
 
-        foreach( string item in items )
-            info.AddVideoLinkInfo( new QualityInfo( item ) );
+        foreach( string link in links )
+            info.AddVideoLinkInfo( new QualityInfo( link ) );
 
         return (uint) ErrorCodes.NoError;
     }
