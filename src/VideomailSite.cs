@@ -26,8 +26,8 @@ public class VideomailSite : SiteBase
         {
             for( var i = 0; i < diff; i++ )
             {
-                var item = Convert.ToString( random.Next( 0xF ), 16 );
-                mix += item;
+                var digit = Convert.ToString( random.Next( 0xF ), 16 );
+                mix += digit;
             }
             return mix;
         }
@@ -35,38 +35,36 @@ public class VideomailSite : SiteBase
             return mix.Substring( 0, count );
     }
 
-    private string getLoginForm( string s )
+    private string getLoginForm( string html )
     {
-        string vs;
+        string form;
 
-        Match m = Regex.Match( s, CryptoHelper.VideomailLoginFormPattern, RegexOptions.Singleline );
-        vs = m.Groups[ 1 ].ToString();
+        Match m = Regex.Match( html, CryptoHelper.VideomailLoginFormPattern, RegexOptions.Singleline );
+        form = m.Groups[ 1 ].ToString();
 
-        return vs;
+        return form;
     }
 
     /// <summary>
     /// Hash input is random prefix plus sign; result is the first 11 hex characters of the MD5
     /// followed by the same prefix, 16 characters in all.
     /// </summary>
-    private string createVideomalidVideoId( string s )
+    private string createVideomalidVideoId( string sign )
     {
         int count = 0x5;
         string random = VideomailVideoIDRandom( count );
-        string mix = random + s;
+        string mix = random + sign;
 
         MD5 md5 = MD5.Create();
-        string without = null;
+        string hex = null;
         byte[] bytes = md5.ComputeHash( Encoding.ASCII.GetBytes( mix ) );
         // Bytes below 16 produce one digit instead of two, so the hex string can be shorter than
         // 32 characters, though never below 16, so 11 characters are always present.
         for( int i = 0; i < bytes.Length; i++ )
-            without += Convert.ToString( bytes[ i ], 16 );
+            hex += Convert.ToString( bytes[ i ], 16 );
 
         int size = 11;
-        string shorted = without.Substring( 0, size ) + random;
-
-        return shorted;
+        return hex.Substring( 0, size ) + random;
     }
 
     protected override bool isSingleVideo( PageData data )
@@ -106,8 +104,7 @@ public class VideomailSite : SiteBase
 
     public override bool LoginInfoExists()
     {
-        bool result = HttpSession.Instance().GlobalInfo.accountInfo.ContainsKey( SiteID );
-        return result;
+        return HttpSession.Instance().GlobalInfo.accountInfo.ContainsKey( SiteID );
     }
 
     protected override void ParseSingleVideo( PageData data, SingleVideoInfo info )
@@ -197,8 +194,8 @@ public class VideomailSite : SiteBase
             return;
         }
 
-        string objectId2 = m.Groups[ 1 ].ToString();
-        data.sHtmlPage = HttpFetcher.Instance.RequestSource( string.Format( CryptoHelper.VideomailExternalMetaUrlFormat, objectId2, random.NextDouble() ), null, null );
+        string externalId = m.Groups[ 1 ].ToString();
+        data.sHtmlPage = HttpFetcher.Instance.RequestSource( string.Format( CryptoHelper.VideomailExternalMetaUrlFormat, externalId, random.NextDouble() ), null, null );
         m = Regex.Match( data.sHtmlPage, CryptoHelper.VideomailExternalImagePattern, RegexOptions.RightToLeft );
         info.sUrlVideoImage = m.Groups[ 1 ].ToString();
 
@@ -212,41 +209,41 @@ public class VideomailSite : SiteBase
         MatchCollection mc = Regex.Matches( data.sHtmlPage, CryptoHelper.VideomailExternalLinkPattern );
 
         if( mc.Count != 0 )
-            foreach( Match item in mc )
+            foreach( Match linkMatch in mc )
             {
-                QualityInfo qi = new QualityInfo( item.Groups[ 1 ].ToString() );
+                QualityInfo qi = new QualityInfo( linkMatch.Groups[ 1 ].ToString() );
                 info.AddVideoLinkInfo( qi );
             }
     }
 
-    private void parseRtmpVersion( SingleVideoInfo info, PageData data, string phtml )
+    private void parseRtmpVersion( SingleVideoInfo info, PageData data, string htmlPage )
     {
-        Match m = Regex.Match( phtml, CryptoHelper.VideomailRtmpIdPattern );
-        string phtmltitle = null;
+        Match m = Regex.Match( htmlPage, CryptoHelper.VideomailRtmpIdPattern );
+        string rtmpId = null;
 
         if( m.Success )
-            phtmltitle = m.Groups[ 1 ].ToString();
+            rtmpId = m.Groups[ 1 ].ToString();
 
-        m = Regex.Match( phtml, CryptoHelper.VideomailRtmpImagePattern );
+        m = Regex.Match( htmlPage, CryptoHelper.VideomailRtmpImagePattern );
         info.sUrlVideoImage = m.Groups[ 1 ].ToString();
 
-        m = Regex.Match( phtml, CryptoHelper.VideomailRtmpDurationPattern );
+        m = Regex.Match( htmlPage, CryptoHelper.VideomailRtmpDurationPattern );
         info.fDuration = HtmlHelper.TotalSeconds( m.Groups[ 1 ].ToString() );
 
-        string dHtml = HttpFetcher.Instance.RequestSource( CryptoHelper.VideomailRtmpInfoUrlPrefix + phtmltitle, null, null );
+        string infoPage = HttpFetcher.Instance.RequestSource( CryptoHelper.VideomailRtmpInfoUrlPrefix + rtmpId, null, null );
 
         string sUrl = null;
-        sUrl = Regex.Match( dHtml, CryptoHelper.VideomailRtmpServerPattern ).Groups[ 1 ].ToString();
+        sUrl = Regex.Match( infoPage, CryptoHelper.VideomailRtmpServerPattern ).Groups[ 1 ].ToString();
 
         QualityInfo qi;
         RtmpConnectionInfo rci;
-        foreach( Match item in Regex.Matches( dHtml, CryptoHelper.VideomailRtmpStreamPattern ) )
+        foreach( Match streamMatch in Regex.Matches( infoPage, CryptoHelper.VideomailRtmpStreamPattern ) )
         {
             qi = new QualityInfo( sUrl );
-            qi.dim.bitRate = int.Parse( item.Groups[ 1 ].ToString() );
+            qi.dim.bitRate = int.Parse( streamMatch.Groups[ 1 ].ToString() );
             rci = new RtmpConnectionInfo()
             {
-                sPlayPath = item.Groups[ 2 ].ToString(),
+                sPlayPath = streamMatch.Groups[ 2 ].ToString(),
             };
             qi.rtmpConnectionInfo = rci;
             info.AddVideoLinkInfo( qi );
