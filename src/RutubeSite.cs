@@ -13,8 +13,7 @@ public class RutubeSite : SiteBase
 {
     protected override bool isSingleVideo( PageData data )
     {
-        bool result = true;
-        return result;
+        return true;
     }
 
     protected override void ParseSingleVideo( PageData data, SingleVideoInfo info )
@@ -67,51 +66,49 @@ public class RutubeSite : SiteBase
 
         string fullVideoInfo = HttpFetcher.Instance.RequestSource( CryptoHelper.RutubeInfoUrlPrefix + vtag + CryptoHelper.RutubeInfoUrlSuffix, null, null );
 
-        foreach( Match item in Regex.Matches( fullVideoInfo, CryptoHelper.RutubeRtmpLinkPattern ) )
+        foreach( Match linkMatch in Regex.Matches( fullVideoInfo, CryptoHelper.RutubeRtmpLinkPattern ) )
         {
-            Match mu3 = Regex.Match( item.Groups[ 1 ].ToString(), CryptoHelper.RutubeRtmpPartsPattern );
-            QualityInfo qi = new QualityInfo( mu3.Groups[ 1 ].ToString() );
+            Match rtmpParts = Regex.Match( linkMatch.Groups[ 1 ].ToString(), CryptoHelper.RutubeRtmpPartsPattern );
+            QualityInfo qi = new QualityInfo( rtmpParts.Groups[ 1 ].ToString() );
             qi.eFormat = LinkProtocol.RTMP;
             qi.eType = FormatType.Video;
-            QualityInfo qi2 = qi;
 
             // Dimensions are fixed at 480x360 for every link rather than read from the response.
-            qi2.dim.height = 360;
-            qi2.dim.width = 480;
+            qi.dim.height = 360;
+            qi.dim.width = 480;
 
-            Match m3 = Regex.Match( htmlPage, CryptoHelper.RutubeSizePattern );
-            qi2.nBytes = HtmlHelper.TotalBytes( m3.Groups[ 1 ].ToString() );
+            Match m = Regex.Match( htmlPage, CryptoHelper.RutubeSizePattern );
+            qi.nBytes = HtmlHelper.TotalBytes( m.Groups[ 1 ].ToString() );
             // Bitrate in bits per second is bytes divided by duration, times 8; e.g. 3 000 000
             // bytes over 60 s gives 400 000. Without a duration the bitrate stays 0.
             if( info.fDuration > 0 )
-                qi2.dim.bitRate = (int) ( qi2.nBytes / info.fDuration * 8 );
+                qi.dim.bitRate = (int) ( qi.nBytes / info.fDuration * 8 );
 
             RtmpConnectionInfo rcInfo = new RtmpConnectionInfo()
             {
                 sApp = CryptoHelper.RutubeRtmpApp,
                 sPageUrl = data.sUrlOriginal,
-                sPlayPath = mu3.Groups[ 2 ].ToString(),
+                sPlayPath = rtmpParts.Groups[ 2 ].ToString(),
             };
-            qi2.rtmpConnectionInfo = rcInfo;
-            info.AddVideoLinkInfo( qi2 );
+            qi.rtmpConnectionInfo = rcInfo;
+            info.AddVideoLinkInfo( qi );
         }
 
-        foreach( Match item in Regex.Matches( fullVideoInfo, CryptoHelper.RutubeHttpLinkPattern ) )
+        foreach( Match linkMatch in Regex.Matches( fullVideoInfo, CryptoHelper.RutubeHttpLinkPattern ) )
         {
-            QualityInfo qi = new QualityInfo( item.Groups[ 1 ].ToString() );
+            QualityInfo qi = new QualityInfo( linkMatch.Groups[ 1 ].ToString() );
             qi.eFormat = LinkProtocol.HTTP;
             qi.eType = FormatType.Video;
-            QualityInfo qi2 = qi;
 
-            qi2.dim.height = 360;
-            qi2.dim.width = 480;
+            qi.dim.height = 360;
+            qi.dim.width = 480;
 
             Match m = Regex.Match( htmlPage, CryptoHelper.RutubeHttpSizePattern );
-            qi2.nBytes = HtmlHelper.TotalBytes( m.Groups[ 1 ].ToString() );
+            qi.nBytes = HtmlHelper.TotalBytes( m.Groups[ 1 ].ToString() );
             if( info.fDuration > 0 )
-                qi2.dim.bitRate = (int) ( qi2.nBytes / info.fDuration * 8 );
+                qi.dim.bitRate = (int) ( qi.nBytes / info.fDuration * 8 );
 
-            info.AddVideoLinkInfo( qi2 );
+            info.AddVideoLinkInfo( qi );
         }
     }
 
