@@ -12,14 +12,13 @@ public class LoginVideoSite : SiteBase
 	/// <summary>
 	/// Extracts the flik variable which is necessary for the login request from html source.
 	/// </summary>
-	/// <param name="r">html source containing login form</param>
+	/// <param name="html">html source containing login form</param>
 	/// <returns></returns>
-	private string Blip_GetLoginFlick(string r)
+	private string Blip_GetLoginFlick(string html)
 	{
 		// Groups[1] of a failed match is an empty string, so a page without the login form yields
 		// "" here rather than null.
-		string flick = Regex.Match(r, CryptoHelper.rexBlip_LoginFlick, RegexOptions.Singleline).Groups[1].ToString();
-		return flick;
+		return Regex.Match(html, CryptoHelper.rexBlip_LoginFlick, RegexOptions.Singleline).Groups[1].ToString();
 	}
 
 	protected override bool isSingleVideo(PageData pageData)
@@ -30,9 +29,9 @@ public class LoginVideoSite : SiteBase
 	/// <summary>
 	/// Updates the login info cache for this particular site.
 	/// </summary>
-	/// <param name="Status"></param>
+	/// <param name="url"></param>
 	/// <returns>true, if the login was successful</returns>
-	public override bool Login(string Status)
+	public override bool Login(string url)
 	{
 		bool ret = true;
 		string sourceLogin = null;
@@ -169,8 +168,8 @@ public class LoginVideoSite : SiteBase
 		// in every quality request below.
 		response = Regex.Match(response, CryptoHelper.rexBlip_MPageTitle).Groups[1].ToString();
 		string final = HttpFetcher.Instance.RequestSource(CryptoHelper.m_FormatThemoment + player + CryptoHelper.m_FlashvarsJschtml, null, null);
-		var _m = Regex.Match(final, CryptoHelper.rexBlip_MThemomentLink);
-		videoInfo.TargetFileName = _m.Groups[1].ToString();
+		var m = Regex.Match(final, CryptoHelper.rexBlip_MThemomentLink);
+		videoInfo.TargetFileName = m.Groups[1].ToString();
 		
 		// The first quality link is always added, even when the encoded-link match fails and the
 		// decoded text is empty.
@@ -213,7 +212,7 @@ public class LoginVideoSite : SiteBase
 		}
 
 
-		return 0;
+		return (uint) ErrorCodes.NoError;
 	}
 
 	/// <summary>
@@ -245,12 +244,12 @@ public class LoginVideoSite : SiteBase
 		if (m.Success) loginUrl = m.Groups[1].ToString();
 
 		string sendData = null;
-		foreach (Match f in Regex.Matches(flick, CryptoHelper.rexBlip_DataUpdate, RegexOptions.Singleline))
+		foreach (Match field in Regex.Matches(flick, CryptoHelper.rexBlip_DataUpdate, RegexOptions.Singleline))
 		{
-			if (f.Success)
+			if (field.Success)
 			{
-				string tagname = f.Groups[1].ToString();
-				string content = f.Groups[2].ToString();
+				string tagname = field.Groups[1].ToString();
+				string content = field.Groups[2].ToString();
 
 				// Each field is appended as name, separator, escaped value and next-variable
 				// separator; the trailing separator is trimmed below.
@@ -278,7 +277,7 @@ public class LoginVideoSite : SiteBase
 			requestStream.Write(postBytes, 0, postBytes.Length);
 
 
-		string sessionkey = null;
+		string redirectUrl = null;
 		
 		using(System.Net.HttpWebResponse loginResponse = HttpSession.Instance().GetResponse(loginRequest)) 
 		{
@@ -287,10 +286,10 @@ public class LoginVideoSite : SiteBase
 			if(loginResponse.StatusCode != System.Net.HttpStatusCode.Found)
 				throw new Exception();
 
-			sessionkey = loginResponse.Headers[System.Net.HttpResponseHeader.Location];
+			redirectUrl = loginResponse.Headers[System.Net.HttpResponseHeader.Location];
 		} //end using loginResponse
 
-		loginRequest = HttpSession.Instance().CreateRequest(sessionkey);
+		loginRequest = HttpSession.Instance().CreateRequest(redirectUrl);
 		using (System.Net.HttpWebResponse loginResponse = HttpSession.Instance().GetResponse(loginRequest))
 		{
 			// The redirect target is read to the end only so that the request completes within the
