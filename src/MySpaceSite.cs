@@ -14,8 +14,7 @@ public class MySpaceSite : SiteBase
 	/// <returns></returns>
 	private string MySpace_GetLoginForm(string source)
 	{
-		string form = Regex.Match(source, CryptoHelper.rexMySpace_LoginForm, RegexOptions.Singleline).Groups[1].ToString();
-		return form;
+		return Regex.Match(source, CryptoHelper.rexMySpace_LoginForm, RegexOptions.Singleline).Groups[1].ToString();
 	}
 
 	protected override bool isSingleVideo(PageData pageData)
@@ -26,9 +25,9 @@ public class MySpaceSite : SiteBase
 	/// <summary>
 	/// Updates the login info cache for this particular site.
 	/// </summary>
-	/// <param name="Status"></param>
+	/// <param name="url"></param>
 	/// <returns>true, if the login was successful</returns>
-	public override bool Login(string Status)
+	public override bool Login(string url)
 	{
 		bool ret = true;
 		string sourceLogin = null;
@@ -131,9 +130,9 @@ public class MySpaceSite : SiteBase
 		if (m.Success) loginUrl = m.Groups[1].ToString();
 
 		string sendData = null;
-		foreach (Match f in Regex.Matches(form, CryptoHelper.rexMySpace_FormInput, RegexOptions.Singleline))
+		foreach (Match inputMatch in Regex.Matches(form, CryptoHelper.rexMySpace_FormInput, RegexOptions.Singleline))
 		{
-			string input = f.Groups[1].ToString();
+			string input = inputMatch.Groups[1].ToString();
 			string name = Regex.Match(input, CryptoHelper.rexMySpace_InputName).Groups[1].ToString();
 			// An input with no value attribute is still sent, with an empty value.
 			sendData = sendData + name + CryptoHelper.mySpace_SendDataEqual;
@@ -156,7 +155,7 @@ public class MySpaceSite : SiteBase
 		using (Stream requestStream = loginRequest.GetRequestStream())
 			requestStream.Write(postBytes, 0, postBytes.Length);
 
-		string sessionkey = null;
+		string redirectUrl = null;
 
 		using (HttpWebResponse loginResponse = HttpSession.Instance().GetResponse(loginRequest))
 		{
@@ -164,10 +163,10 @@ public class MySpaceSite : SiteBase
 			if (loginResponse.StatusCode != HttpStatusCode.Found)
 				throw new Exception();
 
-			sessionkey = loginResponse.Headers[HttpResponseHeader.Location];
+			redirectUrl = loginResponse.Headers[HttpResponseHeader.Location];
 		}
 
-		loginRequest = HttpSession.Instance().CreateRequest(sessionkey);
+		loginRequest = HttpSession.Instance().CreateRequest(redirectUrl);
 		using (HttpWebResponse loginResponse = HttpSession.Instance().GetResponse(loginRequest))
 		{
 			// The redirect page is read only to complete the request in the session.
