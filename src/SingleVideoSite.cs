@@ -120,7 +120,7 @@ public class SingleVideoSite : SiteBase
             info.AddVideoLinkInfo(directLink);
         }
 
-        return 0;
+        return (uint) ErrorCodes.NoError;
     }
 
     public override SiteKind SiteID
