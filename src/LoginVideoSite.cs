@@ -44,7 +44,7 @@ public class LoginVideoSite : SiteBase
 		}
 
 		try {
-			// A missing entry for key 38 throws KeyNotFoundException, which the catch turns into a
+			// A missing entry for SiteKind.BLIP throws KeyNotFoundException, which the catch turns into a
 			// false return; LoginInfoExists checks the same key.
 			var loginInfo = HttpSession.Instance().GlobalInfo.LoginInfoTable[SiteKind.BLIP];
 			string flick = Blip_GetLoginFlick(sourceLogin);

@@ -40,7 +40,7 @@ public class MySpaceSite : SiteBase
 
 		try
 		{
-			// A missing entry for key 41 throws inside the try, so Login returns false;
+			// A missing entry for SiteKind.MYSPACE throws inside the try, so Login returns false;
 			// LoginInfoExists checks the same key.
 			var loginInfo = HttpSession.Instance().GlobalInfo.LoginInfoTable[SiteKind.MYSPACE];
 			string form = MySpace_GetLoginForm(sourceLogin);
