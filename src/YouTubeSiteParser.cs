@@ -29,15 +29,15 @@ public class YouTubeSiteParser : SiteBase
 		}
 	}
 
-	private readonly HttpFetcherBase m_bgWorker;
+	private readonly HttpFetcherBase m_fetcher;
 	
 	public YouTubeSiteParser() : this(HttpFetcher.Instance)
 	{
 	}
 	
-	public YouTubeSiteParser(HttpFetcherBase bgWorker)
+	public YouTubeSiteParser(HttpFetcherBase fetcher)
 	{
-		m_bgWorker = bgWorker;
+		m_fetcher = fetcher;
 	}
 	
 	protected override bool isSingleVideo(PageData pageData)
@@ -152,7 +152,7 @@ public class YouTubeSiteParser : SiteBase
 		{
 			int num = i * 50 + 1;
 			string str = url + ((url.Contains('?') ? "&" : "?") + "gl=US&hl=en&persist_gl=1&persist_hl=1" + "&sort=dd&page_size=" + 50 + "&flow=list&paging=" + num);
-			string text = m_bgWorker.RequestSource(str, null, null);
+			string text = m_fetcher.RequestSource(str, null, null);
 			if (string.IsNullOrEmpty(pageTitle))
 			{
 				pageTitle = ExtractPageTitle(text);
@@ -452,7 +452,7 @@ public class YouTubeSiteParser : SiteBase
 
 	protected override void ParseListOfPlaylists(PageData pageData, ListInfo pageInfo)
 	{
-		pageData.PageHtml = m_bgWorker.RequestSource(pageData.PageUrl, null, null);
+		pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 		MatchCollection matchCollection = Regex.Matches(pageData.PageHtml, "<h2 class=\"branded-page-box-title branded-page-related-playlists-title\">(.+?)</h2>");
 		List<string> list = new List<string>();
 		foreach (object item in matchCollection)
@@ -497,7 +497,7 @@ public class YouTubeSiteParser : SiteBase
 		// prefix then picks how the next URL or pattern is built.
 		if (text.Length == 24)
 		{
-			pageData.PageHtml = m_bgWorker.RequestSource(pageData.PageUrl, null, null);
+			pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 			// Substring(0, 2) needs at least two characters; an empty id from a non-matching URL
 			// throws ArgumentOutOfRangeException in the branches below.
 			if (text.Substring(0, 2) == "UU")
@@ -515,7 +515,7 @@ public class YouTubeSiteParser : SiteBase
 		}
 		else if (text.Substring(0, 2) == "LL")
 		{
-			pageData.PageHtml = m_bgWorker.RequestSource(pageData.PageUrl, null, null);
+			pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 			playlistInfo.m_pageTitle = ExtractPlaylistTitle(pageData.PageHtml);
 			// The first two characters of the id are replaced by "UU" and ".html" is appended.
 			text3 = "https://www.youtube.com/playlist?list=UU" + text.Substring(2) + ".html";
@@ -650,7 +650,7 @@ public class YouTubeSiteParser : SiteBase
 		try
 		{
 			string url = "https://www.youtube.com/get_video_info?video_id=" + str + "&asv=3&el=embedded&hl=US&sts=";
-			videoInfoHtml = m_bgWorker.RequestSource(url, null, null);
+			videoInfoHtml = m_fetcher.RequestSource(url, null, null);
 			// errorcode=150 in the info response is reported as error 70 and no formats are
 			// parsed.
 			if (videoInfoHtml.Contains("errorcode=150"))
@@ -720,7 +720,7 @@ public class YouTubeSiteParser : SiteBase
 	}
 	protected override void ParseUserChannel(PageData pageData, ChannelInfo pageInfo)
 	{
-		pageData.PageHtml = m_bgWorker.RequestSource(pageData.PageUrl, null, null);
+		pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 		string text = YouTubeSiteParser.EnterRegexes.UserChannelRegex.Match(pageData.PageUrl).Groups[1].ToString();
 		string text2 = "https://www.youtube.com/user/" + text + "/videos?sort=dd&view=0";
 		// Only the channel's video list is paged; the channel page fetched above is used just for
