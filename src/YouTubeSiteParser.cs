@@ -107,75 +107,75 @@ public class YouTubeSiteParser : SiteBase
 	}
 	private void SearchVideos(MultiVideoInfo pageInfo, string query, string limit = "all")
 	{
-		string text = CryptoHelper.SearchUrlPrefix + query;
+		string searchUrl = CryptoHelper.SearchUrlPrefix + query;
 		// The result count defaults to 1000 and is never raised above it; "all" (in any letter
 		// case) also means 1000.
-		int num = 1000;
+		int maxCount = 1000;
 		if (!string.IsNullOrEmpty(limit))
 		{
 			if (limit.ToLower() == "all")
 			{
-				num = 1000;
+				maxCount = 1000;
 			}
 			else
 			{
 				// Convert.ToInt32 throws FormatException or OverflowException on text that is not
 				// a plain int, so a bad limit is not reported through errorCode.
-				int num2 = Convert.ToInt32(limit);
-				if (num2 <= 0)
+				int requestedCount = Convert.ToInt32(limit);
+				if (requestedCount <= 0)
 				{
 					// A zero or negative limit sets errorCode 67 but the search still runs with
 					// the default 1000.
 					errorCode = ErrorCode.INPUT_URL_ERROR;
 				}
-				else if (num2 < 1000)
+				else if (requestedCount < 1000)
 				{
-					num = num2;
+					maxCount = requestedCount;
 				}
 			}
 		}
 		else
 		{
 			// A null or empty limit means a count of 1.
-			num = 1;
+			maxCount = 1;
 		}
-		CollectVideos(pageInfo, text, ref pageInfo.m_pageTitle, num);
+		CollectVideos(pageInfo, searchUrl, ref pageInfo.m_pageTitle, maxCount);
 	}
 	private void CollectVideos(MultiVideoInfo pageInfo, string url, ref string pageTitle, int maxCount = 100000)
 	{
-		List<VideoMetadata> list = new List<VideoMetadata>();
+		List<VideoMetadata> videos = new List<VideoMetadata>();
 		// Pages are requested 50 entries at a time; paging is the 1-based index of the first
 		// entry, so page i starts at i*50+1 (1, 51, 101, ...). The loop stops before a page whose
 		// first entry would lie past maxCount, so maxCount 100 fetches two pages and maxCount 1
 		// fetches one.
 		for (int i = 0; i * 50 < maxCount; i++)
 		{
-			int num = i * 50 + 1;
-			string str = url + ((url.Contains('?') ? "&" : "?") + "gl=US&hl=en&persist_gl=1&persist_hl=1" + "&sort=dd&page_size=" + 50 + "&flow=list&paging=" + num);
-			string text = m_fetcher.RequestSource(str, null, null);
+			int paging = i * 50 + 1;
+			string pageUrl = url + ((url.Contains('?') ? "&" : "?") + "gl=US&hl=en&persist_gl=1&persist_hl=1" + "&sort=dd&page_size=" + 50 + "&flow=list&paging=" + paging);
+			string html = m_fetcher.RequestSource(pageUrl, null, null);
 			if (string.IsNullOrEmpty(pageTitle))
 			{
-				pageTitle = ExtractPageTitle(text);
+				pageTitle = ExtractPageTitle(html);
 			}
-			MatchCollection matchCollection = Regex.Matches(text, "<div class=\"yt-lockup-content\">\\s*<h3.*?>\\s*(.+?)\\s*</h3>", RegexOptions.Singleline);
+			MatchCollection matchCollection = Regex.Matches(html, "<div class=\"yt-lockup-content\">\\s*<h3.*?>\\s*(.+?)\\s*</h3>", RegexOptions.Singleline);
 			// A page with no result blocks ends the paging early, so a short list costs one extra
 			// request rather than running to maxCount.
 			if (matchCollection.Count == 0)
 			{
 				break;
 			}
-			foreach (Match item in matchCollection)
+			foreach (Match entryMatch in matchCollection)
 			{
-				VideoMetadata item2 = ParseVideoEntry(item.Groups[1].ToString());
+				VideoMetadata video = ParseVideoEntry(entryMatch.Groups[1].ToString());
 				// Entries without a title or with a zero duration are dropped before the count
 				// check, so they never use up a slot of maxCount.
-				if (item2.Title != null && !string.IsNullOrEmpty(str) && item2.Duration != 0)
+				if (video.Title != null && !string.IsNullOrEmpty(pageUrl) && video.Duration != 0)
 				{
-					AddVideoIfNew(ref list, item2, maxCount);
+					AddVideoIfNew(ref videos, video, maxCount);
 				}
 			}
 		}
-		AddVideos(ref pageInfo, list);
+		AddVideos(ref pageInfo, videos);
 	}
 
 	private static void FillFormatInfo(Downloader.Core.Interface.QualityInfo qualityInfo)
@@ -454,32 +454,32 @@ public class YouTubeSiteParser : SiteBase
 	{
 		pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 		MatchCollection matchCollection = Regex.Matches(pageData.PageHtml, "<h2 class=\"branded-page-box-title branded-page-related-playlists-title\">(.+?)</h2>");
-		List<string> list = new List<string>();
-		foreach (object item in matchCollection)
+		List<string> playlistUrls = new List<string>();
+		foreach (object heading in matchCollection)
 		{
 			// The part after a six-digit number, a single digit and dashes, up to the closing
 			// quote, is taken as the playlist id, and "PL" is put in front.
-			Match match = Regex.Match(item.ToString(), "\\d{6}-\\d-(.+?)\"");
+			Match match = Regex.Match(heading.ToString(), "\\d{6}-\\d-(.+?)\"");
 			if (match.Success)
 			{
-				list.Add("https://www.youtube.com/playlist?list=PL" + match.Groups[1]);
+				playlistUrls.Add("https://www.youtube.com/playlist?list=PL" + match.Groups[1]);
 			}
 		}
-		foreach (string item2 in list)
+		foreach (string playlistUrl in playlistUrls)
 		{
 			MultiVideoInfo playlistInfo = new MultiVideoInfo();
-			PageData pageData2 = new PageData
+			PageData playlistPageData = new PageData
 			{
-				PageUrl = item2
+				PageUrl = playlistUrl
 			};
 			// Each found playlist is parsed in full, one request sequence at a time, before the
 			// next.
-			ParsePlaylist(pageData2, playlistInfo);
+			ParsePlaylist(playlistPageData, playlistInfo);
 			pageInfo.m_listInfo.Add(playlistInfo);
 		}
 		pageInfo.m_pagePath = pageData.PageUrl;
-		Match match2 = Regex.Match(pageData.PageHtml, "\"busername\":\"(.+?)\"");
-		pageInfo.m_pageTitle = match2.Success ? match2.Groups[1].ToString() : "";
+		Match userNameMatch = Regex.Match(pageData.PageHtml, "\"busername\":\"(.+?)\"");
+		pageInfo.m_pageTitle = userNameMatch.Success ? userNameMatch.Groups[1].ToString() : "";
 		// Group 1 holds the show name from a /show/ URL. ShowRegex has only one group, so the
 		// fallback on group 2 always yields an empty string.
 		pageInfo.m_channelTitle = YouTubeSiteParser.EnterRegexes.ShowRegex.Match(pageData.PageUrl).Groups[1].Value;
@@ -491,50 +491,50 @@ public class YouTubeSiteParser : SiteBase
 	}
 	protected override void ParsePlaylist(PageData pageData, MultiVideoInfo playlistInfo)
 	{
-		string text = YouTubeSiteParser.EnterRegexes.PlaylistRegex.Match(pageData.PageUrl).Groups[1].Value;
-		string text3;
+		string listId = YouTubeSiteParser.EnterRegexes.PlaylistRegex.Match(pageData.PageUrl).Groups[1].Value;
+		string videosUrl;
 		// A 24-character list id is resolved through the playlist page itself; the two-letter
 		// prefix then picks how the next URL or pattern is built.
-		if (text.Length == 24)
+		if (listId.Length == 24)
 		{
 			pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 			// Substring(0, 2) needs at least two characters; an empty id from a non-matching URL
 			// throws ArgumentOutOfRangeException in the branches below.
-			if (text.Substring(0, 2) == "UU")
+			if (listId.Substring(0, 2) == "UU")
 			{
-				string[] array = Regex.Match(pageData.PageHtml, "\"firstVideoId\":\"(.+?)\"").Groups[1].ToString().Split(' ');
+				string[] firstVideoIdWords = Regex.Match(pageData.PageHtml, "\"firstVideoId\":\"(.+?)\"").Groups[1].ToString().Split(' ');
 				// The last space-separated word of firstVideoId is used as the user name.
-				string text2 = array[array.Length - 1];
-				text3 = "https://www.youtube.com/user/" + text2 + "\",\"t\":\"feed_title\",\"i\":\"[^\"]+\"},{\"title\":\"(.+?)\"";
+				string userName = firstVideoIdWords[firstVideoIdWords.Length - 1];
+				videosUrl = "https://www.youtube.com/user/" + userName + "\",\"t\":\"feed_title\",\"i\":\"[^\"]+\"},{\"title\":\"(.+?)\"";
 			}
 			else
 			{
-				string text2 = Regex.Match(Regex.Match(pageData.PageHtml, "\"lists\":\\[{\"title\":\\{\"simpleText\":\"(.+?)\"\\]", RegexOptions.Singleline).Groups[1].ToString(), "\"simpleText\":\"(.+?)\"").Groups[1].ToString();
-				text3 = "(?<=. )" + text2 + "(?= - )";
+				string listTitle = Regex.Match(Regex.Match(pageData.PageHtml, "\"lists\":\\[{\"title\":\\{\"simpleText\":\"(.+?)\"\\]", RegexOptions.Singleline).Groups[1].ToString(), "\"simpleText\":\"(.+?)\"").Groups[1].ToString();
+				videosUrl = "(?<=. )" + listTitle + "(?= - )";
 			}
 		}
-		else if (text.Substring(0, 2) == "LL")
+		else if (listId.Substring(0, 2) == "LL")
 		{
 			pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
 			playlistInfo.m_pageTitle = ExtractPlaylistTitle(pageData.PageHtml);
 			// The first two characters of the id are replaced by "UU" and ".html" is appended.
-			text3 = "https://www.youtube.com/playlist?list=UU" + text.Substring(2) + ".html";
+			videosUrl = "https://www.youtube.com/playlist?list=UU" + listId.Substring(2) + ".html";
 		}
-		else if (text.Substring(0, 2) == "RD")
+		else if (listId.Substring(0, 2) == "RD")
 		{
-			text3 = "https://www.youtube.com/playlist?list=RD" + text.Substring(2);
+			videosUrl = "https://www.youtube.com/playlist?list=RD" + listId.Substring(2);
 		}
 		else
 		{
-			text3 = "https://www.youtube.com/playlist?list=" + text;
+			videosUrl = "https://www.youtube.com/playlist?list=" + listId;
 		}
 		// The page title is set here only if it is still empty, so the title taken from an "LL"
 		// playlist page is kept.
-		CollectVideos(playlistInfo, text3, ref playlistInfo.m_pageTitle, 100000);
+		CollectVideos(playlistInfo, videosUrl, ref playlistInfo.m_pageTitle, 100000);
 		playlistInfo.m_pagePath = pageData.PageUrl;
 		// The raw list id from the URL is stored as the playlist title, not the human-readable
 		// name.
-		playlistInfo.m_playlistTitle = text;
+		playlistInfo.m_playlistTitle = listId;
 	}
 
 	private void HandleWebException(WebException exception)
@@ -550,13 +550,13 @@ public class YouTubeSiteParser : SiteBase
 			using (Stream stream = webResponse.GetResponseStream())
 			{
 				StreamReader streamReader = new StreamReader(stream);
-				string text = streamReader.ReadToEnd();
-				bool flag = HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(SiteKind.YOUTUBE_COM);
-				if (text.Contains("Your IP is temporarily banned"))
+				string responseText = streamReader.ReadToEnd();
+				bool hasLoginInfo = HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(SiteKind.YOUTUBE_COM);
+				if (responseText.Contains("Your IP is temporarily banned"))
 				{
 					// A temporary IP ban maps to 71 when stored login data exists for key 1 and to
 					// 70 otherwise.
-					errorCode = (flag ? ErrorCode.LOGIN_NOT_CORRESPONDED : ErrorCode.AUTH_NEEDED);
+					errorCode = (hasLoginInfo ? ErrorCode.LOGIN_NOT_CORRESPONDED : ErrorCode.AUTH_NEEDED);
 				}
 				else
 				{
@@ -640,8 +640,8 @@ public class YouTubeSiteParser : SiteBase
 				}
 			}
 		}
-		string str = ExtractVideoKey(pageData.PageUrl);
-		if (string.IsNullOrEmpty(str))
+		string videoKey = ExtractVideoKey(pageData.PageUrl);
+		if (string.IsNullOrEmpty(videoKey))
 		{
 			errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			return;
@@ -649,7 +649,7 @@ public class YouTubeSiteParser : SiteBase
 		string videoInfoHtml;
 		try
 		{
-			string url = "https://www.youtube.com/get_video_info?video_id=" + str + "&asv=3&el=embedded&hl=US&sts=";
+			string url = "https://www.youtube.com/get_video_info?video_id=" + videoKey + "&asv=3&el=embedded&hl=US&sts=";
 			videoInfoHtml = m_fetcher.RequestSource(url, null, null);
 			// errorcode=150 in the info response is reported as error 70 and no formats are
 			// parsed.
@@ -679,16 +679,16 @@ public class YouTubeSiteParser : SiteBase
 		singleVideoInfo.VideoTitle = videoInfo.Title;
 		singleVideoInfo.ThumbnailUrl = videoInfo.ThumbnailUrl;
 		singleVideoInfo.Duration = videoInfo.Duration;
-		string text = ExtractFormatMap(videoInfoHtml);
+		string formatMap = ExtractFormatMap(videoInfoHtml);
 		// An info response without a format stream map has no video to offer.
-		if (string.IsNullOrEmpty(text))
+		if (string.IsNullOrEmpty(formatMap))
 		{
 			errorCode = ErrorCode.VIDEO_FILE_NOT_FOUND;
 			return;
 		}
-		List<YouTubeEntry> list = new List<YouTubeEntry>();
-		ParseFormatMap(text, list);
-		list.ForEach(delegate(YouTubeEntry entry)
+		List<YouTubeEntry> entries = new List<YouTubeEntry>();
+		ParseFormatMap(formatMap, entries);
+		entries.ForEach(delegate(YouTubeEntry entry)
 		{
 			// Convert.ToInt32 throws on an entry whose itag is missing or not numeric, which stops
 			// the remaining entries from being added.
@@ -704,31 +704,31 @@ public class YouTubeSiteParser : SiteBase
 
 	protected override void ParseSearchQuery(PageData pageData, MultiVideoInfo pageInfo)
 	{
-		string value = YouTubeSiteParser.EnterRegexes.SearchQueryRegex.Match(pageData.PageUrl).Groups[1].ToString();
-		SearchVideos(pageInfo, value, CryptoHelper.SearchResultLimit);
+		string query = YouTubeSiteParser.EnterRegexes.SearchQueryRegex.Match(pageData.PageUrl).Groups[1].ToString();
+		SearchVideos(pageInfo, query, CryptoHelper.SearchResultLimit);
 	}
 	protected override void ParseSearchQuerySpecConstruction(PageData pageData, MultiVideoInfo pageInfo)
 	{
 		string pageUrl = pageData.PageUrl;
-		string[] array = pageUrl.Split(new[] { ':' }, 2);
+		string[] parts = pageUrl.Split(new[] { ':' }, 2);
 		// The part before the first colon names the sort order, not a count, so the result limit is
 		// the one of the plain search.
-		string value = CryptoHelper.SearchResultLimit;
+		string limit = CryptoHelper.SearchResultLimit;
 		// Everything after the first colon becomes the query.
-		string text = Uri.EscapeDataString(array[1]);
-		SearchVideos(pageInfo, text, value);
+		string query = Uri.EscapeDataString(parts[1]);
+		SearchVideos(pageInfo, query, limit);
 	}
 	protected override void ParseUserChannel(PageData pageData, ChannelInfo pageInfo)
 	{
 		pageData.PageHtml = m_fetcher.RequestSource(pageData.PageUrl, null, null);
-		string text = YouTubeSiteParser.EnterRegexes.UserChannelRegex.Match(pageData.PageUrl).Groups[1].ToString();
-		string text2 = "https://www.youtube.com/user/" + text + "/videos?sort=dd&view=0";
+		string userName = YouTubeSiteParser.EnterRegexes.UserChannelRegex.Match(pageData.PageUrl).Groups[1].ToString();
+		string videosUrl = "https://www.youtube.com/user/" + userName + "/videos?sort=dd&view=0";
 		// Only the channel's video list is paged; the channel page fetched above is used just for
 		// the thumbnail.
-		CollectVideos(pageInfo.m_videoInfo, text2, ref pageInfo.m_pageTitle, 100000);
+		CollectVideos(pageInfo.m_videoInfo, videosUrl, ref pageInfo.m_pageTitle, 100000);
 		pageInfo.m_channelThumbnailUrl = ExtractChannelThumbnail(pageData.PageHtml);
 		pageInfo.m_pagePath = pageData.PageUrl;
-		pageInfo.m_channelTitle = text;
+		pageInfo.m_channelTitle = userName;
 	}
 	public override bool LoginInfoExists()
 	{
