@@ -52,30 +52,22 @@ public class YouTubeSiteParser : SiteBase
 
 	protected override bool isSearchQuery(PageData pageData)
 	{
-		bool success = EnterRegexes.SearchQueryRegex.Match(pageData.PageUrl).Success;
-
-		return success;
+		return EnterRegexes.SearchQueryRegex.Match(pageData.PageUrl).Success;
 	}
 
 	protected override bool isSearchQuerySpecConstruction(PageData pageData)
 	{
-		bool success = EnterRegexes.SearchQuerySpecConstructionRegex.Match(pageData.PageUrl).Success;
-
-		return success;
+		return EnterRegexes.SearchQuerySpecConstructionRegex.Match(pageData.PageUrl).Success;
 	}
 
 	protected override bool isListPlaylist(PageData pageData)
 	{
-		bool success = EnterRegexes.ShowRegex.Match(pageData.PageUrl).Success;
-
-		return success;
+		return EnterRegexes.ShowRegex.Match(pageData.PageUrl).Success;
 	}
 
 	protected override bool isUserChannel(PageData pageData)
 	{
-		bool success = EnterRegexes.UserChannelRegex.Match(pageData.PageUrl).Success;
-
-		return success;
+		return EnterRegexes.UserChannelRegex.Match(pageData.PageUrl).Success;
 	}
 
 	private Downloader.Core.Interface.SingleVideoInfo ToSingleVideoInfo(VideoMetadata video)
@@ -636,7 +628,7 @@ public class YouTubeSiteParser : SiteBase
 			{
 				if (response != null)
 				{
-					((IDisposable)response).Dispose();
+					response.Dispose();
 				}
 			}
 		}
@@ -742,8 +734,7 @@ public class YouTubeSiteParser : SiteBase
 		// LoginInfoExists checks this.
 		AccountCredentials loginInfo = HttpSession.Instance().GlobalInfo.LoginInfo[SiteKind.YOUTUBE_COM];
 		YouTubeAuthenticator authenticator = new YouTubeAuthenticator();
-		bool result = authenticator.Login(loginInfo, HttpFetcher.Instance);
-		return result;
+		return authenticator.Login(loginInfo, HttpFetcher.Instance);
 	}
 
 	public override SiteKind SiteID
