@@ -19,16 +19,16 @@ public class SingleVideoParser : SiteBase
 
 	protected override void ParseSingleVideo(PageData data, Downloader.Core.Interface.SingleVideoInfo info)
 	{
-		VideoInfoClient cap = null;
+		VideoInfoClient client = null;
 		try
 		{
-			cap = new VideoInfoClient();
+			client = new VideoInfoClient();
 			long start = DateTime.Now.Ticks / 10000L;
 			HttpVideoInfo[] infos = null;
 			while (DateTime.Now.Ticks / 10000L - start < 10000L)
 			{
 				// get qualities from server
-				infos = cap.GetQualityInfo(data.URL);
+				infos = client.GetQualityInfo(data.URL);
 				if (infos.Length != 0)
 				{
 					break;
@@ -51,8 +51,8 @@ public class SingleVideoParser : SiteBase
 		finally
 		{
 			// The client's channel is released on every path.
-			if (cap != null)
-				cap.Abort();
+			if (client != null)
+				client.Abort();
 		}
 	}
 
@@ -79,17 +79,17 @@ public class SingleVideoParser : SiteBase
 			info.Title = Regex.Replace(info.Title, CryptoHelper.Mail_File_Sanitaze_Filter, CryptoHelper.Sanitaze_Filter_Replace);
 		}
 		// process links
-		var firstInfo = infos.Last();
-		Downloader.Core.Interface.QualityInfo info1 = null;
-		if (!string.IsNullOrEmpty(firstInfo.cookie))
+		var lastInfo = infos.Last();
+		Downloader.Core.Interface.QualityInfo qualityInfo = null;
+		if (!string.IsNullOrEmpty(lastInfo.cookie))
 		{
 			// create coockie
 			List<Downloader.Core.Interface.SerializeableCookie> requestCookie =
 				new List<Downloader.Core.Interface.SerializeableCookie>();
-			var scs = firstInfo.cookie.Split(';');
-			foreach (var sc in scs)
+			var cookiePairs = lastInfo.cookie.Split(';');
+			foreach (var cookiePair in cookiePairs)
 			{
-				var SingleCookie = sc.Split('=').ToList();
+				var SingleCookie = cookiePair.Split('=').ToList();
 				string cookieName = SingleCookie[0].Trim();
 				SingleCookie.RemoveAt(0);
 				string cookieValue = string.Join("=", SingleCookie);
@@ -97,7 +97,7 @@ public class SingleVideoParser : SiteBase
 				Downloader.Core.Interface.SerializeableCookie cookie =
 					new Downloader.Core.Interface.SerializeableCookie()
 					{
-						Domain = new Uri(firstInfo.url).Host,
+						Domain = new Uri(lastInfo.url).Host,
 						Path = "/",
 						Value = cookieValue,
 						Name = cookieName
@@ -105,19 +105,19 @@ public class SingleVideoParser : SiteBase
 				requestCookie.Add(cookie);
 			}
 			// create link
-			string fixedUrl = parseLink(firstInfo.url);
-			info1 = new Downloader.Core.Interface.QualityInfo(fixedUrl, requestCookie);
+			string fixedUrl = parseLink(lastInfo.url);
+			qualityInfo = new Downloader.Core.Interface.QualityInfo(fixedUrl, requestCookie);
 			if (data.URL.Contains("mail.ru") || data.URL.Contains("my.mail.ru"))
-				info1.m_supportsRanges = false;
+				qualityInfo.m_supportsRanges = false;
 		}
 		else
 		{
 			// create link
-			string fixedUrl = parseLink(firstInfo.url);
-			info1 = new Downloader.Core.Interface.QualityInfo(fixedUrl);
+			string fixedUrl = parseLink(lastInfo.url);
+			qualityInfo = new Downloader.Core.Interface.QualityInfo(fixedUrl);
 		}
 		// complete
-		info.AddVideoLinkInfo(info1);
+		info.AddVideoLinkInfo(qualityInfo);
 		return 0u;
 	}
 
@@ -129,14 +129,14 @@ public class SingleVideoParser : SiteBase
 	private static string parseLink(string inputData)
 	{
 		string outputData = inputData;
-		string[] arr = outputData.Split('?');
-		if (arr.Length == 1)
+		string[] parts = outputData.Split('?');
+		if (parts.Length == 1)
 			return inputData;
-		outputData = arr[0] + '?';
-		foreach (string temp in arr[1].Split('&'))
+		outputData = parts[0] + '?';
+		foreach (string parameter in parts[1].Split('&'))
 		{
-			if (temp.Split('=')[0] != "p2p")
-				outputData += temp + '&';
+			if (parameter.Split('=')[0] != "p2p")
+				outputData += parameter + '&';
 		}
 		return outputData;
 	}
@@ -148,8 +148,7 @@ public class SingleVideoParser : SiteBase
 	{
 		get
 		{
-			const int val = (int)SiteKind.VideoSource;
-			return (SiteKind)val;
+			return SiteKind.VideoSource;
 		}
 	}
 }
