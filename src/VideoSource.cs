@@ -23,9 +23,9 @@ public class SingleVideoParser : SiteBase
 		try
 		{
 			client = new VideoInfoClient();
-			long start = DateTime.Now.Ticks / 10000L;
+			long start = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			HttpVideoInfo[] infos = null;
-			while (DateTime.Now.Ticks / 10000L - start < 10000L)
+			while (DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond - start < 10000L)
 			{
 				// get qualities from server
 				infos = client.GetQualityInfo(data.URL);
