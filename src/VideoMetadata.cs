@@ -19,7 +19,7 @@ public class VideoMetadata
     int m_views;
 
     public VideoMetadata(string str,
-                     Regex xurlRegex = null,
+                     Regex urlRegex = null,
                      Regex titleRegex = null,
                      Regex thumbnailRegex = null,
                      Regex durationRegex = null,
@@ -27,8 +27,8 @@ public class VideoMetadata
                      Regex descriptionRegex = null,
                      Regex viewsRegex = null)
     {
-        if (xurlRegex != null)
-          UrlFromStr(str, xurlRegex);
+        if (urlRegex != null)
+          UrlFromStr(str, urlRegex);
         if (titleRegex != null)
           TitleFromStr(str, titleRegex);
         if (thumbnailRegex != null)
@@ -49,9 +49,9 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
-        if (m.Success)
-          m_date = DateTime.Parse(m.Groups[1].Value); 
+        Match match = regex.Match(str);
+        if (match.Success)
+          m_date = DateTime.Parse(match.Groups[1].Value); 
     }
 
     // Parse descriptions
@@ -60,8 +60,8 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
-        m_description = m.Success ? m.Groups[1].Value : "";  
+        Match match = regex.Match(str);
+        m_description = match.Success ? match.Groups[1].Value : "";  
     }
 
 
@@ -72,16 +72,16 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
+        Match match = regex.Match(str);
 
-        if (m.Success)
+        if (match.Success)
         {
             // We are sure this string is consisted of digits or/and column.
 
             //There is a column, so hope it written in 00:00:00 format
-            string raw_time = m.Groups[1].Value;
+            string raw_time = match.Groups[1].Value;
             // A value with ':' is read as a clock time; plain digits are taken as seconds.
-            if ((new string(raw_time.ToCharArray())).Contains(':'))
+            if (raw_time.Contains(':'))
             {
                 m_duration = LogicalResolveDurationString(raw_time);
             }
@@ -112,9 +112,9 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
-        if (m.Success)
-            m_views = Convert.ToInt32(m.Groups[1].Value);
+        Match match = regex.Match(str);
+        if (match.Success)
+            m_views = Convert.ToInt32(match.Groups[1].Value);
     }
 
     // Parse the url of thumbnail from given string  (only single url is supported)
@@ -123,10 +123,10 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
-        if (m.Success)
+        Match match = regex.Match(str);
+        if (match.Success)
         {
-            string thumbnailUrl = Uri.UnescapeDataString(m.Groups[1].ToString());
+            string thumbnailUrl = Uri.UnescapeDataString(match.Groups[1].ToString());
             // Relative thumbnail paths get the VKCOM prefix.
             m_thumbnailUrl = (thumbnailUrl.StartsWith(PATTERNS.URL_PREFIX) == true)
                             ? thumbnailUrl
@@ -141,10 +141,10 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
-        if (m.Success)
+        Match match = regex.Match(str);
+        if (match.Success)
         {
-            string title = m.Groups[1].ToString();
+            string title = match.Groups[1].ToString();
             // If decoding fails, title keeps the raw matched text.
             TextUtil.fromUTF8toString(title, ref title);
             m_title = title;
@@ -157,9 +157,9 @@ public class VideoMetadata
         if (regex == null)
             throw new System.ArgumentException();
 
-        Match m = regex.Match(str);
-        if (m.Success)
-            m_url = m.Groups[1].ToString();
+        Match match = regex.Match(str);
+        if (match.Success)
+            m_url = match.Groups[1].ToString();
     }
 
     public DateTime Date
