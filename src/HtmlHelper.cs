@@ -72,12 +72,12 @@ public static class HtmlHelper
 	/// </summary>
 	public static long TotalBytes(string text)
 	{
-		Match m = Regex.Match(text ?? "", @"([\d.,]+)\s*([KMG]?)", RegexOptions.IgnoreCase);
+		Match match = Regex.Match(text ?? "", @"([\d.,]+)\s*([KMG]?)", RegexOptions.IgnoreCase);
 		double number;
-		if (!m.Success || !double.TryParse(m.Groups[1].Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+		if (!match.Success || !double.TryParse(match.Groups[1].Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out number))
 			return 0;
-		int power = "KMG".IndexOf(m.Groups[2].Value.ToUpper(), StringComparison.Ordinal) + 1;
-		return (long)(number * Math.Pow(1024, m.Groups[2].Value == "" ? 0 : power));
+		int power = "KMG".IndexOf(match.Groups[2].Value.ToUpper(), StringComparison.Ordinal) + 1;
+		return (long)(number * Math.Pow(1024, match.Groups[2].Value == "" ? 0 : power));
 	}
 
 	/// <summary>

@@ -18,9 +18,9 @@ public class LinkFinder
 	{
 		string html = HttpFetcher.Instance.RequestSource(url, null, null);
 		title = WebUtility.HtmlDecode(Regex.Match(html, "<title>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value.Trim());
-		foreach (Match m in Regex.Matches(html, "(?:href|src)\\s*=\\s*[\"'](https?://[^\"']+)[\"']", RegexOptions.IgnoreCase))
+		foreach (Match match in Regex.Matches(html, "(?:href|src)\\s*=\\s*[\"'](https?://[^\"']+)[\"']", RegexOptions.IgnoreCase))
 		{
-			string found = WebUtility.HtmlDecode(m.Groups[1].Value);
+			string found = WebUtility.HtmlDecode(match.Groups[1].Value);
 			if (!link.Contains(found) && SiteLocator.Find(found) != null)
 				link.Add(found);
 		}
