@@ -14,7 +14,7 @@ public class LinkFinder
 	/// <summary>
 	/// Загружает страницу и собирает адреса из href и src, для которых есть парсер сайта
 	/// </summary>
-	public void Taste(string url)
+	public void FindLinks(string url)
 	{
 		string html = HttpFetcher.Instance.RequestSource(url, null, null);
 		title = WebUtility.HtmlDecode(Regex.Match(html, "<title>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value.Trim());

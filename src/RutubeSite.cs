@@ -70,7 +70,7 @@ public class RutubeSite : SiteBase
         {
             Match rtmpParts = Regex.Match( linkMatch.Groups[ 1 ].ToString(), CryptoHelper.RutubeRtmpPartsPattern );
             QualityInfo qi = new QualityInfo( rtmpParts.Groups[ 1 ].ToString() );
-            qi.eFormat = LinkProtocol.RTMP;
+            qi.Protocol = LinkProtocol.RTMP;
             qi.eType = FormatType.Video;
 
             // Dimensions are fixed at 480x360 for every link rather than read from the response.
@@ -97,7 +97,7 @@ public class RutubeSite : SiteBase
         foreach( Match linkMatch in Regex.Matches( fullVideoInfo, CryptoHelper.RutubeHttpLinkPattern ) )
         {
             QualityInfo qi = new QualityInfo( linkMatch.Groups[ 1 ].ToString() );
-            qi.eFormat = LinkProtocol.HTTP;
+            qi.Protocol = LinkProtocol.HTTP;
             qi.eType = FormatType.Video;
 
             qi.dim.height = 360;

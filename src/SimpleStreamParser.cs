@@ -32,7 +32,7 @@ public class SimpleStreamParser : SiteBase
         else
         {
             LinkFinder linkFinder = new LinkFinder();
-            linkFinder.Taste(data.url);
+            linkFinder.FindLinks(data.url);
             if (linkFinder.link.Count != 0)
             {
                 single.Link = linkFinder.link[0];

@@ -46,7 +46,7 @@ public static class SiteLocator
 		if (parser != null)
 			return;
 		LinkFinder finder = new LinkFinder();
-		finder.Taste(url);
+		finder.FindLinks(url);
 		if (finder.link.Count > 0)
 			parser = new PlaylistPage(finder.link, finder.title);
 		else if (tryVK)

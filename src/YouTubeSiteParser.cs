@@ -546,8 +546,8 @@ public class YouTubeSiteParser : SiteBase
 				bool hasLoginInfo = HttpSession.Instance().GlobalInfo.LoginInfo.ContainsKey(SiteKind.YOUTUBE_COM);
 				if (responseText.Contains("Your IP is temporarily banned"))
 				{
-					// A temporary IP ban maps to 71 when stored login data exists for key 1 and to
-					// 70 otherwise.
+					// A temporary IP ban maps to 71 when stored login data exists for
+					// SiteKind.YOUTUBE_COM and to 70 otherwise.
 					errorCode = (hasLoginInfo ? ErrorCode.LOGIN_NOT_CORRESPONDED : ErrorCode.AUTH_NEEDED);
 				}
 				else
@@ -730,8 +730,8 @@ public class YouTubeSiteParser : SiteBase
 
 	public override bool Login(string suggestedLogin = "")
 	{
-		// The indexer throws KeyNotFoundException when no login data is stored under key 1;
-		// LoginInfoExists checks this.
+		// The indexer throws KeyNotFoundException when no login data is stored under
+		// SiteKind.YOUTUBE_COM; LoginInfoExists checks this.
 		AccountCredentials loginInfo = HttpSession.Instance().GlobalInfo.LoginInfo[SiteKind.YOUTUBE_COM];
 		YouTubeAuthenticator authenticator = new YouTubeAuthenticator();
 		return authenticator.Login(loginInfo, HttpFetcher.Instance);

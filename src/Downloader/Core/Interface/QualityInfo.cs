@@ -62,10 +62,9 @@ namespace Downloader.Core.Interface
 			}
 		}
 
-		// Other names of the format code, the format, the protocol, the headers and the size.
+		// Other names of the format code, the format, the headers and the size.
 		public int Site { get { return Itag; } set { Itag = value; } }
 		public FormatType eType { get { return Format; } set { Format = value; } }
-		public LinkProtocol eFormat { get { return Protocol; } set { Protocol = value; } }
 		public WebHeaderCollection headers { get { return Headers; } }
 		public FormatCodecVideoAdapter dim { get { return VideoCodec; } }
 		public FormatCodecVideoAdapter VideoProperties { get { return VideoCodec; } }
